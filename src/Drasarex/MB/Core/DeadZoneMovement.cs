@@ -1,0 +1,37 @@
+using UnityEngine;
+
+namespace Drasarex.MB.Core
+{
+    public class DeadZoneMovement : MonoBehaviour
+    {
+        [SerializeField] float speed = 2f;
+
+        /// <summary>
+        /// Hides Component.transform on purpose by shadowing it with a cached reference.
+        /// </summary>
+        Transform transform;
+        float startPosY;
+        Vector3 pos;
+        float offset;
+
+        private void Awake()
+        {
+            transform = GetComponent<Transform>();
+            // Computed once from the first frame's unscaled delta, so the step per frame is fixed
+            // and the scroll speed follows frame rate.
+            offset = Time.unscaledDeltaTime * speed;
+            startPosY = transform.localPosition.y;
+        }
+
+        private void Update()
+        {
+            pos = transform.localPosition;
+            pos.y += offset;
+
+            // Wraps the height into one unit above the start: a local y of start plus 1.05 becomes
+            // start plus 0.05.
+            pos.y = Mathf.Repeat(pos.y - startPosY, 1f) + startPosY;
+            transform.localPosition = pos;
+        }
+    }
+}

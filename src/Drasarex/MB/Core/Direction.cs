@@ -1,0 +1,41 @@
+using UnityEngine;
+
+namespace Drasarex.MB.Core
+{
+    public class Direction : MonoBehaviour
+    {
+        [SerializeField]
+        private Material mat;
+        [SerializeField]
+        private float startDirectionValue = 1f;
+        [SerializeField]
+        private float speed = 3;
+
+        private Transform transform;
+        private float offset;
+        private Vector3 direction;
+        private float directionMagnitude;
+
+        private void Awake()
+        {
+            // Step is fixed from the frame time at Awake and never recomputed. For example,
+            // deltaTime 0.02 and speed 3 give 0.06 per frame.
+            offset = Time.deltaTime * speed;
+            direction = new Vector3(-startDirectionValue, 1, 0);
+            directionMagnitude = direction.magnitude;
+            transform = GetComponent<Transform>();
+        }
+
+        private void Update()
+        {
+            direction = new Vector3(direction.x + offset, direction.y, 0);
+            mat.SetVector("_Direction", new Vector4(direction.x, direction.y, direction.z, 1));
+            // Reverses once x squared exceeds the magnitude, not its square. For example, start 1
+            // gives (-1,1,0), magnitude about 1.414, so x turns back past about ±1.19.
+            if (direction.x * direction.x > directionMagnitude)
+            {
+                offset = -offset;
+            }
+        }
+    }
+}
