@@ -1,0 +1,100 @@
+// Stand-in for the Unity engine: colliders and trigger messages only (no rigid bodies); box bounds from center, size and the transform.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        [SerializeField] private bool m_Enabled = true;
+        [SerializeField] private bool m_IsTrigger;
+        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
+        public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
+        internal override void OnAttached() => Engine.colliders.Add(this);
+
+        internal override void DestroyComponent()
+        {
+            Engine.colliders.Remove(this);
+            base.DestroyComponent();
+        }
+
+        internal bool Active => m_Enabled && !destroyed && gameObject.IsLive;
+        internal virtual (Vector3 min, Vector3 max) Bounds => (transform.position, transform.position);
+    }
+
+    public class BoxCollider : Collider
+    {
+        [SerializeField] private Vector3 m_Center;
+        [SerializeField] private Vector3 m_Size = Vector3.one;
+        public Vector3 center { get => m_Center; set => m_Center = value; }
+        public Vector3 size { get => m_Size; set => m_Size = value; }
+
+        /// <summary>The world-space box around the eight transformed corners.</summary>
+        internal override (Vector3 min, Vector3 max) Bounds
+        {
+            get
+            {
+                var min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+                var max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
+                for (int i = 0; i < 8; i++)
+                {
+                    var corner = m_Center + Vector3.Scale(m_Size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+                    var p = transform.TransformPoint(corner);
+                    min = new Vector3(System.Math.Min(min.x, p.x), System.Math.Min(min.y, p.y), System.Math.Min(min.z, p.z));
+                    max = new Vector3(System.Math.Max(max.x, p.x), System.Math.Max(max.y, p.y), System.Math.Max(max.z, p.z));
+                }
+                return (min, max);
+            }
+        }
+    }
+
+    public static class Physics
+    {
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        internal static void ResetPairs() => touching.Clear();
+
+        static bool Listens(Collider c) => c.gameObject.components.OfType<MonoBehaviour>()
+            .Any(b => Engine.HasMessage(b.GetType(), "OnTriggerEnter", 1) || Engine.HasMessage(b.GetType(), "OnTriggerExit", 1));
+
+        static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) =>
+            a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
+
+        /// <summary>After each FixedUpdate: OnTriggerEnter once for a new overlap where one side is a trigger, OnTriggerExit when they part.</summary>
+        internal static void CheckTriggers()
+        {
+            var active = Engine.colliders.Where(c => c.Active).ToArray();
+            var listening = active.Where(Listens).ToArray();
+            var bounds = active.ToDictionary(c => c, c => c.Bounds);
+            var now = new HashSet<(Collider, Collider)>();
+            foreach (var a in listening)
+            {
+                foreach (var b in active)
+                {
+                    if (a == b || a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger)) continue;
+                    var key = Key(a, b);
+                    if (now.Contains(key) || !Overlap(bounds[a], bounds[b])) continue;
+                    now.Add(key);
+                    if (!touching.Contains(key)) { Send(key.Item1, key.Item2, "OnTriggerEnter"); Send(key.Item2, key.Item1, "OnTriggerEnter"); }
+                }
+            }
+            foreach (var pair in touching.ToArray())
+            {
+                if (now.Contains(pair)) continue;
+                touching.Remove(pair);
+                if (pair.Item1.Active && pair.Item2.Active) { Send(pair.Item1, pair.Item2, "OnTriggerExit"); Send(pair.Item2, pair.Item1, "OnTriggerExit"); }
+            }
+            foreach (var pair in now) touching.Add(pair);
+        }
+
+        static (Collider, Collider) Key(Collider a, Collider b) =>
+            a.instanceId < b.instanceId ? (a, b) : (b, a);
+
+        static void Send(Collider to, Collider other, string message)
+        {
+            if (to.destroyed || !to.gameObject.IsLive) return;
+            foreach (var b in to.gameObject.components.OfType<MonoBehaviour>().ToArray())
+                if (b.enabledState) Engine.Send(b, message, other);
+        }
+    }
+}
