@@ -27,7 +27,7 @@ namespace UnityEngine
         }
 
         internal override void OnAttached() => Engine.animators.Add(this);
-        internal override void OnDestroyed() => Engine.animators.Remove(this);
+        internal override void OnDestroyed() => Engine.RemoveRef(Engine.animators, this);
 
         /// <summary>On activation Unity starts the state machine again from its default state.</summary>
         internal override void OnEnabledChanged(bool enabled) { if (enabled) Rebind(); }

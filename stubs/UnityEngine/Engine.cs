@@ -224,6 +224,8 @@ namespace UnityEngine
             }
         }
 
+        internal static void RemoveRef<T>(List<T> list, T item) where T : class => list.RemoveAll(x => ReferenceEquals(x, item));
+
         internal static bool IsMainThread => mainThread == null || Thread.CurrentThread == mainThread;
 
         sealed class MainLoopScheduler : TaskScheduler

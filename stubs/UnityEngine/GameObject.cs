@@ -115,8 +115,8 @@ namespace UnityEngine
             foreach (var child in transform.children.ToArray()) child.gameObject.DestroyTree();
             foreach (var c in components.ToArray()) c.DestroyComponent();
             transform.SetParentRaw(null);
+            Engine.RemoveRef(Engine.objects, this);
             destroyed = true;
-            Engine.objects.Remove(this);
         }
     }
 
@@ -146,8 +146,8 @@ namespace UnityEngine
 
         internal virtual void DestroyComponent()
         {
+            if (gameObjectRef != null) Engine.RemoveRef(gameObjectRef.components, this);
             destroyed = true;
-            gameObjectRef?.components.Remove(this);
         }
     }
 
@@ -213,7 +213,7 @@ namespace UnityEngine
         {
             StopAllCoroutines();
             if (awoken) Engine.Send(this, "OnDestroy");
-            Engine.behaviours.Remove(this);
+            Engine.RemoveRef(Engine.behaviours, this);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)

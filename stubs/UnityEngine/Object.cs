@@ -105,7 +105,7 @@ namespace UnityEngine
                 {
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                        if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                         if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) list.Add(f);
                     }
                 }
@@ -166,7 +166,7 @@ namespace UnityEngine
         /// <summary>Destroyed at the end of the frame, as Unity does.</summary>
         public static void Destroy(Object obj)
         {
-            if (obj is null || obj.destroyed || Engine.pendingDestroy.Contains(obj)) return;
+            if (obj is null || obj.destroyed || Engine.pendingDestroy.Exists(o => ReferenceEquals(o, obj))) return;
             Engine.pendingDestroy.Add(obj);
         }
 

@@ -14,7 +14,7 @@ namespace UnityEngine
 
         internal override void DestroyComponent()
         {
-            Engine.colliders.Remove(this);
+            Engine.RemoveRef(Engine.colliders, this);
             base.DestroyComponent();
         }
 

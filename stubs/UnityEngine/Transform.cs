@@ -55,7 +55,7 @@ namespace UnityEngine
 
         internal void SetParentRaw(Transform parent)
         {
-            parentRef?.children.Remove(this);
+            if (parentRef != null) Engine.RemoveRef(parentRef.children, this);
             parentRef = parent;
             parent?.children.Add(this);
         }
@@ -77,8 +77,8 @@ namespace UnityEngine
             return new Vector3(Divide(p.x, m_LocalScale.x), Divide(p.y, m_LocalScale.y), Divide(p.z, m_LocalScale.z));
         }
 
-        public void SetAsFirstSibling() { if (parentRef == null) return; parentRef.children.Remove(this); parentRef.children.Insert(0, this); }
-        public void SetAsLastSibling() { if (parentRef == null) return; parentRef.children.Remove(this); parentRef.children.Add(this); }
+        public void SetAsFirstSibling() { if (parentRef == null) return; Engine.RemoveRef(parentRef.children, this); parentRef.children.Insert(0, this); }
+        public void SetAsLastSibling() { if (parentRef == null) return; Engine.RemoveRef(parentRef.children, this); parentRef.children.Add(this); }
 
         static float Divide(float a, float b) => b == 0f ? 0f : a / b;
 
