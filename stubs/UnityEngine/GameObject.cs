@@ -47,9 +47,16 @@ namespace UnityEngine
         /// <summary>Sends Awake/OnEnable/OnDisable to the components whose live state changed, parents first.</summary>
         internal void RefreshTree()
         {
-            foreach (var c in components.ToArray()) if (c is Behaviour b && !b.destroyed) b.Refresh();
+            RefreshSelf();
             foreach (var child in transform.children.ToArray()) child.gameObject.RefreshTree();
         }
+
+        internal void RefreshSelf()
+        {
+            foreach (var c in components.ToArray()) if (c is Behaviour b && !b.destroyed) b.Refresh();
+        }
+
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -140,6 +147,7 @@ namespace UnityEngine
             return list.ToArray();
         }
 
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public bool CompareTag(string tag) => gameObject.tag == tag;
 
         internal virtual void OnAttached() { }

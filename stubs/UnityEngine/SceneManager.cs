@@ -94,8 +94,9 @@ namespace UnityEngine.SceneManagement
             finally { buildingScene = null; }
             scene.building = false;
             scene.loaded = true;
+            // Awake and OnEnable in the order the objects were made, so the host's build order is the execution order.
             foreach (var go in Engine.objects.ToArray())
-                if (!go.destroyed && go.Scene == scene && go.transform.parent == null) go.RefreshTree();
+                if (!go.destroyed && go.Scene == scene) go.RefreshSelf();
             sceneLoaded?.Invoke(new Scene { data = scene }, mode);
         }
 
