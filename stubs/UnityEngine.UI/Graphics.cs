@@ -1,0 +1,36 @@
+// Stand-in for UnityEngine.UI graphics (Graphic, MaskableGraphic, Image, Mask): they draw nothing and hold the colour, material, sprite and fill the code sets.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] private Color m_Color = Color.white;
+        [SerializeField] private Material m_Material;
+
+        public virtual Color color { get => m_Color; set => m_Color = value; }
+        public virtual Material material { get => m_Material; set => m_Material = value; }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Image : MaskableGraphic
+    {
+        [SerializeField] private Sprite m_Sprite;
+        [SerializeField] private float m_FillAmount = 1f;
+        [SerializeField] private bool m_FillClockwise = true;
+        [SerializeField] private int m_FillOrigin;
+
+        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        /// <summary>Kept between 0 and 1, as in Unity.</summary>
+        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
+        public bool fillClockwise { get => m_FillClockwise; set => m_FillClockwise = value; }
+        public int fillOrigin { get => m_FillOrigin; set => m_FillOrigin = value; }
+    }
+
+    public class Mask : UIBehaviour
+    {
+    }
+}
