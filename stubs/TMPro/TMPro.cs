@@ -32,7 +32,8 @@ namespace TMPro
 
     public static class ShaderUtilities
     {
-        public static int ID_UnderlayColor = Shader.PropertyToID("_UnderlayColor");
+        /// <summary>The shader property id of the text underlay colour (a fixed id; the Material stand-in keys on it).</summary>
+        public static int ID_UnderlayColor = 1;
     }
 
     public abstract class TMP_Asset : ScriptableObject

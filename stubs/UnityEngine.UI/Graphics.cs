@@ -9,7 +9,11 @@ namespace UnityEngine.UI
         [SerializeField] private Material m_Material;
 
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public virtual Material material { get => m_Material; set => m_Material = value; }
+        private static Material s_DefaultUI;
+
+        /// <summary>The shared material a graphic without its own material uses, so material is never null, as in Unity.</summary>
+        public static Material defaultGraphicMaterial => s_DefaultUI ??= new Material();
+        public virtual Material material { get => m_Material != null ? m_Material : defaultGraphicMaterial; set => m_Material = value; }
     }
 
     public abstract class MaskableGraphic : Graphic

@@ -16,12 +16,10 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-        [NonSerialized] private List<UnityAction> runtimeCalls;
-
-        internal List<UnityAction> RuntimeCalls => runtimeCalls ??= new List<UnityAction>();
+        [NonSerialized] internal List<UnityAction> runtimeCalls = new List<UnityAction>();
 
         /// <summary>Removes the listeners added by code; persistent calls stay, as in Unity.</summary>
-        public void RemoveAllListeners() => RuntimeCalls.Clear();
+        public void RemoveAllListeners() => runtimeCalls.Clear();
 
         /// <summary>Persistent calls first, then runtime listeners, over a snapshot so listeners may change the list.</summary>
         protected void InvokeCalls()
@@ -29,7 +27,7 @@ namespace UnityEngine.Events
             foreach (var call in m_PersistentCalls.ToArray())
                 if (call.target)
                     ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), call.target, call.methodName))();
-            foreach (var action in RuntimeCalls.ToArray())
+            foreach (var action in runtimeCalls.ToArray())
                 action();
         }
     }
@@ -37,8 +35,8 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call) => RuntimeCalls.Add(call);
-        public void RemoveListener(UnityAction call) => RuntimeCalls.Remove(call);
+        public void AddListener(UnityAction call) => runtimeCalls.Add(call);
+        public void RemoveListener(UnityAction call) => runtimeCalls.Remove(call);
         public void Invoke() => InvokeCalls();
     }
 }
