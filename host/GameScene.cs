@@ -1,0 +1,11 @@
+// Host: the GameScene builder.
+namespace Host
+{
+    public static class GameScene
+    {
+        public static void Build()
+        {
+            MenuScene.Shared();
+        }
+    }
+}
