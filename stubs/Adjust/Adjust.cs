@@ -30,11 +30,11 @@ namespace com.adjust.sdk
         public bool eventBuffering;
         public bool launchDeferredDeeplink;
 
-        private static AdjustConfig started;
+        private static AdjustConfig startedConfig;
 
         public static void start(AdjustConfig adjustConfig)
         {
-            started = adjustConfig;
+            startedConfig = adjustConfig;
             UnityEngine.Debug.Log($"[Adjust] start app token {adjustConfig.AppToken} ({adjustConfig.Environment}, log level {adjustConfig.LogLevel}, " +
                 $"send in background {adjustConfig.SendInBackground}, event buffering {adjustConfig.EventBuffering}, deferred deeplink {adjustConfig.LaunchDeferredDeeplink})");
         }
@@ -42,7 +42,7 @@ namespace com.adjust.sdk
         /// <summary>Prints the event; nothing is sent, so no success or failure callback follows.</summary>
         public static void trackEvent(AdjustEvent adjustEvent)
         {
-            UnityEngine.Debug.Log(started == null
+            UnityEngine.Debug.Log(startedConfig == null
                 ? $"[Adjust] track event {adjustEvent.EventToken} ignored: Adjust not started"
                 : $"[Adjust] track event {adjustEvent.EventToken}");
         }
