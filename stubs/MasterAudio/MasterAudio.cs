@@ -19,6 +19,16 @@ namespace DarkTonic.MasterAudio
 
         public List<Playlist> musicPlaylists = new List<Playlist>();
         public float playlistMasterVolume = 1f;
+        /// <summary>MasterAudio's "persist across scenes": the first one survives loads (with its controller) and later copies remove themselves.</summary>
+        public bool persistBetweenScenes;
+
+        private void Awake()
+        {
+            if (!persistBetweenScenes) return;
+            if (Instance != null && Instance != this) { Destroy(gameObject); return; }
+            _instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
 
         private static MasterAudio _instance;
         private static PlaylistController _controller;
