@@ -1,5 +1,4 @@
 using Drasarex.MB.Data;
-using Drasarex.MB.Data.DB;
 using UnityEngine;
 using UnityEngine.UI;
 

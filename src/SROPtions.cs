@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using Drasarex.MB.Core;
 using Drasarex.MB.Data;
-using Drasarex.MB.Data.DB;
 using System;
 
 
@@ -43,9 +42,9 @@ public class SROptions {
     [Sort(11)]
     public void ResetAllUpgrades() {
         // Only upgradable bonuses are set back to level 0. The others keep their level.
-        foreach (var item in GameData.BonusData)
+        foreach (var item in DB.GameData.BonusData)
         {
-            if (GameData.BonusData[item.Key].IsUpgradable)
+            if (DB.GameData.BonusData[item.Key].IsUpgradable)
             {
                 PlayerDataManager.Instance.SetBonusUpgradeLevel(item.Key, 0);
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Drasarex.MB.Core;
 using UnityEngine;
 
 namespace Drasarex.MB

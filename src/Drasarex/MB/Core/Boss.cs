@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using DG.Tweening;
-using Drasarex.MB.Data.DB.GameData;
+using Drasarex.MB.Data;
 using Drasarex.MB.UI;
 using UnityEngine;
 using Random = UnityEngine.Random;
@@ -59,12 +59,12 @@ namespace Drasarex.MB.Core
         /// Tutorial values replace the database values only for health and bomb lifetime; charge
         /// timing, spawn frequency and damage always come from BossData.
         /// </summary>
-        private int MaxHealth => PlayerDataManager.Instance.IsTutorial ? tutorialBossHealth : BossData.BossHP;
-        public float BombLifetime => PlayerDataManager.Instance.IsTutorial ? tutorialBombLifetime : BossData.BombExplodeTime;
-        private float DelayBeforeCharge => BossData.BossDelayTime;
-        private float ChargeTime => BossData.BossChargeTime;
-        private int BombSpawnFrequency => BossData.BombSpawnFrequency;
-        private int ChargedShootDamage => BossData.BossDamage;
+        private int MaxHealth => PlayerDataManager.Instance.IsTutorial ? tutorialBossHealth : DB.GameData.BossData.BossHP;
+        public float BombLifetime => PlayerDataManager.Instance.IsTutorial ? tutorialBombLifetime : DB.GameData.BossData.BombExplodeTime;
+        private float DelayBeforeCharge => DB.GameData.BossData.BossDelayTime;
+        private float ChargeTime => DB.GameData.BossData.BossChargeTime;
+        private int BombSpawnFrequency => DB.GameData.BossData.BombSpawnFrequency;
+        private int ChargedShootDamage => DB.GameData.BossData.BossDamage;
 
         private void OnEnable()
         {

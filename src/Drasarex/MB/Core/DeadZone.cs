@@ -144,7 +144,7 @@ namespace Drasarex.MB.Core
 
                     ChangeKeyPositions();
 
-                    if (CurrentLevelData.ZoneType != ZoneTypeEnum.Dodging)
+                    if (CurrentLevelData.ZoneType != ZoneTypeEnum.Dodging_Push)
                     {
                         // The null check stops a second close-mouth coroutine from starting while
                         // one is still running.
@@ -264,14 +264,14 @@ namespace Drasarex.MB.Core
         }
 
         /// <summary>
-        /// Only these two boss mechanics stop the mouth; other mechanics leave it moving.
+        /// Both boss mechanics stop the mouth; NotDefined leaves it moving.
         /// </summary>
         private void BlockMovement(BossMechanicsEnum bossMechanics)
         {
             switch (bossMechanics)
             {
-                case BossMechanicsEnum.InstantDeath:
-                case BossMechanicsEnum.RandomObstacles:
+                case BossMechanicsEnum.Charge:
+                case BossMechanicsEnum.BombThrow:
                     BlockMovement();
                     break;
             }

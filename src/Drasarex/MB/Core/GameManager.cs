@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Drasarex.MB.UI;
 using Drasarex.MB.Data;
-using Drasarex.MB.Data.DB;
 using DarkTonic.MasterAudio;
 
 namespace Drasarex.MB.Core
@@ -64,7 +63,7 @@ namespace Drasarex.MB.Core
                 if (_currentZoneIndex != value)
                 {
                     _currentZoneIndex = value;
-                    Debug.LogFormat("Zone: {0} | Type: {1} | Platforms: {2}", _currentZoneIndex, GameData.GetLevelData(_currentZoneIndex).ZoneType, GameData.GetLevelData(_currentZoneIndex).PlatformCount);
+                    Debug.LogFormat("Zone: {0} | Type: {1} | Platforms: {2}", _currentZoneIndex, DB.GameData.GetLevelData(_currentZoneIndex).ZoneType, DB.GameData.GetLevelData(_currentZoneIndex).PlatformCount);
                     OnZoneChanged(_currentZoneIndex);
                 }
             }
@@ -107,8 +106,8 @@ namespace Drasarex.MB.Core
             scoreCount = 0;
 
             // Testing
-            Reward bonus = GameData.GetDailyBonus(1);
-            bonus = GameData.GetDailyBonus(5);
+            Reward bonus = DB.GameData.GetDailyBonus(1);
+            bonus = DB.GameData.GetDailyBonus(5);
 
         }
 
@@ -245,9 +244,9 @@ namespace Drasarex.MB.Core
             var tempIndex = CurrentZoneIndex;
             // Loops until a valid zone is drawn, so the level data must hold at least one
             // non-start zone besides the current one or this never ends.
-            while (tempIndex == CurrentZoneIndex || GameData.GetLevelData(tempIndex).ZoneType == ZoneTypeEnum.StartZone)
+            while (tempIndex == CurrentZoneIndex || DB.GameData.GetLevelData(tempIndex).ZoneType == ZoneTypeEnum.StartZone)
             {
-                tempIndex = UnityEngine.Random.Range(1, GameData.LevelData.Count);
+                tempIndex = UnityEngine.Random.Range(1, DB.GameData.LevelData.Count);
             }
             return tempIndex;
         }
@@ -259,9 +258,9 @@ namespace Drasarex.MB.Core
         private int StartZoneIndex()
         {
             var tempIndex = 1;
-            while (GameData.GetLevelData(tempIndex).ZoneType != ZoneTypeEnum.StartZone)
+            while (DB.GameData.GetLevelData(tempIndex).ZoneType != ZoneTypeEnum.StartZone)
             {
-                tempIndex = UnityEngine.Random.Range(1, GameData.LevelData.Count);
+                tempIndex = UnityEngine.Random.Range(1, DB.GameData.LevelData.Count);
             }
             return tempIndex;
         }
@@ -433,9 +432,9 @@ namespace Drasarex.MB.Core
 
         private void SetCurrentLevelData(int currentZone)
         {
-            if (GameData.LevelData.ContainsKey(currentZone))
+            if (DB.GameData.LevelData.ContainsKey(currentZone))
             {
-                LevelData levelData = GameData.GetLevelData(currentZone);
+                LevelData levelData = DB.GameData.GetLevelData(currentZone);
 
                 // The zone type is overridden from the saved session zone, not the zone index
                 // passed in, and this writes into the shared level data object.
@@ -620,11 +619,11 @@ namespace Drasarex.MB.Core
 
         private IEnumerator StartMultiplyScore()
         {
-            float multiplier = GameData.GetBonusData(SpecialZoneType.MultiplierZone).BonusValue;
+            float multiplier = DB.GameData.GetBonusData(SpecialZoneType.MultiplierZone).BonusValue;
             int bonusLevel = PlayerDataManager.Instance.GetBonusUpgradeLevel(SpecialZoneType.MultiplierZone);
             // BonusTime is indexed by upgrade level, so it needs an entry for every level the
             // player can reach.
-            float multiplierDuration = GameData.GetBonusData(SpecialZoneType.MultiplierZone).BonusTime[bonusLevel];
+            float multiplierDuration = DB.GameData.GetBonusData(SpecialZoneType.MultiplierZone).BonusTime[bonusLevel];
 
             AdditiveScoreMultiplier = multiplier;
             OnAdditionalScoreChange(AdditiveScoreMultiplier);

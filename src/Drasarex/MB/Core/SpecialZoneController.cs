@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Drasarex.MB.Data;
-using Drasarex.MB.Data.DB;
 using UnityEngine;
 using UnityEngine.Serialization;
 
@@ -61,7 +60,7 @@ namespace Drasarex.MB.Core
 
             // Once the platform count passes the current zone's total, counting switches to the
             // next zone's schedule, which is loaded only on the first overflow.
-            if (platformCount > GameData.GetLevelData(currentZoneIndex).PlatformCount)
+            if (platformCount > DB.GameData.GetLevelData(currentZoneIndex).PlatformCount)
             {
                 if (!gotFromNextZoneData)
                 {
@@ -134,7 +133,7 @@ namespace Drasarex.MB.Core
         /// </summary>
         private void GetPlatformBonusList(int zoneIndex)
         {
-            LevelData currentLevelData = GameData.GetLevelData(zoneIndex);
+            LevelData currentLevelData = DB.GameData.GetLevelData(zoneIndex);
 
             AvailableBonusID = currentLevelData.AvailableBonusID;
             currentBonusPlatforms.Clear();

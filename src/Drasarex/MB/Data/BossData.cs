@@ -1,15 +1,15 @@
 namespace Drasarex.MB.Data
 {
     /// <summary>
-    /// All values are integers; the timings here are counted in platforms, not seconds.
+    /// Boss tuning values, read from the first row of the boss sheet; the timings are in seconds.
     /// </summary>
     public struct BossData
     {
         public int BossHP;  //Количество хитов для победы
         public int BossDamage;  //кол во разрушаемых платформ
-        public int BombExplodeTime;  //Сколько платформ до взрыва
-        public int BossChargeTime;  //Сколько платформ до следующего рыва
-        public int BossDelayTime;  //Сколько платформ до окончания задержки
+        public float BombExplodeTime;  //seconds until a bomb explodes
+        public float BossChargeTime;  //seconds the charge lasts
+        public float BossDelayTime;  //seconds of delay before the charge
         public int BossPlatformWidth;
         public int BombSpawnFrequency;
     }

@@ -45,18 +45,4 @@ namespace Drasarex.MB.Data
         public int BossLevelFrequency;
     }
 
-    /// <summary>
-    /// Boss tuning values, read from the first row of the boss sheet.
-    /// </summary>
-    public class BossData
-    {
-        public int BossPlatformWidth;
-        public float BossDelayTime;
-        public float BossChargeTime;
-        public float BombExplodeTime;
-        public int BombSpawnFrequency;
-        public int BossHP;
-        public int BossDamage;
-    }
-
 }

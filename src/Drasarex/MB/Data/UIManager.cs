@@ -1,5 +1,4 @@
 using Drasarex.MB.Core;
-using Drasarex.MB.Data.DB;
 using Drasarex.MB.UI;
 using System.Collections.Generic;
 using System.Linq;
@@ -197,11 +196,11 @@ namespace Drasarex.MB.Data
         {
             switch (zoneType)
             {
-                case SpecialZoneType.Magnet:
-                case SpecialZoneType.Safe:
-                case SpecialZoneType.SlowMo:
-                case SpecialZoneType.DoubleCoins:
-                    var data = GameData.GetBonusData(zoneType);
+                case SpecialZoneType.LeapZone:
+                case SpecialZoneType.DestructableWholeZone:
+                case SpecialZoneType.SlowDownZone:
+                case SpecialZoneType.MultiplierZone:
+                    var data = DB.GameData.GetBonusData(zoneType);
                     Color32 upperColor = data.StartBackColor;
                     upperColor = new Color32((byte)(upperColor.r - underlayColorOffset), (byte)(upperColor.g - underlayColorOffset), (byte)(upperColor.b - underlayColorOffset), upperColor.a);
                     underlayMaterial.SetColor(ShaderUtilities.ID_UnderlayColor, upperColor);

@@ -1,6 +1,5 @@
 using Drasarex.MB.Core;
 using Drasarex.MB.Data;
-using Drasarex.MB.Data.DB;
 using System;
 using TMPro;
 using UnityEngine;
@@ -111,11 +110,11 @@ namespace Drasarex.MB.UI
         {
             switch (zoneType)
             {
-                case SpecialZoneType.Magnet:
-                case SpecialZoneType.Safe:
-                case SpecialZoneType.SlowMo:
-                case SpecialZoneType.DoubleCoins:
-                    var data = GameData.GetBonusData(zoneType);
+                case SpecialZoneType.LeapZone:
+                case SpecialZoneType.DestructableWholeZone:
+                case SpecialZoneType.SlowDownZone:
+                case SpecialZoneType.MultiplierZone:
+                    var data = DB.GameData.GetBonusData(zoneType);
                     SetBackgroundColors(data.StartBackColor, data.EndBackColor);
                     break;
             }
@@ -124,8 +123,8 @@ namespace Drasarex.MB.UI
         private void ResetColorsToDefault()
         {
             var zoneIndex = 1;
-            SetBackgroundColors(GameData.GetLevelData(zoneIndex).StartBackColor, GameData.GetLevelData(zoneIndex).EndBackColor);
-            BlocksMaterial = GameData.GetLevelData(zoneIndex).EndBackColor;
+            SetBackgroundColors(DB.GameData.GetLevelData(zoneIndex).StartBackColor, DB.GameData.GetLevelData(zoneIndex).EndBackColor);
+            BlocksMaterial = DB.GameData.GetLevelData(zoneIndex).EndBackColor;
         }
 
         private void InitColor()
@@ -183,7 +182,7 @@ namespace Drasarex.MB.UI
 
         private void SetNextLevelData(int currentZone)
         {     
-            nextLevelData = GameData.GetLevelData(GameManager.Instance.NextZoneIndex);
+            nextLevelData = DB.GameData.GetLevelData(GameManager.Instance.NextZoneIndex);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Drasarex.MB.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            Player.OnZonesCompletedChange += UpdateZoneItems;
+            Player.OnZonesReachedChange += UpdateZoneItems;
             Player.OnNewLevelReached += ResetZoneItems;
             PlayerDataManager.OnMaxLevelZoneReached += DisableMaxCompletedMarker;
             PlayerDataManager.OnMaxCompletedLevelChanged += UpdateLevelItems;
@@ -53,7 +53,7 @@ namespace Drasarex.MB.UI
 
         protected override void OnDisable()
         {
-            Player.OnZonesCompletedChange -= UpdateZoneItems;
+            Player.OnZonesReachedChange -= UpdateZoneItems;
             Player.OnNewLevelReached -= ResetZoneItems;
             PlayerDataManager.OnMaxLevelZoneReached -= DisableMaxCompletedMarker;
             PlayerDataManager.OnMaxCompletedLevelChanged -= UpdateLevelItems;
@@ -92,7 +92,7 @@ namespace Drasarex.MB.UI
 
             // Zone indices are 1-based, from 1 to ZonesInLevel inclusive, matching what
             // CheckBonusZone and CheckBossZone receive.
-            for (int i = 1; i <= GameData.LevelDifficultyData.ZonesInLevel; i++)
+            for (int i = 1; i <= DB.GameData.LevelDifficultyData.ZonesInLevel; i++)
             {
                 zoneItemObj = Instantiate(zoneItemPrefab, levelZoneItems);
                 // Instantiate appends "(Clone)"; the name is cut at the last "(" and the zone
@@ -210,15 +210,15 @@ namespace Drasarex.MB.UI
 
         private void UpdateMatUnderlayColor(SpecialZoneType zoneType)
         {
-            // Only the four spawner bonus types recolour the underlay; other zone types leave it
+            // Only the four timed bonus types recolour the underlay; other zone types leave it
             // unchanged.
             switch (zoneType)
             {
-                case SpecialZoneType.RocketSpawner:
-                case SpecialZoneType.MineSpawner:
-                case SpecialZoneType.BombsSpawner:
-                case SpecialZoneType.SaveSpawner:
-                    BonusData bonusData = GameData.GetBonusData(zoneType);
+                case SpecialZoneType.LeapZone:
+                case SpecialZoneType.MultiplierZone:
+                case SpecialZoneType.DestructableWholeZone:
+                case SpecialZoneType.SlowDownZone:
+                    BonusData bonusData = DB.GameData.GetBonusData(zoneType);
                     Color underColor = bonusData.StartBackColor;
                     underColor = new Color(underColor.r - colorOffset, underColor.g - colorOffset, underColor.b - colorOffset, underColor.a);
                     maxCompleteZoneImgBack.color = underColor;
@@ -234,7 +234,7 @@ namespace Drasarex.MB.UI
         private void BonusZone()
         {
             BonusLevelManager.OnBonusLevelStarted -= BonusZone;
-            Player.OnZonesCompletedChange -= UpdateZoneItems;
+            Player.OnZonesReachedChange -= UpdateZoneItems;
             Player.OnNewLevelReached -= ResetZoneItems;
             PlayerDataManager.OnMaxCompletedLevelChanged -= UpdateLevelItems;
         }

@@ -26,7 +26,7 @@ namespace Drasarex.MB.UI
         private int resourceCount;
         private int priceCount;
 
-        private RetryWindowData RetryWindowData => GameData.RetryWindowData;
+        private RetryWindowData RetryWindowData => DB.GameData.RetryWindowData;
 
         public static event Action OnBoughtResource = () => { };
 

@@ -49,7 +49,7 @@ namespace Drasarex.MB.UI
         public static event Action OnAddWatchEnd = () => { };
 
 
-        private RetryWindowData RetryWindowData => GameData.RetryWindowData;
+        private RetryWindowData RetryWindowData => DB.GameData.RetryWindowData;
         /// <summary>
         /// True when the player holds at least RetryCost of the resource, e.g. cost 50 with 50 held
         /// is enough.

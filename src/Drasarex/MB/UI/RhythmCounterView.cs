@@ -18,14 +18,14 @@ namespace Drasarex.MB.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            Player.OnRhythmCollide += AddFlyObjectListener;
+            RhythmObject.OnRhythmCollided += AddFlyObjectListener;
             PlayerAnimationHandler.OnChestOpenEnd += ChestRhythmFly;
         }
 
         protected override void OnDisable()
         {
             base.OnDisable();
-            Player.OnRhythmCollide -= AddFlyObjectListener;
+            RhythmObject.OnRhythmCollided -= AddFlyObjectListener;
             PlayerAnimationHandler.OnChestOpenEnd -= ChestRhythmFly;
             ChestController.OnChestRhythmFly -= UpdateCounterInBonus;
         }

@@ -1,4 +1,3 @@
-using Drasarex.MB.Original.Delegates;
 using UnityEngine;
 
 namespace Drasarex.MB.UI
