@@ -3,7 +3,7 @@ namespace Host
 {
     public static class GameScene
     {
-        public static void Build()
+        public static void Create()
         {
             MenuScene.Shared();
         }

@@ -13,7 +13,7 @@ namespace Host
 {
     public static class MenuScene
     {
-        public static void Build()
+        public static void Create()
         {
             Shared();
             var canvas = Build.UI("UICanvas", (GameObject)null);

@@ -12,7 +12,7 @@ namespace Host
 {
     public static class PreGameScene
     {
-        public static void Build()
+        public static void Create()
         {
             // The loader's canvas is made first so its Fader wakes before Loader.Awake starts the first fade.
             var canvas = Build.UI("LoaderCanvas", (GameObject)null);

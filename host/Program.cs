@@ -41,9 +41,9 @@ namespace Host
         {
             Engine.Reset(data, seed);
             Engine.Reachability = offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
-            Engine.RegisterScene("PreGameScene", PreGameScene.Build);
-            Engine.RegisterScene("MenuScene", MenuScene.Build);
-            Engine.RegisterScene("GameScene", GameScene.Build);
+            Engine.RegisterScene("PreGameScene", PreGameScene.Create);
+            Engine.RegisterScene("MenuScene", MenuScene.Create);
+            Engine.RegisterScene("GameScene", GameScene.Create);
             Engine.RunOnMain(() => SceneManager.LoadScene("PreGameScene"));
         }
     }

@@ -95,8 +95,8 @@ namespace UnityEngine.SceneManagement
             scene.building = false;
             scene.loaded = true;
             // Awake and OnEnable in the order the objects were made, so the host's build order is the execution order.
-            foreach (var go in Engine.objects.ToArray())
-                if (!go.destroyed && go.Scene == scene) go.RefreshSelf();
+            foreach (var go in Engine.objects.Where(o => o.Scene == scene).ToArray())
+                if (!go.destroyed) go.RefreshSelf();
             sceneLoaded?.Invoke(new Scene { data = scene }, mode);
         }
 
