@@ -77,7 +77,7 @@ namespace Host
             asset.name = "SkinDataAsset";
             asset.skinData = new List<SkinData>
             {
-                Skin(1, "Miner", ResourceType.Crystal, 0, TakenType.Purchasable),
+                Skin(1, "Classic", ResourceType.Crystal, 0, TakenType.Purchasable),
                 Skin(2, "Rocker", ResourceType.Crystal, 20, TakenType.Purchasable),
                 Skin(3, "Golden", ResourceType.Crystal, 0, TakenType.DailyBonus),
                 Skin(4, "Digger", ResourceType.Crystal, 0, TakenType.DailyQuest),

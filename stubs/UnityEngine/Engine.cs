@@ -58,7 +58,9 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => SceneManagement.SceneManager.Register(name, build);
 
         /// <summary>Runs an action on the main loop at the start of the next frame.</summary>
-        public static void Post(Action action) { lock (posted) posted.Add(action); }
+        public static void Post(Action action) { lock (posted) posted.Add(action); workArrived.Set(); }
+
+        static readonly AutoResetEvent workArrived = new AutoResetEvent(false);
 
         /// <summary>Runs host work (input, app events) on the main loop, with Unity's error logging.</summary>
         public static void RunOnMain(Action action)
@@ -131,7 +133,12 @@ namespace UnityEngine
                 Action[] work;
                 lock (posted) { work = posted.ToArray(); posted.Clear(); }
                 bool tasks = scheduler.RunPending();
-                if (work.Length == 0 && !tasks) return;
+                if (work.Length == 0 && !tasks)
+                {
+                    // Frames wait for thread-pool work of async methods, so runs repeat; a method that never ends stops the wait after 10 s.
+                    if (Volatile.Read(ref context.running) <= 0 || !workArrived.WaitOne(10000)) return;
+                    continue;
+                }
                 foreach (var action in work)
                 {
                     try { action(); } catch (Exception e) { LogException(e); }
@@ -249,9 +256,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Runs await continuations on the main loop, between frames, as Unity's context does.</summary>
+        /// <summary>
+        /// Runs await continuations on the main loop, between frames, as Unity's context does. It counts the async void
+        /// methods under way, so the loop can wait for work they left on the thread pool (a ContinueWith) before it goes on.
+        /// </summary>
         sealed class MainLoopContext : SynchronizationContext
         {
+            internal int running;
+            public override void OperationStarted() => Interlocked.Increment(ref running);
+            public override void OperationCompleted() { Interlocked.Decrement(ref running); workArrived.Set(); }
             public override void Post(SendOrPostCallback d, object state) => Engine.Post(() => d(state));
             public override void Send(SendOrPostCallback d, object state) => d(state);
             public override SynchronizationContext CreateCopy() => this;

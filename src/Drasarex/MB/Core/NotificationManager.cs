@@ -22,8 +22,8 @@ namespace Drasarex.MB.Core
 
         private void Awake()
         {
-            // A newer instance destroys the one already present and then registers the channel;
-            // the first instance returns without registering.
+            // A newer instance destroys the one already present; either way the channel is
+            // registered.
             if (Instance != null)
             {
                 Destroy(Instance.gameObject);
@@ -32,7 +32,6 @@ namespace Drasarex.MB.Core
             {
                 Instance = this;
                 DontDestroyOnLoad(gameObject);
-                return;
             }
 
             // Create notification channel

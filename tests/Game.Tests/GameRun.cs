@@ -1,0 +1,42 @@
+// Test helper: runs the start command as a user does, with typed commands on stdin, in a data folder of its own; returns what it printed.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Game.Tests
+{
+    public static class GameRun
+    {
+        public static string NewData()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        public static string Run(string data, string commands, string args = "")
+        {
+            var start = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "Host.dll")}\" --data \"{data}\" {args}")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            using var process = Process.Start(start);
+            var stderr = process.StandardError.ReadToEndAsync();
+            var output = process.StandardOutput.ReadToEndAsync();
+            process.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+            process.StandardInput.Close();
+            if (!process.WaitForExit(180_000)) { process.Kill(true); throw new TimeoutException(output.Result); }
+            return output.Result + stderr.Result;
+        }
+
+        /// <summary>The saved player data (PlayerPrefs "PlayerData") as JSON text.</summary>
+        public static string SavedPlayer(string data)
+        {
+            var prefs = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(data, "prefs.json")));
+            return (string)prefs["PlayerData"];
+        }
+    }
+}
