@@ -1,11 +1,440 @@
-// Host: the GameScene builder.
+// Host: the GameScene builder: camera, the Player, the world (platforms, spawner, pickups, dead zone), the game's managers, the HUD and the end-of-run screens, the pause window.
+using System.Collections.Generic;
+using System.Linq;
+using Drasarex.MB.Core;
+using Drasarex.MB.UI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
 namespace Host
 {
     public static class GameScene
     {
+        /// <summary>Objects wake in the order made: the Player's session and the systems that hear GameManager's first zone come before GameManager.</summary>
         public static void Create()
         {
             MenuScene.Shared();
+            Build.Obj("CanvasCamera").tag = "CanvasCamera";
+
+            var holder = Build.Obj("CameraHolder");
+            holder.transform.position = new Vector3(0, -3.2f, -10);
+            var cameraObj = Build.Obj("MainCamera", holder);
+            cameraObj.tag = "MainCamera";
+            var camera = cameraObj.AddComponent<Camera>();
+            var follower = cameraObj.AddComponent<CameraFollower>().Set("cameraHolder", holder.transform);
+
+            var player = Player();
+            follower.Set("target", player.gameObject);
+
+            Build.Obj("InGameColorManager").AddComponent<InGameColorManager>()
+                .Set("initialPreset", ScriptableObject.CreateInstance<MediaPreset>())
+                .Set("backgroundMat", Build.Material("Background"))
+                .Set("platformsMaterial", Build.Material("Platforms"))
+                .Set("destructableMaterial", Build.Material("Destructable"))
+                .Set("fracturedDestructableMaterial", Build.Material("FracturedDestructable"))
+                .Set("fracturedPlatformMaterial", Build.Material("FracturedPlatform"));
+            Build.Obj("ResourceSpawnController").AddComponent<ResourceSpawnController>()
+                .Set("rhythmPooler", Pooler("RhythmPooler", 4, RhythmPrefab()))
+                .Set("rhythmFlyPooler", Pooler("RhythmFlyPooler", 4, FlyPrefab<RhythmFly>("RhythmFly")))
+                .Set("heartPooler", Pooler("HeartPooler", 3, FlyPrefab<HeartFly>("HeartFly")));
+            WorldSpawner();
+
+            var gameManager = Build.Obj("GameManager").AddComponent<GameManager>().Set("mainCamera", camera).Set("player", player);
+
+            var comboCanvas = Canvas("ComboCanvas");
+            comboCanvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080, 1920);
+            Combo(comboCanvas);
+            HeartView(comboCanvas);
+            var rhythm = Build.UI("RhythmCounterView", comboCanvas);
+            var rhythmRoot = Build.UI("RhythmRoot", rhythm);
+            var rhythmCount = Build.Text("RhythmCount", rhythmRoot, "0");
+            rhythmCount.tag = "RhythmCounter";
+            rhythm.AddComponent<RhythmCounterView>().Set("rootHolder", rhythmRoot).Set("counterText", rhythmCount);
+
+            DeadZone(holder.transform);
+
+            var inGame = Canvas("InGameCanvas");
+            gameManager.Set("inGameCanvas", inGame).Set("comboCanvas", comboCanvas);
+            Build.Image("InputPanel", inGame).gameObject.AddComponent<InputReader>();
+            Build.Button("PauseBtn", inGame).onClick.AddListener(gameManager.ToPauseWindow);
+            Build.Obj("CounterManager").AddComponent<CounterManager>()
+                .Set("bonusCounterItemPrefab", CounterItemPrefab())
+                .Set("bonusCountersHolder", Build.UI("BonusCounters", inGame).transform);
+            var notification = ScalerText("Notification", inGame);
+            Build.Obj("GameNotifications").AddComponent<GameNotifications>()
+                .Set("notificationField", notification)
+                .Set("defaultTextMaterial", Build.Material("Notification"))
+                .Set("slowdownNotification", Notification("Slow down"))
+                .Set("inverseNotification", Notification("Inverse"))
+                .Set("multiplyNotification", Notification("Multiply"))
+                .Set("destructableNotification", Notification("Destruction"))
+                .Set("perfectNotification", Notification("Perfect"));
+
+            var score = Build.UI("ScoreUI", inGame);
+            var scoreRoot = Build.UI("ScoreRoot", score);
+            score.AddComponent<ScoreUI>().Set("rootHolder", scoreRoot).Set("counterText", Build.Text("Score", scoreRoot, "0"));
+            LevelPanel(inGame);
+            Retry(inGame);
+            var over = Build.UI("GameOver", inGame);
+            var mask = Build.Image("GameOverMask", over);
+            mask.material = Build.Material("GameOverMask");
+            over.AddComponent<GameOver>()
+                .Set("gameOverText", Build.Text("GameOverText", over))
+                .Set("textMaskImage", mask)
+                .Set("mask", mask.gameObject.AddComponent<Mask>())
+                .Set("startColor", Color.white)
+                .Set("endColor", Color.clear)
+                .Set("textPrintDelay", 0.1f)
+                .Set("maskOffsetSpeed", 1f);
+            var faderObj = Build.UI("InGameFader", inGame);
+            faderObj.tag = "InGameFader";
+            var fader = faderObj.AddComponent<Fader>()
+                .Set("faderImg", faderObj.AddComponent<Image>())
+                .Set("fadeInColor", Color.black)
+                .Set("fadeOutColor", Color.clear)
+                .Set("isIngameFader", true);
+            EndGameScreen(inGame, fader);
+
+            var ui = Canvas("UICanvas");
+            ui.tag = "UICanvas";
+            PauseWindow(ui);
         }
+
+        static GameObject Canvas(string name)
+        {
+            var canvas = Build.UI(name, (GameObject)null);
+            canvas.AddComponent<Canvas>();
+            ((RectTransform)canvas.transform).sizeDelta = new Vector2(1080, 1920);
+            return canvas;
+        }
+
+        static T Tween<T>(GameObject go) where T : UITweener
+        {
+            var tween = go.AddComponent<T>();
+            tween.duration = 0.2f;
+            tween.enabled = false;
+            return tween;
+        }
+
+        /// <summary>A text that pops in with a TweenScale (TextScaler).</summary>
+        static TextMeshProUGUI ScalerText(string name, GameObject parent)
+        {
+            var text = Build.Text(name, parent);
+            Tween<TweenScale>(text.gameObject);
+            text.gameObject.AddComponent<TextScaler>();
+            return text;
+        }
+
+        static Pooler Pooler(string name, float size, GameObject prefab) =>
+            Build.Obj(name).AddComponent<Pooler>().Set("poolerName", name).Set("maxPoolSize", size).Set("objectToPool", new List<GameObject> { prefab });
+
+        /// <summary>The character: tagged Player with its collider; its animator (on a child, with PlayerAnimationHandler) hops, and kicks on a layer of its own.</summary>
+        static Player Player()
+        {
+            var go = Build.Obj("Player");
+            go.tag = "Player";
+            go.transform.position = new Vector3(-4, 0, 0);
+            var body = go.AddComponent<BoxCollider>();
+            body.center = new Vector3(0, 0.5f, 0);
+            body.size = new Vector3(0.8f, 1, 0.8f);
+            var model = Build.Obj("PlayerModel", go);
+            var animator = model.AddComponent<Animator>();
+            var controller = Build.Controller("Player", "Idle",
+                ("Idle", 1f, "Idle", null),
+                ("Jump", 1f, "Idle", null),
+                ("Hit", 0.3f, null, new[] { (0.1f, "PlatformHit") }),
+                ("Fail_Kick", 0.3f, null, new[] { (0.1f, "FailKick") }));
+            controller.layers.Add("Kick");
+            controller.states["Hit"].layer = controller.states["Fail_Kick"].layer = 1;
+            animator.runtimeAnimatorController = controller;
+            model.AddComponent<PlayerAnimationHandler>();
+            return go.AddComponent<Player>().Set("animator", animator).Set("platformLayers", (LayerMask)(1 << 9));
+        }
+
+        /// <summary>The spawner, three platforms under the player 7 apart, the platform poolers and the bonus schedule.</summary>
+        static void WorldSpawner()
+        {
+            var existing = new List<Platform>();
+            for (int i = 0; i < 3; i++)
+            {
+                var platform = Platform(Build.Obj("Platform"), PlatformTypeEnum.Normal);
+                platform.transform.position = new Vector3(0, -7 * i, 0);
+                existing.Add(platform);
+            }
+            var origin = Build.Obj("PlatformsOrigin");
+            origin.transform.position = new Vector3(0, -14, 0);
+            var spawner = Build.Obj("WorldSpawner");
+            spawner.AddComponent<WorldSpawner>()
+                .Set("existingPlatforms", existing)
+                .Set("platformsOrigin", origin.transform)
+                .Set("platformPooler", Pooler("PlatformPooler", 6, Platform(Engine.Prefab("Platform"), PlatformTypeEnum.Normal).gameObject))
+                .Set("inversePlatformPooler", Pooler("InversePlatformPooler", 6, Platform(Engine.Prefab("InversePlatform"), PlatformTypeEnum.Inverse).gameObject))
+                .Set("dodgingPlatformPooler", Pooler("DodgingPlatformPooler", 6, Platform(Engine.Prefab("DodgingPlatform"), PlatformTypeEnum.Dodging).gameObject))
+                .Set("specialZoneController", spawner.AddComponent<SpecialZoneController>().Set("bonusParticlesMat", Build.Material("BonusParticles")));
+        }
+
+        /// <summary>A platform: solid side parts 20 wide on layer 9 and the breakable middle, with its chest, destruction and highlight animators; part tops at the platform's y.</summary>
+        static Platform Platform(GameObject go, PlatformTypeEnum type)
+        {
+            var platform = go.AddComponent<Platform>().Set("platformType", type);
+            var middle = Part<DestructablePlatform>("Middle", platform, 1f, PlatformPartTypeEnum.Destructable);
+            var bonusObj = Build.Obj("Bonus", go);
+            var bonus = bonusObj.AddComponent<BonusObject>()
+                .Set("colliderObj", Build.Obj("ChestCollider", bonusObj))
+                .Set("bonusModel", Build.Obj("Chest", bonusObj))
+                .Set("destructableScript", new List<DestructablePlatform> { middle });
+            var destruction = Build.Obj("Destruction", middle.gameObject, false).AddComponent<Animator>();
+            destruction.runtimeAnimatorController = Build.Controller("PlatformDestruction", "Destroy", ("Destroy", 0.5f, null, null));
+            var highlight = Build.Obj("Highlight", middle.gameObject);
+            highlight.AddComponent<MeshRenderer>();
+            middle.Set("BonusObject", bonus)
+                .Set("destructionAnimator", destruction)
+                .Set("highlightAnimator", highlight.AddComponent<Animator>())
+                .Set("hitParticles", Build.Obj("HitParticles", middle.gameObject).AddComponent<ParticleSystem>())
+                .Set("highlightMaterial", Build.Material("Highlight"))
+                .Set("defaultMaterial", Build.Material("Destructable"));
+            return platform
+                .Set("leftPlatform", Part<IndestructablePlatform>("Left", platform, 20f, PlatformPartTypeEnum.Indestructable))
+                .Set("rightPlatform", Part<IndestructablePlatform>("Right", platform, 20f, PlatformPartTypeEnum.Indestructable))
+                .Set("middlePlatform", middle);
+        }
+
+        static T Part<T>(string name, Platform platform, float width, PlatformPartTypeEnum type) where T : PlatformPart
+        {
+            var go = Build.Obj(name, platform.gameObject);
+            go.layer = 9;
+            go.transform.localScale = new Vector3(width, 1, 1);
+            go.AddComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
+            var part = go.AddComponent<T>()
+                .Set("platformPartType", type)
+                .Set("myRenderer", go.AddComponent<MeshRenderer>())
+                .Set("destructionParticles", Build.Obj("Particles", go).AddComponent<ParticleSystem>());
+            part.Platform = platform;
+            return part;
+        }
+
+        static GameObject RhythmPrefab()
+        {
+            var prefab = Engine.Prefab("Rhythm");
+            var trigger = prefab.AddComponent<BoxCollider>();
+            trigger.isTrigger = true;
+            prefab.AddComponent<RhythmObject>()
+                .Set("tweenScale", Tween<TweenScale>(prefab))
+                .Set("resourceType", ResourceType.Rhythm)
+                .Set("gainCount", 1)
+                .Set("colliderObj", trigger);
+            return prefab;
+        }
+
+        /// <summary>A pickup that flies across the combo canvas (RhythmFly, HeartFly).</summary>
+        static GameObject FlyPrefab<T>(string name) where T : ResourceObject
+        {
+            var prefab = Engine.Prefab(name);
+            prefab.AddComponent<RectTransform>();
+            prefab.AddComponent<TrailRenderer>();
+            prefab.AddComponent<T>()
+                .Set("flyParticle", Build.Obj("Particles", prefab).AddComponent<ParticleSystem>())
+                .Set("flySpeed", 4000f)
+                .Set("scaleCurve", AnimationCurve.Linear(0, 1, 1, 1))
+                .Set("ResourceImage", prefab.AddComponent<Image>());
+            if (prefab.GetComponent<T>() is HeartFly heart) heart.Set("flyTrail", prefab.GetComponent<TrailRenderer>());
+            return prefab;
+        }
+
+        /// <summary>The combo meter: filler, timer with its dividers, the multiplier and combo texts; one level per ComboTime entry and one more.</summary>
+        static void Combo(GameObject canvas)
+        {
+            var combo = Build.UI("Combo", canvas);
+            var timer = Build.UI("ComboTimer", combo);
+            ((RectTransform)timer.transform).sizeDelta = new Vector2(600, 20);
+            var divider = Engine.Prefab("Divider");
+            divider.AddComponent<RectTransform>();
+            divider.AddComponent<Animator>().runtimeAnimatorController = Build.Controller("Divider", "Appear", ("Appear", 0.2f, null, null), ("Disappear", 0.2f, null, null));
+            var style = ScriptableObject.CreateInstance<ComboLevelStyle>();
+            style.fontAsset = ScriptableObject.CreateInstance<TMP_FontAsset>();
+            style.textColor = Color.white;
+            style.textMat = Build.Material("Combo");
+            combo.AddComponent<ComboManager>()
+                .Set("comboLevelList", Enumerable.Range(0, 4).Select(i => new ComboLevel { ComboType = (ComboTypeEnum)i, comboTextStyle = style, platformCountStyle = style, multiplierStyle = style }).ToList())
+                .Set("comboFiller", Build.Image("ComboFiller", combo))
+                .Set("comboMultiplierTextScaler", ScalerText("ComboMultiplier", combo).GetComponent<TextScaler>())
+                .Set("comboTextScaler", ScalerText("ComboText", combo).GetComponent<TextScaler>())
+                .Set("timerFillerScaleTween", Tween<TweenScale>(timer))
+                .Set("timerFillerAlphaTween", Tween<TweenAlphaUI>(timer))
+                .Set("dividerPrefab", divider);
+        }
+
+        /// <summary>The heart meter; its animator's HeartBroken clip ends with the StartOnHeartBroken event.</summary>
+        static void HeartView(GameObject canvas)
+        {
+            var heart = Build.UI("HeartView", canvas);
+            var animator = heart.AddComponent<Animator>();
+            animator.runtimeAnimatorController = Build.Controller("Heart", "Heart", ("Heart", 1f, "Heart", null), ("HeartBroken", 0.5f, null, new[] { (0.5f, "StartOnHeartBroken") }));
+            var root = Build.UI("HeartRoot", heart);
+            heart.AddComponent<HeartView>()
+                .Set("rootHolder", root)
+                .Set("heartImgFiller", Build.Image("HeartFill", root))
+                .Set("heartFrameImage", Build.Image("HeartFrame", root))
+                .Set("scaleTween", Tween<TweenScale>(root))
+                .Set("gameOverTargetScale", new Vector3(2, 2, 2))
+                .Set("anim", animator);
+        }
+
+        /// <summary>The worm: its body (this transform) comes down from above the player and follows the camera holder; the mouth plays on the OpenMouth layer.</summary>
+        static void DeadZone(Transform cameraHolder)
+        {
+            var start = new Vector3(0, 14, 0);
+            var worm = Build.Obj("DeadZone");
+            worm.transform.position = start;
+            worm.transform.localScale = new Vector3(12, 4, 1);
+            worm.AddComponent<MeshRenderer>();
+            worm.AddComponent<BoxCollider>().isTrigger = true;
+            var mouth = worm.AddComponent<Animator>();
+            var controller = Build.Controller("Worm", "OpenMouth", ("OpenMouth", 1f, null, null), ("Fatality", 1f, null, null), ("FakeFatality", 1f, "OpenMouth", null));
+            controller.layers.Add("OpenMouth");
+            foreach (var state in controller.states.Values) state.layer = 1;
+            mouth.runtimeAnimatorController = controller;
+            worm.AddComponent<DeadZone>()
+                .Set("myBody", worm.transform)
+                .Set("followTarget", cameraHolder)
+                .Set("deadZoneAnimator", mouth)
+                .Set("startPosition", start)
+                .Set("targetPosition", new Vector3(0, 2, 0))
+                .Set("normalColor", Color.white)
+                .Set("dangerColor", new Color(1, 0, 0, 1))
+                .Set("deadZoneMat", Build.Material("DeadZone"));
+        }
+
+        static GameObject CounterItemPrefab()
+        {
+            var prefab = Engine.Prefab("BonusCounter");
+            prefab.AddComponent<RectTransform>();
+            prefab.AddComponent<BonusCounterItem>().Set("bonusImage", Build.Image("BonusImage", prefab)).Set("bonusCounterText", Build.Text("BonusCounterText", prefab));
+            return prefab;
+        }
+
+        static NotificationItem Notification(string text) => new NotificationItem { notificationText = text, textMaterial = Build.Material(text) };
+
+        /// <summary>Level progress: "Level N" and "Level N+1" around one zone item per zone.</summary>
+        static void LevelPanel(GameObject canvas)
+        {
+            var panel = Build.UI("LevelPanel", canvas);
+            var root = Build.UI("LevelRoot", panel);
+            var zones = Build.UI("Zones", root);
+            var zoneItem = Engine.Prefab("ZoneItem");
+            zoneItem.AddComponent<RectTransform>();
+            zoneItem.AddComponent<ZoneItem>()
+                .Set("zoneTypeImage", Build.Image("ZoneType", zoneItem))
+                .Set("zoneTypeOutlineImage", Build.Image("ZoneOutline", zoneItem))
+                .Set("notCompletedImage", Build.Image("ZoneNotCompleted", zoneItem))
+                .Set("tweenScale", Tween<TweenScale>(zoneItem));
+            panel.AddComponent<LevelPanel>()
+                .Set("rootHolder", root)
+                .Set("zoneItemPrefab", zoneItem)
+                .Set("currentLevelItem", LevelItem("LevelCurrent", zones))
+                .Set("nextLevelItem", LevelItem("LevelNext", zones))
+                .Set("maxCompleteZoneImg", Build.Image("MaxZone", root))
+                .Set("maxCompleteZoneImgBack", Build.Image("MaxZoneBack", root))
+                .Set("levelZoneItems", zones.transform);
+        }
+
+        static LevelItem LevelItem(string name, GameObject parent)
+        {
+            var item = Build.UI(name + "Item", parent);
+            return item.AddComponent<LevelItem>().Set("levelText", Build.Text(name, item));
+        }
+
+        /// <summary>The continue offer: its countdown runs on unscaled time (the window stops the game's time); a tap on the background (SkipBtn) skips it.</summary>
+        static void Retry(GameObject canvas)
+        {
+            var retry = Build.UI("RetryWindow", canvas);
+            var root = Build.UI("RetryRoot", retry);
+            var skip = Build.Button("SkipBtn", root);
+            var main = Build.UI("RetryMain", root);
+            var buy = Build.UI("RetryBuy", root, false);
+            var window = retry.AddComponent<RetryWindow>()
+                .Set("rootHolder", root)
+                .Set("tapToText", Build.Text("RetryTapTo", root))
+                .Set("retryMainHolder", main)
+                .Set("reverseGraphicsTimer", Build.Image("RetryTimer", main).gameObject.AddComponent<ReverseGraphicsTimer>().Set("isUnscaled", true))
+                .Set("resourceImage", Build.Image("RetryResource", main))
+                .Set("retryCost", Build.Text("RetryCost", main))
+                .Set("watchVideoBtn", Build.Button("WatchVideoBtn", main))
+                .Set("payForContinueBtn", Build.Button("PayBtn", main))
+                .Set("retryBuyHolder", buy)
+                .Set("toRetryText", Build.Text("RetryToRetry", buy))
+                .Set("counterText", Build.Text("RetryCounter", buy));
+            skip.onClick.AddListener(window.OnFaderTap);
+        }
+
+        /// <summary>The result screen with its buttons and the double-the-rhythm button (shown with it).</summary>
+        static void EndGameScreen(GameObject canvas, Fader fader)
+        {
+            var end = Build.UI("EndGameScreen", canvas);
+            var root = Build.UI("EndRoot", end);
+            var levelHolder = Build.UI("EndLevelHolder", root);
+            var doubleObj = Build.UI("DoubleResource", root);
+            var doubleRoot = Build.UI("DoubleRoot", doubleObj);
+            doubleObj.AddComponent<DoubleResourceBtn>()
+                .Set("rootHolder", doubleRoot)
+                .Set("doubleResourceBtn", Build.Button("DoubleBtn", doubleRoot))
+                .Set("glowImage", Build.Image("DoubleGlow", doubleRoot));
+            end.AddComponent<EndGameScreen>()
+                .Set("rootHolder", root)
+                .Set("scoreCountText", Build.Text("EndScore", root))
+                .Set("progressText", Build.Text("EndProgress", root))
+                .Set("levelCountText", Build.Text("EndLevel", levelHolder))
+                .Set("completedLevelHolder", levelHolder)
+                .Set("resourceMultiplierText", Build.Text("EndMultiplier", root, "x2"))
+                .Set("doubleResourceActivatedText", Build.Text("EndDoubled", root, "Doubled").gameObject)
+                .Set("counterText", Build.Text("EndRhythm", root))
+                .Set("fader", fader)
+                .Set("multipliedResourceCountColor", new Color(1, 0.8f, 0, 1))
+                .Set("defaultResourceCountColor", Color.white)
+                .Set("defaultMultiplierColor", Color.white)
+                .Set("playBtn", Build.Button("PlayAgainBtn", root))
+                .Set("upgradesBtn", Build.Button("EndUpgradesBtn", root))
+                .Set("homeBtn", Build.Button("HomeBtn", root));
+        }
+
+        /// <summary>The pause window (settings toggles, the daily quest, the resume countdown) and its leave question; the buttons are wired as in the inspector.</summary>
+        static void PauseWindow(GameObject canvas)
+        {
+            var pause = Build.UI("PauseWindow", canvas);
+            var root = Build.UI("PauseRoot", pause);
+            var quest = Build.UI("PauseQuest", root).AddComponent<DailyQuestItem>();
+            quest.Set("questDescriptionText", Build.Text("QuestDescription", quest.gameObject))
+                .Set("questProgressText", Build.Text("QuestProgress", quest.gameObject))
+                .Set("questProgressFiller", Build.Image("QuestFiller", quest.gameObject));
+            var music = Build.Button("MusicBtn", root);
+            var sound = Build.Button("SoundBtn", root);
+            var countdown = Build.Text("ResumeCountdown", pause);
+            var window = pause.AddComponent<PauseWindow>()
+                .Set("windowType", WindowType.Pause)
+                .Set("rootHolder", root)
+                .Set("soundActiveText", Build.Text("SoundText", root))
+                .Set("musicActiveText", Build.Text("MusicText", root))
+                .Set("dailyQuestItem", quest)
+                .Set("timerTextFader", Build.Image("ResumeFader", pause))
+                .Set("timerText", countdown)
+                .Set("timerTextScaler", Tween<TweenScale>(countdown.gameObject))
+                .Set("sfxBtn", Toggle(sound))
+                .Set("musicBtn", Toggle(music));
+            Build.Button("ResumeBtn", root).onClick.AddListener(window.ResumeGame);
+            music.onClick.AddListener(window.ToggleMusic);
+            sound.onClick.AddListener(window.ToggleSound);
+            Build.Button("LeaveBtn", root).onClick.AddListener(window.ToQuestionWindow);
+            var questionObj = Build.UI("QuestionWindow", pause);
+            var questionRoot = Build.UI("QuestionRoot", questionObj);
+            var question = questionObj.AddComponent<QuestionWindow>().Set("subWindowType", SettingSubWindowType.Question).Set("rootHolder", questionRoot);
+            Build.Button("ToMenuBtn", questionRoot).onClick.AddListener(question.ToMainMenu);
+            Build.Button("StayBtn", questionRoot).onClick.AddListener(question.BackToPauseWindow);
+        }
+
+        static DoubleStateButton Toggle(Button button) => button.gameObject.AddComponent<DoubleStateButton>()
+            .Set("enabledSprite", Build.Sprite(button.name + "On"))
+            .Set("disabledSprite", Build.Sprite(button.name + "Off"))
+            .Set("myImg", button.GetComponent<Image>());
     }
 }

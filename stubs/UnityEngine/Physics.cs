@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: colliders and trigger messages only (no rigid bodies); box bounds from center, size and the transform.
+// Stand-in for the Unity engine: colliders, trigger messages and raycasts (no rigid bodies); box bounds from center, size and the transform.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -48,8 +48,51 @@ namespace UnityEngine
         }
     }
 
+    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+
+    public struct LayerMask
+    {
+        [SerializeField] private int m_Mask;
+        public int value { get => m_Mask; set => m_Mask = value; }
+        public static implicit operator int(LayerMask mask) => mask.m_Mask;
+        public static implicit operator LayerMask(int mask) => new LayerMask { m_Mask = mask };
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; internal set; }
+        public float distance { get; internal set; }
+        public Collider collider { get; internal set; }
+        public Transform transform => collider?.transform;
+    }
+
     public static class Physics
     {
+        /// <summary>The nearest enabled collider of a live object, on a layer of the mask, that the ray enters within maxDistance (not one it starts inside).</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
+        {
+            hitInfo = default;
+            direction = direction / direction.magnitude;
+            float[] o = { origin.x, origin.y, origin.z }, d = { direction.x, direction.y, direction.z };
+            foreach (var c in Engine.colliders)
+            {
+                if (!c.Active || (layerMask & (1 << c.gameObject.layer)) == 0 || c.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore) continue;
+                var (min, max) = c.Bounds;
+                float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
+                float enter = float.MinValue, exit = float.MaxValue;
+                for (int i = 0; i < 3; i++)
+                {
+                    if (d[i] == 0f) { if (o[i] < lo[i] || o[i] > hi[i]) exit = float.MinValue; continue; }
+                    float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
+                    enter = System.Math.Max(enter, System.Math.Min(t1, t2));
+                    exit = System.Math.Min(exit, System.Math.Max(t1, t2));
+                }
+                if (enter < 0f || enter > exit || enter > maxDistance || hitInfo.collider != null && enter >= hitInfo.distance) continue;
+                hitInfo = new RaycastHit { point = origin + direction * enter, distance = enter, collider = c };
+            }
+            return hitInfo.collider != null;
+        }
+
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         internal static void ResetPairs() => touching.Clear();

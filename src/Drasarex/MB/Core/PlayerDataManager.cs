@@ -238,9 +238,6 @@ namespace Drasarex.MB.Core
             Player.OnNewLevelReached -= UpdateMaxCompletedLevel;
 
             Player.OnDestroyPlatform -= UpdateDestroyedPlatformsCount;
-            // This handler is added by AddDailyQuestListeners, not here. It is removed as well so
-            // no quest listener survives teardown.
-            Player.OnDestroyPlatform -= IncreaseQuestProgress;
 
             PlayerAnimationHandler.OnChestHit -= BonusChestHit;
             PlayerAnimationHandler.OnChestOpen -= GetLevelReward;

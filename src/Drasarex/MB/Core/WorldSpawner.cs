@@ -245,7 +245,7 @@ namespace Drasarex.MB.Core
             for (int i = 0; i < existingPlatforms.Count; i++)
             {
                 ExistingPlatformStartCount++;
-                existingPlatforms[i].Init(currentPlatformWidth, basePlatformHeight, slowDownMultiplier, currentPlatformSpeed, SpecialZoneType.NotDefined, 1, true, false);
+                existingPlatforms[i].Init(currentPlatformWidth, basePlatformHeight, currentPlatformSpeed, slowDownMultiplier, SpecialZoneType.NotDefined, 1, true, false);
                 platformsQueue.Enqueue(existingPlatforms[i].gameObject);
             }
         }

@@ -25,6 +25,7 @@ namespace Drasarex.MB.UI
 
         [SerializeField]
         protected int gainCount;
+        public int GainCount => gainCount;
 
         [SerializeField]
         private AnimationCurve scaleCurve;

@@ -63,7 +63,10 @@ namespace Drasarex.MB.UI
             // ignored.
             if (updateCounterCoroutine == null)
             {
-                updateCounterCoroutine = StartCoroutine(StartUpdateCounter(force, OnUpdateEnd));
+                // A forced update ends inside StartCoroutine, without yielding, so it is not kept
+                // as a running count-up that would block the next ones.
+                Coroutine started = StartCoroutine(StartUpdateCounter(force, OnUpdateEnd));
+                if (!force) updateCounterCoroutine = started;
             }
         }
 
