@@ -32,6 +32,20 @@ namespace Game.Tests
             return output.Result + stderr.Result;
         }
 
+        /// <summary>A data folder whose profile is past the tutorial: one start, then IsTutorial false in the saved PlayerData.</summary>
+        public static string PastTutorial()
+        {
+            var data = NewData();
+            Run(data, "wait 10", "--offline");
+            var path = Path.Combine(data, "prefs.json");
+            var prefs = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path));
+            var player = Newtonsoft.Json.Linq.JObject.Parse((string)prefs["PlayerData"]);
+            player["IsTutorial"] = false;
+            prefs["PlayerData"] = player.ToString(Newtonsoft.Json.Formatting.None);
+            File.WriteAllText(path, prefs.ToString());
+            return data;
+        }
+
         /// <summary>The saved player data (PlayerPrefs "PlayerData") as JSON text.</summary>
         public static string SavedPlayer(string data)
         {

@@ -104,6 +104,8 @@ namespace Drasarex.MB.Core
         private void Start()
         {
             scoreCount = 0;
+            // Reported like any score change, so the saved last score starts from zero each run.
+            OnGainPoints(scoreCount);
 
             // Testing
             Reward bonus = DB.GameData.GetDailyBonus(1);

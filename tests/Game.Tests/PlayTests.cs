@@ -1,0 +1,110 @@
+// Tests: the game's run (a level, pause, death and continue, game over and the end screen, daily quest progress); each runs the start command with typed commands on a profile past the tutorial.
+using System.Linq;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PlayTests
+    {
+        /// <summary>From the menu into GameScene; the first tap after the loader's fade starts the run.</summary>
+        const string Start = "wait 10; click PlayBtn; wait 6; tap; wait 0.5; ";
+
+        static string Taps(int count) => string.Concat(Enumerable.Repeat("tap; wait 0.2; ", count));
+
+        static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
+
+        static int Count(string output, string line) => Regex.Matches(output, Regex.Escape(line)).Count;
+
+        /// <summary>What a `screen` command printed, by its order in the run.</summary>
+        static string Screen(string output, int index) => output.Split("> screen")[index + 1].Split("\n> ")[0];
+
+        static int Number(string screen, string text) => int.Parse(Regex.Match(screen, "text " + text + ": (\\d+)").Groups[1].Value);
+
+        [Fact]
+        public void TapsBreakPlatformsScoreWithTheComboChangeZonesAndTheLastZonePassesTheLevel()
+        {
+            var data = GameRun.PastTutorial();
+            var output = GameRun.Run(data, Start + Taps(40) + "screen; option ZoneIndex 5; option SetCurrentZoneIndex; " + Taps(60) + "screen", "--offline");
+            var first = output.Split("> option ZoneIndex")[0];
+            int breaks = Count(first, "[MasterAudio] play sound Break");
+            Assert.True(breaks >= 5, first);
+            Assert.True(Number(Screen(output, 0), "Score") > breaks, "each break after the first scores the combo level");
+            Assert.Contains("Zone: 3 | Type: Inverse", first);
+            Assert.Contains("[UnityAnalytics] level_complete 1", output);
+            Assert.Contains("text LevelCurrent: Level 2", Screen(output, 1));
+            Assert.Equal(2, (int)Player(data)["MaxCompletedLevel"]);
+        }
+
+        [Fact]
+        public void PauseStopsTimeResumeCountsDownAndPlayGoesOnLeaveReturnsToTheMenu()
+        {
+            var output = GameRun.Run(GameRun.PastTutorial(), Start + "click PauseBtn; wait 10; screen; click ResumeBtn; wait 1; screen; wait 1.5; " + Taps(20) +
+                "screen; pause; resume; screen; click LeaveBtn; click ToMenuBtn; wait 6; screen", "--offline");
+            Assert.Contains("window PauseWindow", Screen(output, 0));
+            // An idle player is caught in about five seconds; ten paused seconds go by without it.
+            Assert.DoesNotContain("DeadZoneHit", output.Split("> click ResumeBtn")[0]);
+            Assert.Contains("text ResumeCountdown: 2", Screen(output, 1));
+            Assert.DoesNotContain("window PauseWindow", Screen(output, 2));
+            Assert.True(Number(Screen(output, 2), "Score") > 0);
+            Assert.Contains("window PauseWindow", Screen(output, 3));
+            Assert.Contains("window StartWindow", Screen(output, 4));
+        }
+
+        [Fact]
+        public void TheDeadZoneEndsTheRunAndTheRetryWindowSellsOneContinue()
+        {
+            var data = GameRun.PastTutorial();
+            var output = GameRun.Run(data, "wait 10; option resourceType Rhythm; option resourceAddValue 10; option IncreaseResource; click PlayBtn; wait 6; tap; wait 8; screen; click PayBtn; wait 1; screen; " +
+                Taps(20) + "wait 25; screen", "--offline");
+            var offer = Screen(output, 0);
+            Assert.Contains("panel RetryWindow", offer);
+            Assert.Contains("text RetryCost: 10", offer);
+            Assert.DoesNotContain("panel RetryWindow", Screen(output, 1));
+            var afterContinue = output.Split("> click PayBtn")[1];
+            Assert.Contains("play sound Break", afterContinue);
+            Assert.Equal(2, Count(output, "play sound DeadZoneHit"));
+            // The second loss is final: no second offer, straight to the end screen.
+            Assert.DoesNotContain("panel RetryWindow", Screen(output, 2));
+            Assert.Contains("text EndProgress: Failed", Screen(output, 2));
+            Assert.Equal(Count(output, "play sound Collect"), (int)Player(data)["resources"]["Rhythm"]);
+
+            var unpaid = GameRun.Run(GameRun.PastTutorial(), "wait 10; click PlayBtn; wait 6; tap; wait 8; click PayBtn; wait 1; screen; click WatchVideoBtn; wait 1; screen", "--offline");
+            Assert.Contains("panel RetryWindow", Screen(unpaid, 0));
+            Assert.Contains("[ASCSDK] show video, result SUCCEED", unpaid);
+            Assert.DoesNotContain("panel RetryWindow", Screen(unpaid, 1));
+        }
+
+        [Fact]
+        public void WaitingOutTheOfferShowsTheEndScreenKeepsTheHighScoreAndItsButtonsLeadOn()
+        {
+            var data = GameRun.PastTutorial();
+            var output = GameRun.Run(data, Start + Taps(30) + "wait 30; screen; click DoubleBtn; wait 1; screen; click DoubleBtn; click PlayAgainBtn; wait 8; tap; wait 25; screen; click HomeBtn; wait 6; screen", "--offline");
+            var end = Screen(output, 0);
+            int score = Number(end, "EndScore"), rhythm = Number(end, "EndRhythm");
+            Assert.True(score > 0 && rhythm > 0, end);
+            Assert.Equal(score, Number(end, "Score"));
+            Assert.Contains("text EndProgress: Failed", end);
+            Assert.Contains("text EndLevel: 1", end);
+            Assert.Contains("text EndDoubled: Doubled", Screen(output, 1));
+            Assert.Equal(2 * rhythm, Number(Screen(output, 1), "EndRhythm"));
+            Assert.Equal(2, Count(output, "Zone: 1 | Type: StartZone"));
+            Assert.Contains("text EndScore: 0", Screen(output, 2));
+            Assert.Contains("window StartWindow", Screen(output, 3));
+            var player = Player(data);
+            Assert.Equal(score, (int)player["ScoreData"]["highScore"]);
+            Assert.Equal(2 * rhythm, (int)player["resources"]["Rhythm"]);
+        }
+
+        [Fact]
+        public void BreakingPlatformsCompletesTheDestroyPlatformQuest()
+        {
+            var data = GameRun.PastTutorial();
+            var output = GameRun.Run(data, Start + Taps(100) + "click PauseBtn; wait 0.5; screen", "--offline");
+            Assert.Contains("Quest complete", output);
+            Assert.Contains("text QuestProgress: 10/10", Screen(output, 0));
+            Assert.True((bool)Player(data)["dailyQuestData"]["IsCompleted"]);
+        }
+    }
+}
