@@ -219,6 +219,7 @@ namespace Host
             var prefab = Engine.Prefab("Rhythm");
             var trigger = prefab.AddComponent<BoxCollider>();
             trigger.isTrigger = true;
+            trigger.size = new Vector3(2, 2, 1);
             prefab.AddComponent<RhythmObject>()
                 .Set("tweenScale", Tween<TweenScale>(prefab))
                 .Set("resourceType", ResourceType.Rhythm)

@@ -11,6 +11,9 @@ namespace Game.Tests
         /// <summary>From the menu into GameScene; the first tap after the loader's fade starts the run.</summary>
         const string Start = "wait 10; click PlayBtn; wait 6; tap; wait 0.5; ";
 
+        /// <summary>The debug panel picks zone 2 (a normal one) to follow the start zone, whatever the random draw.</summary>
+        const string NormalNextZone = "option NextZoneIndex 2; option SetNextZoneIndex; ";
+
         static string Taps(int count) => string.Concat(Enumerable.Repeat("tap; wait 0.2; ", count));
 
         static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
@@ -26,12 +29,12 @@ namespace Game.Tests
         public void TapsBreakPlatformsScoreWithTheComboChangeZonesAndTheLastZonePassesTheLevel()
         {
             var data = GameRun.PastTutorial();
-            var output = GameRun.Run(data, Start + Taps(40) + "screen; option ZoneIndex 5; option SetCurrentZoneIndex; " + Taps(60) + "screen", "--offline");
+            var output = GameRun.Run(data, Start + NormalNextZone + Taps(50) + "screen; option ZoneIndex 5; option SetCurrentZoneIndex; " + Taps(70) + "screen", "--offline");
             var first = output.Split("> option ZoneIndex")[0];
             int breaks = Count(first, "[MasterAudio] play sound Break");
             Assert.True(breaks >= 5, first);
             Assert.True(Number(Screen(output, 0), "Score") > breaks, "each break after the first scores the combo level");
-            Assert.Contains("Zone: 3 | Type: Inverse", first);
+            Assert.Contains("Zone: 2 | Type: Normal", first);
             Assert.Contains("[UnityAnalytics] level_complete 1", output);
             Assert.Contains("text LevelCurrent: Level 2", Screen(output, 1));
             Assert.Equal(2, (int)Player(data)["MaxCompletedLevel"]);
@@ -80,7 +83,7 @@ namespace Game.Tests
         public void WaitingOutTheOfferShowsTheEndScreenKeepsTheHighScoreAndItsButtonsLeadOn()
         {
             var data = GameRun.PastTutorial();
-            var output = GameRun.Run(data, Start + Taps(30) + "wait 30; screen; click DoubleBtn; wait 1; screen; click DoubleBtn; click PlayAgainBtn; wait 8; tap; wait 25; screen; click HomeBtn; wait 6; screen", "--offline");
+            var output = GameRun.Run(data, Start + NormalNextZone + Taps(60) + "wait 40; screen; click DoubleBtn; wait 1; screen; click DoubleBtn; click PlayAgainBtn; wait 8; tap; wait 25; screen; click HomeBtn; wait 6; screen", "--offline");
             var end = Screen(output, 0);
             int score = Number(end, "EndScore"), rhythm = Number(end, "EndRhythm");
             Assert.True(score > 0 && rhythm > 0, end);
@@ -101,7 +104,7 @@ namespace Game.Tests
         public void BreakingPlatformsCompletesTheDestroyPlatformQuest()
         {
             var data = GameRun.PastTutorial();
-            var output = GameRun.Run(data, Start + Taps(100) + "click PauseBtn; wait 0.5; screen", "--offline");
+            var output = GameRun.Run(data, Start + NormalNextZone + Taps(120) + "click PauseBtn; wait 0.5; screen", "--offline");
             Assert.Contains("Quest complete", output);
             Assert.Contains("text QuestProgress: 10/10", Screen(output, 0));
             Assert.True((bool)Player(data)["dailyQuestData"]["IsCompleted"]);

@@ -148,7 +148,9 @@ namespace Drasarex.MB.Core
             if (GameManager.Instance == null) return;
 
             Vector3 position = transform.position;
-            position.x = Mathf.Clamp(position.x + (IsJumpingRight ? 1 : -1) * velocity * Time.deltaTime, LeftBoundary, RightBoundary);
+            // It falls straight down through a broken platform.
+            if (currentPlatform == null || !currentPlatform.IsPassed)
+                position.x = Mathf.Clamp(position.x + (IsJumpingRight ? 1 : -1) * velocity * Time.deltaTime, LeftBoundary, RightBoundary);
             verticalSpeed = Math.Max(verticalSpeed - Gravity * Time.deltaTime, -CurrentLevelData.FallSpeedClamp);
             float fallDistance = -verticalSpeed * Time.deltaTime;
 
