@@ -49,6 +49,7 @@ namespace Drasarex.MB.Core
         {
             if (checkLogIn)
             {
+                AuthenticationWindow.OnSignInClick += SignInUser;
                 AuthenticationWindow.OnSignUpClick += CreateNewUser;
                 AuthenticationWindow.OnStayAnonymousClick += StayAnonymous;
                 AuthenticationWindow.OnLinkAnonymClick += LinkEmail;
@@ -62,6 +63,7 @@ namespace Drasarex.MB.Core
 
         private void OnDisable()
         {
+            AuthenticationWindow.OnSignInClick -= SignInUser;
             AuthenticationWindow.OnSignUpClick -= CreateNewUser;
             AuthenticationWindow.OnStayAnonymousClick -= StayAnonymous;
             AuthenticationWindow.OnLinkAnonymClick -= LinkEmail;
@@ -97,7 +99,7 @@ namespace Drasarex.MB.Core
 
             if (isSuccess)
             {
-                SignInUser();
+                SignInUser(userData);
             }
             else OnOperationFailed.Invoke();
         }
@@ -130,7 +132,7 @@ namespace Drasarex.MB.Core
             }
             if (connectionReached)
             {
-                SignInUser();
+                SignInUser(UserData);
             }
             else
             {
@@ -138,9 +140,8 @@ namespace Drasarex.MB.Core
             }
         }
 
-        private async void SignInUser()
+        private async void SignInUser(AuthenticationUserData userData)
         {
-            AuthenticationUserData userData = UserData;
             bool isSuccess = false;
 
             await auth.SignInWithEmailAndPasswordAsync(userData.email, userData.password).ContinueWith(task => {
@@ -291,6 +292,7 @@ namespace Drasarex.MB.Core
                     OnOperationFailed.Invoke();
                     return;
                 }
+                OnCurrentUserChanged.Invoke(UserData);
             }
         }
 

@@ -42,10 +42,28 @@ namespace Drasarex.MB.UI
 
 		protected override void OnEnable()
 		{
+			signInBtn.onClick.AddListener(SignInClick);
+			signUpBtn.onClick.AddListener(SignUpClick);
+			anonymBtn.onClick.AddListener(AnonymousClick);
+			linkAnonymBtn.onClick.AddListener(LinkAnonymousClick);
+			unlinkAnonymBtn.onClick.AddListener(UnlinkAnonymousClick);
+			SceneManager.sceneLoaded += LogInWindow;
+			AuthenticationManager.OnUserEnters += DeactivateLoadingFader;
+			AuthenticationManager.OnCurrentUserChanged += OnCurrentUserChanged;
+			AuthenticationManager.OnOperationFailed += OnOperationFailed;
 		}
 
 		protected override void OnDisable()
 		{
+			signInBtn.onClick.RemoveListener(SignInClick);
+			signUpBtn.onClick.RemoveListener(SignUpClick);
+			anonymBtn.onClick.RemoveListener(AnonymousClick);
+			linkAnonymBtn.onClick.RemoveListener(LinkAnonymousClick);
+			unlinkAnonymBtn.onClick.RemoveListener(UnlinkAnonymousClick);
+			SceneManager.sceneLoaded -= LogInWindow;
+			AuthenticationManager.OnUserEnters -= DeactivateLoadingFader;
+			AuthenticationManager.OnCurrentUserChanged -= OnCurrentUserChanged;
+			AuthenticationManager.OnOperationFailed -= OnOperationFailed;
 		}
 
 		/// <summary>
@@ -147,6 +165,19 @@ namespace Drasarex.MB.UI
 		{
 			ToggleLoadingFader(false);
 			Deactivate();
+		}
+
+		/// <summary>
+		/// A failed operation or an unlinked account keeps the window open for another try.
+		/// </summary>
+		private void OnOperationFailed()
+		{
+			ToggleLoadingFader(false);
+		}
+
+		private void OnCurrentUserChanged(AuthenticationUserData userData)
+		{
+			ToggleLoadingFader(false);
 		}
 
 		private void ToggleLoadingFader(bool activate)
