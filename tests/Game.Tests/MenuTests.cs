@@ -12,6 +12,17 @@ namespace Game.Tests
     {
         static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
 
+        /// <summary>Changes the saved player data as a later session would find it.</summary>
+        static void EditPlayer(string data, Action<JObject> edit)
+        {
+            var path = Path.Combine(data, "prefs.json");
+            var prefs = JObject.Parse(File.ReadAllText(path));
+            var player = Player(data);
+            edit(player);
+            prefs["PlayerData"] = player.ToString(Newtonsoft.Json.Formatting.None);
+            File.WriteAllText(path, prefs.ToString());
+        }
+
         /// <summary>What each `screen` printed, in order.</summary>
         static string[] Screens(string output) =>
             output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
@@ -58,6 +69,31 @@ namespace Game.Tests
             Assert.Equal(10, (int)player["resources"]["Crystal"]);
             Assert.Equal(20, (int)player["resources"]["Rhythm"]);
             Assert.Equal(2, (int)player["dailyBonusData"]["TakenBonusDay"]);
+        }
+
+        [Fact]
+        public void DayFiveGivesTheSkinThenTheTrackOnceAndTheCycleStartsAgain()
+        {
+            var data = GameRun.NewData();
+            GameRun.Run(data, "wait 10; pause", "--offline");
+            Action<JObject> dayFive = p => { p["dailyBonusData"]["CurrentDay"] = 5; p["dailyBonusData"]["TakenBonusDay"] = 4; };
+            EditPlayer(data, dayFive);
+            var take = "wait 10; click DailyBtn; wait 1; screen; click Day5Btn; wait 125; screen";
+            var s = Screens(GameRun.Run(data, take, "--offline"));
+            Assert.Contains("text Day5Reward: Golden", s[0]);
+            Assert.Contains("text Day1Text: Today", s[1]);
+            var player = Player(data);
+            Assert.Contains(3, player["BoughtSkinsID"].Select(t => (int)t));
+            Assert.True((bool)player["IsSkinDailyBonusTaken"]);
+            Assert.Equal(1, (int)player["dailyBonusData"]["CurrentDay"]);
+            // Once the skin is taken, day five may give the track; taken once, it gives the crystals only.
+            EditPlayer(data, p => { dayFive(p); p["dailyBonusData"]["DailyRewards"]["5"] = new JObject { ["RewardType"] = "Track", ["Value"] = 103 }; });
+            s = Screens(GameRun.Run(data, take, "--offline"));
+            Assert.Contains("text Day5Reward: Gold Rush", s[0]);
+            Assert.Contains("text Day5Reward: 50", s[1]);
+            player = Player(data);
+            Assert.Contains(103, player["BoughtTracksID"].Select(t => (int)t));
+            Assert.True((bool)player["IsTrackDailyBonusTaken"]);
         }
 
         [Fact]
@@ -137,12 +173,7 @@ namespace Game.Tests
             var data = GameRun.NewData();
             GameRun.Run(data, "wait 10; pause", "--offline");
             // A profile past the tutorial: the saved data says so, as after a finished tutorial.
-            var prefsPath = Path.Combine(data, "prefs.json");
-            var prefs = JObject.Parse(File.ReadAllText(prefsPath));
-            var player = Player(data);
-            player["IsTutorial"] = false;
-            prefs["PlayerData"] = player.ToString(Newtonsoft.Json.Formatting.None);
-            File.WriteAllText(prefsPath, prefs.ToString());
+            EditPlayer(data, p => p["IsTutorial"] = false);
 
             var output = GameRun.Run(data, "wait 10; click SettingsBtn; wait 1; click MusicBtn; click SoundBtn; screen; click LanguageBtn; wait 1; click LangFR; wait 1; click LanguageCloseBtn; screen; "
                 + "click TutorialBtn; wait 8; screen", "--offline");
@@ -153,7 +184,7 @@ namespace Game.Tests
             Assert.Contains("text SoundText: Son désactivé", s[1]);
             Assert.Contains("window StartWindow", s[2]);
             Assert.Contains("Player data deserialized successfuly", output);
-            player = Player(data);
+            var player = Player(data);
             Assert.False((bool)player["SettingsPreset"]["isMusicEnabled"]);
             Assert.False((bool)player["SettingsPreset"]["isSoundEnabled"]);
             Assert.Equal("_FR", (string)player["GameLanguage"]);

@@ -616,7 +616,7 @@ namespace Drasarex.MB.Core
                     TrackData trackData = AssetBundlesManager.Instance.TracksAsset.trackData.FirstOrDefault(t => t.id == reward.Value);
                     if (trackData != null)
                     {
-                        AddTrack(trackData);
+                        AddTrack(trackData, true);
                     }
 
                     break;
