@@ -1,4 +1,4 @@
-// Host: the GameScene builder: camera, the Player, the world (platforms, spawner, pickups, dead zone), the game's managers, the HUD and the end-of-run screens, the pause window.
+// Host: the GameScene builder: camera, the Player, the world (platforms, spawner, pickups, dead zone), the game's managers, the HUD and the end-of-run screens, the pause and upgrade windows.
 using System.Collections.Generic;
 using System.Linq;
 using Drasarex.MB.Core;
@@ -99,6 +99,7 @@ namespace Host
             var ui = Canvas("UICanvas");
             ui.tag = "UICanvas";
             PauseWindow(ui);
+            MenuScene.UpgradeWindow(ui);
         }
 
         static GameObject Canvas(string name)

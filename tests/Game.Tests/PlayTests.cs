@@ -83,7 +83,7 @@ namespace Game.Tests
         public void WaitingOutTheOfferShowsTheEndScreenKeepsTheHighScoreAndItsButtonsLeadOn()
         {
             var data = GameRun.PastTutorial();
-            var output = GameRun.Run(data, Start + NormalNextZone + Taps(60) + "wait 40; screen; click DoubleBtn; wait 1; screen; click DoubleBtn; click PlayAgainBtn; wait 8; tap; wait 25; screen; click HomeBtn; wait 6; screen", "--offline");
+            var output = GameRun.Run(data, Start + NormalNextZone + Taps(60) + "wait 40; screen; click DoubleBtn; wait 1; screen; click DoubleBtn; click PlayAgainBtn; wait 8; tap; wait 25; screen; click EndUpgradesBtn; wait 1; screen; click HomeBtn; wait 6; screen", "--offline");
             var end = Screen(output, 0);
             int score = Number(end, "EndScore"), rhythm = Number(end, "EndRhythm");
             Assert.True(score > 0 && rhythm > 0, end);
@@ -94,20 +94,31 @@ namespace Game.Tests
             Assert.Equal(2 * rhythm, Number(Screen(output, 1), "EndRhythm"));
             Assert.Equal(2, Count(output, "Zone: 1 | Type: StartZone"));
             Assert.Contains("text EndScore: 0", Screen(output, 2));
-            Assert.Contains("window StartWindow", Screen(output, 3));
+            Assert.Contains("window BonusUpgradeWindow", Screen(output, 3));
+            Assert.Contains("window StartWindow", Screen(output, 4));
             var player = Player(data);
             Assert.Equal(score, (int)player["ScoreData"]["highScore"]);
             Assert.Equal(2 * rhythm, (int)player["resources"]["Rhythm"]);
         }
 
         [Fact]
-        public void BreakingPlatformsCompletesTheDestroyPlatformQuest()
+        public void BreakingPlatformsCompletesTheQuestItsRewardIsTakenOnceAndTheNextQuestFollowsTheCooldown()
         {
             var data = GameRun.PastTutorial();
-            var output = GameRun.Run(data, Start + NormalNextZone + Taps(120) + "click PauseBtn; wait 0.5; screen", "--offline");
+            var output = GameRun.Run(data, Start + NormalNextZone + Taps(120) + "click PauseBtn; wait 0.5; screen; click LeaveBtn; click ToMenuBtn; wait 6; " +
+                "click DailyBtn; wait 1; screen; click QuestRewardBtn; wait 1; screen; wait 125; screen", "--offline");
             Assert.Contains("Quest complete", output);
             Assert.Contains("text QuestProgress: 10/10", Screen(output, 0));
-            Assert.True((bool)Player(data)["dailyQuestData"]["IsCompleted"]);
+            var daily = Screen(output, 1);
+            Assert.DoesNotContain("QuestRewardBtn (disabled)", daily);
+            int rhythm = Number(daily, "RhythmCount");
+            var taken = Screen(output, 2);
+            Assert.Equal(rhythm + 20, Number(taken, "RhythmCount"));
+            Assert.Contains("button QuestRewardBtn (disabled)", taken);
+            Assert.Contains("text QuestProgress: 0/2", Screen(output, 3));
+            var player = Player(data);
+            Assert.Equal(rhythm + 20, (int)player["resources"]["Rhythm"]);
+            Assert.Equal(1, (int)player["CurrentQuestIndex"]);
         }
     }
 }
