@@ -234,13 +234,12 @@ namespace Host
         {
             var prefab = Engine.Prefab(name);
             prefab.AddComponent<RectTransform>();
-            prefab.AddComponent<TrailRenderer>();
-            prefab.AddComponent<T>()
+            var fly = prefab.AddComponent<T>()
                 .Set("flyParticle", Build.Obj("Particles", prefab).AddComponent<ParticleSystem>())
                 .Set("flySpeed", 4000f)
                 .Set("scaleCurve", AnimationCurve.Linear(0, 1, 1, 1))
                 .Set("ResourceImage", prefab.AddComponent<Image>());
-            if (prefab.GetComponent<T>() is HeartFly heart) heart.Set("flyTrail", prefab.GetComponent<TrailRenderer>());
+            if (fly is HeartFly heart) heart.Set("flyTrail", prefab.AddComponent<TrailRenderer>());
             return prefab;
         }
 

@@ -73,7 +73,9 @@ namespace Game.Tests
             Assert.Contains("text EndProgress: Failed", Screen(output, 2));
             Assert.Equal(Count(output, "play sound Collect"), (int)Player(data)["resources"]["Rhythm"]);
 
-            var unpaid = GameRun.Run(GameRun.PastTutorial(), "wait 10; click PlayBtn; wait 6; tap; wait 8; click PayBtn; wait 1; screen; click WatchVideoBtn; wait 1; screen", "--offline");
+            // Health run out (the debug panel's health) ends the run too; without the cost the payment is refused.
+            var unpaid = GameRun.Run(GameRun.PastTutorial(), Start + "option Health 0; option SetHealth; wait 2; click PayBtn; wait 1; screen; click WatchVideoBtn; wait 1; screen", "--offline");
+            Assert.DoesNotContain("DeadZoneHit", unpaid);
             Assert.Contains("panel RetryWindow", Screen(unpaid, 0));
             Assert.Contains("[ASCSDK] show video, result SUCCEED", unpaid);
             Assert.DoesNotContain("panel RetryWindow", Screen(unpaid, 1));
