@@ -189,6 +189,13 @@ namespace Game.Tests
             Assert.False((bool)player["SettingsPreset"]["isSoundEnabled"]);
             Assert.Equal("_FR", (string)player["GameLanguage"]);
             Assert.True((bool)player["IsTutorial"]);
+
+            // With music and sound off, a run breaks platforms without a sound or a music clip.
+            EditPlayer(data, p => p["IsTutorial"] = false);
+            var run = GameRun.Run(data, "wait 10; click PlayBtn; wait 6; tap; wait 0.5; " + string.Concat(Enumerable.Repeat("tap; wait 0.2; ", 20)) + "screen", "--offline");
+            Assert.Matches("text Score: [1-9]", Screens(run)[0]);
+            Assert.DoesNotContain("[MasterAudio] play sound", run);
+            Assert.DoesNotContain("[MasterAudio] play playlist clip", run);
         }
 
         [Fact]
