@@ -24,6 +24,7 @@ namespace Host
             var camera = cameraObj.AddComponent<Camera>();
             var follower = cameraObj.AddComponent<CameraFollower>().Set("cameraHolder", holder.transform);
 
+            Tutorial();
             var player = Player();
             follower.Set("target", player.gameObject);
 
@@ -75,6 +76,7 @@ namespace Host
             var scoreRoot = Build.UI("ScoreRoot", score);
             score.AddComponent<ScoreUI>().Set("rootHolder", scoreRoot).Set("counterText", Build.Text("Score", scoreRoot, "0"));
             LevelPanel(inGame);
+            Hints(inGame);
             Retry(inGame);
             var over = Build.UI("GameOver", inGame);
             var mask = Build.Image("GameOverMask", over);
@@ -431,6 +433,30 @@ namespace Host
             var question = questionObj.AddComponent<QuestionWindow>().Set("subWindowType", SettingSubWindowType.Question).Set("rootHolder", questionRoot);
             Build.Button("ToMenuBtn", questionRoot).onClick.AddListener(question.ToMainMenu);
             Build.Button("StayBtn", questionRoot).onClick.AddListener(question.BackToPauseWindow);
+        }
+
+        /// <summary>The TutorialManager (tagged), made before the Player: its tap ends a step before the Player's strike reads the tap.</summary>
+        static void Tutorial()
+        {
+            var go = Build.Obj("TutorialManager");
+            go.tag = Constant.TUTORIAL_MANAGER_TAG;
+            go.AddComponent<TutorialManager>();
+        }
+
+        /// <summary>The hint text (fades in and out) and the hand, whose Hide clip ends in the Disable state.</summary>
+        static void Hints(GameObject canvas)
+        {
+            var hint = Build.UI("HintUI", canvas);
+            var root = Build.UI("HintRoot", hint, false);
+            var text = Build.Text("HintText", root);
+            hint.AddComponent<HintUI>().Set("rootHolder", root).Set("hintText", text).Set("alphaTween", Tween<TweenAlphaUI>(root));
+            var hand = Build.UI("Hand", canvas);
+            var animator = hand.AddComponent<Animator>();
+            var controller = Build.Controller("Hand", "Disable", ("Disable", 0.1f, "Disable", null), ("Show", 1f, "Show", null), ("Hide", 0.3f, "Disable", null));
+            controller.triggers["Show"] = "Show";
+            controller.triggers["Hide"] = "Hide";
+            animator.runtimeAnimatorController = controller;
+            hand.AddComponent<HandController>().Set("animator", animator).Set("rootHolder", Build.Image("HandImage", hand).gameObject);
         }
 
         static DoubleStateButton Toggle(Button button) => button.gameObject.AddComponent<DoubleStateButton>()

@@ -110,6 +110,7 @@ namespace Drasarex.MB.Core
             UI.SafeZoneSlider.OnPlayerMissedSafeZone += ChangeHealth;
             SROptions.OnHealthChange += SetHealth;
             SROptions.OnCurrentZoneChange += SetCurrentZone;
+            AddTutorialListeners();
         }
 
         private void OnDisable()
@@ -125,6 +126,7 @@ namespace Drasarex.MB.Core
             UI.SafeZoneSlider.OnPlayerMissedSafeZone -= ChangeHealth;
             SROptions.OnHealthChange -= SetHealth;
             SROptions.OnCurrentZoneChange -= SetCurrentZone;
+            RemoveTutorialListeners();
         }
 
         /// <summary>
@@ -290,6 +292,37 @@ namespace Drasarex.MB.Core
             SessionData.currentHealth = SessionData.maxHealth;
             SessionData.isRetried = true;
             OnSessionDataChanged(SessionData);
+        }
+        #endregion
+
+        #region Tutorial
+        /// <summary>
+        /// In the tutorial the first platform and the first push platform broken are announced
+        /// once each (ScoreUI, TutorialManager).
+        /// </summary>
+        private void AddTutorialListeners()
+        {
+            if (!PlayerDataManager.Instance.IsTutorial) return;
+            OnDestroyPlatform += FirstPlatformDestroyed;
+            DestructablePlatform.OnPushPlatformFullDestroy += FirstPushPlatformDestroyed;
+        }
+
+        private void RemoveTutorialListeners()
+        {
+            OnDestroyPlatform -= FirstPlatformDestroyed;
+            DestructablePlatform.OnPushPlatformFullDestroy -= FirstPushPlatformDestroyed;
+        }
+
+        private void FirstPlatformDestroyed()
+        {
+            OnDestroyPlatform -= FirstPlatformDestroyed;
+            OnFirstPlatformDestroyed();
+        }
+
+        private void FirstPushPlatformDestroyed()
+        {
+            DestructablePlatform.OnPushPlatformFullDestroy -= FirstPushPlatformDestroyed;
+            OnFirstPushPlatformDestroyed();
         }
         #endregion
     }

@@ -1,29 +1,209 @@
 using System;
+using System.Collections;
+using Drasarex.MB.UI;
 using UnityEngine;
 
 namespace Drasarex.MB.Core
 {
     /// <summary>
-    /// Drives the tutorial steps and the hints shown during them.
+    /// Drives the tutorial steps and the hints shown during them. At each first (platform, push
+    /// platform, bonus chest, rhythm) the game stops and the hints ask for a tap or a long tap;
+    /// the step goes on when the player does it. The dead zone is held by the events raised here.
     /// </summary>
     public class TutorialManager : MonoBehaviour
     {
         public static TutorialManager Instance { get; private set; }
 
-        public static event Action OnFirstPlatformDestroy;
-        public static event Action OnFirstPushPlatformDestroy;
-        public static event Action OnFirstBonusTaken;
-        public static event Action OnAboveFirstRhythm;
-        public static event Action OnFirstRhythmTaken;
-        public static event Action OnFirstBoss;
-        public static event Action OnTutorialEnd;
-        public static event Action<HintTextEnum> OnRequestTextHint;
-        public static event Action OnHideTextHint;
-        public static event Action OnRequestHandHint;
-        public static event Action OnHideHandHint;
-        public static event Action OnTutorialMaskTap;
+        /// <summary>
+        /// Static events start with empty handlers so raising them never needs a null check.
+        /// </summary>
+        public static event Action OnFirstPlatformDestroy = () => { };
+        public static event Action OnFirstPushPlatformDestroy = () => { };
+        public static event Action OnFirstBonusTaken = () => { };
+        public static event Action OnAboveFirstRhythm = () => { };
+        public static event Action OnFirstRhythmTaken = () => { };
+        public static event Action OnFirstBoss = () => { };
+        public static event Action OnTutorialEnd = () => { };
+        public static event Action<HintTextEnum> OnRequestTextHint = _ => { };
+        public static event Action OnHideTextHint = () => { };
+        public static event Action OnRequestHandHint = () => { };
+        public static event Action OnHideHandHint = () => { };
+        public static event Action OnTutorialMaskTap = () => { };
 
-        [SerializeField] private float tutorialSkipDelay;
+        /// <summary>
+        /// Seconds on the first push platform before its step is looked for (GameManager).
+        /// </summary>
+        [SerializeField] private float tutorialSkipDelay = 0.5f;
+        /// <summary>
+        /// How close in x the character must come to the first rhythm for its step.
+        /// </summary>
+        [SerializeField] private float rhythmReach = 0.5f;
+
+        /// <summary>
+        /// What the step waiting for the player does once the player taps; null while none waits.
+        /// </summary>
+        private Action onStepDone;
+        private Platform firstRhythmPlatform;
+        private bool isOnFirstRhythmPlatform;
+
         public float TutorialSkipDelay => tutorialSkipDelay;
+
+        private void Awake()
+        {
+            Instance = this;
+        }
+
+        /// <summary>
+        /// Made before the Player, so a tap ends a step (and restarts time) before the Player's
+        /// strike reads it.
+        /// </summary>
+        private void OnEnable()
+        {
+            if (!PlayerDataManager.Instance.IsTutorial) return;
+
+            InputReader.OnTapDown += OnTap;
+            GameManager.OnFirstPlatformToDestroy += FirstPlatformStep;
+            GameManager.OnAbovePushPlatform += PushPlatformStep;
+            PushTimeFiller.OnFirstSafeZoneReach += SafeZoneStep;
+            Player.OnFirstPushPlatformDestroyed += FirstPushPlatformDestroyed;
+            GameManager.OnAboveFirstBonusChest += BonusChestStep;
+            ResourceSpawnController.OnFirstRhythmInPlatform += FirstRhythmInPlatform;
+            BossLevelManager.OnBossLevelStarted += FirstBossStep;
+            EndGameScreen.OnTutorialEndScreenActivated += TutorialEndScreenActivated;
+        }
+
+        private void OnDisable()
+        {
+            InputReader.OnTapDown -= OnTap;
+            GameManager.OnFirstPlatformToDestroy -= FirstPlatformStep;
+            GameManager.OnAbovePushPlatform -= PushPlatformStep;
+            PushTimeFiller.OnFirstSafeZoneReach -= SafeZoneStep;
+            Player.OnFirstPushPlatformDestroyed -= FirstPushPlatformDestroyed;
+            GameManager.OnAboveFirstBonusChest -= BonusChestStep;
+            ResourceSpawnController.OnFirstRhythmInPlatform -= FirstRhythmInPlatform;
+            BossLevelManager.OnBossLevelStarted -= FirstBossStep;
+            EndGameScreen.OnTutorialEndScreenActivated -= TutorialEndScreenActivated;
+            // Added only while their step runs.
+            Player.OnBonusTaken -= FirstBonusTaken;
+            Player.OnJump -= CheckFirstRhythmPlatform;
+            RhythmObject.OnRhythmCollided -= FirstRhythmTaken;
+        }
+
+        #region Steps
+        /// <summary>
+        /// Stops the game's time and shows the hints until the player taps.
+        /// </summary>
+        private void WaitForPlayer(HintTextEnum hint, Action onDone)
+        {
+            Debug.Log("Tutorial: " + hint);
+            GameManager.Instance.SetGameTimeScale(0f);
+            onStepDone = onDone;
+            OnRequestTextHint(hint);
+            OnRequestHandHint();
+        }
+
+        private void OnTap()
+        {
+            if (onStepDone == null) return;
+
+            Action done = onStepDone;
+            onStepDone = null;
+            OnHideTextHint();
+            OnHideHandHint();
+            GameManager.Instance.SetGameTimeScale(1f);
+            done();
+        }
+
+        /// <summary>
+        /// The run starts with the tap on the first platform, which also breaks it.
+        /// </summary>
+        private void FirstPlatformStep()
+        {
+            WaitForPlayer(HintTextEnum.Tap, () => OnFirstPlatformDestroy());
+        }
+
+        private void PushPlatformStep()
+        {
+            WaitForPlayer(HintTextEnum.LongTap, () => { });
+        }
+
+        /// <summary>
+        /// The push meter holds in its safe zone until the tap.
+        /// </summary>
+        private void SafeZoneStep()
+        {
+            WaitForPlayer(HintTextEnum.Tap, () => OnTutorialMaskTap());
+        }
+
+        private void FirstPushPlatformDestroyed()
+        {
+            OnFirstPushPlatformDestroy();
+        }
+
+        /// <summary>
+        /// The dead zone, held since the chest came in sight, goes on once the chest's bonus is taken.
+        /// </summary>
+        private void BonusChestStep()
+        {
+            WaitForPlayer(HintTextEnum.Tap, () => Player.OnBonusTaken += FirstBonusTaken);
+        }
+
+        private void FirstBonusTaken(SpecialZoneType bonus)
+        {
+            Player.OnBonusTaken -= FirstBonusTaken;
+            OnFirstBonusTaken();
+        }
+
+        /// <summary>
+        /// The first rhythm under a platform: its step comes once the character stands on that
+        /// platform right above it, so the tap breaks the platform and the fall takes the rhythm.
+        /// </summary>
+        private void FirstRhythmInPlatform(Transform rhythm, Platform platform)
+        {
+            ResourceSpawnController.OnFirstRhythmInPlatform -= FirstRhythmInPlatform;
+            firstRhythmPlatform = platform;
+            Player.OnJump += CheckFirstRhythmPlatform;
+            StartCoroutine(StartWaitAboveFirstRhythm(rhythm));
+        }
+
+        /// <summary>
+        /// Strikes reach the platform the character last landed on, so it must have landed there.
+        /// </summary>
+        private void CheckFirstRhythmPlatform()
+        {
+            isOnFirstRhythmPlatform = WorldSpawner.Instance.GetPlatformsUnderPlayer(false)[0] == firstRhythmPlatform;
+        }
+
+        private IEnumerator StartWaitAboveFirstRhythm(Transform rhythm)
+        {
+            Transform player = GameManager.Instance.Player.transform;
+            while (!isOnFirstRhythmPlatform || Math.Abs(player.position.x - rhythm.position.x) > rhythmReach)
+            {
+                yield return null;
+            }
+
+            Player.OnJump -= CheckFirstRhythmPlatform;
+            OnAboveFirstRhythm();
+            WaitForPlayer(HintTextEnum.Tap, () => RhythmObject.OnRhythmCollided += FirstRhythmTaken);
+        }
+
+        private void FirstRhythmTaken(RhythmObject rhythm)
+        {
+            RhythmObject.OnRhythmCollided -= FirstRhythmTaken;
+            OnFirstRhythmTaken();
+        }
+
+        private void FirstBossStep(BossMechanicsEnum bossMechanics)
+        {
+            BossLevelManager.OnBossLevelStarted -= FirstBossStep;
+            OnFirstBoss();
+        }
+
+        private void TutorialEndScreenActivated()
+        {
+            Debug.Log("Tutorial: end");
+            OnTutorialEnd();
+        }
+        #endregion
     }
 }
