@@ -1,4 +1,4 @@
-// Host: the GameScene builder: camera, the Player, the world (platforms, spawner, pickups, dead zone), the game's managers, the HUD and the end-of-run screens, the pause and upgrade windows.
+// Host: the GameScene builder: camera, the Player, the world (platforms with their chests and push level markers, spawner, pickups, dead zone), the game's managers, the HUD, the charge meters and the end-of-run screens, the pause and upgrade windows.
 using System.Collections.Generic;
 using System.Linq;
 using Drasarex.MB.Core;
@@ -75,6 +75,7 @@ namespace Host
             var scoreRoot = Build.UI("ScoreRoot", score);
             score.AddComponent<ScoreUI>().Set("rootHolder", scoreRoot).Set("counterText", Build.Text("Score", scoreRoot, "0"));
             LevelPanel(inGame);
+            ChargeMeters(inGame);
             Retry(inGame);
             var over = Build.UI("GameOver", inGame);
             var mask = Build.Image("GameOverMask", over);
@@ -145,9 +146,10 @@ namespace Host
                 ("Idle", 1f, "Idle", null),
                 ("Jump", 1f, "Idle", null),
                 ("Hit", 0.3f, null, new[] { (0.1f, "PlatformHit") }),
-                ("Fail_Kick", 0.3f, null, new[] { (0.1f, "FailKick") }));
+                ("Fail_Kick", 0.3f, null, new[] { (0.1f, "FailKick") }),
+                ("PickaxeSwing", 0.5f, null, new[] { (0f, "PickaxePicked") }));
             controller.layers.Add("Kick");
-            controller.states["Hit"].layer = controller.states["Fail_Kick"].layer = 1;
+            controller.states["Hit"].layer = controller.states["Fail_Kick"].layer = controller.states["PickaxeSwing"].layer = 1;
             animator.runtimeAnimatorController = controller;
             model.AddComponent<PlayerAnimationHandler>();
             return go.AddComponent<Player>().Set("animator", animator).Set("platformLayers", (LayerMask)(1 << 9));
@@ -156,6 +158,7 @@ namespace Host
         /// <summary>The spawner, three platforms under the player 7 apart, the platform poolers and the bonus schedule.</summary>
         static void WorldSpawner()
         {
+            pushLevelPrefab = PushLevelPrefab();
             var existing = new List<Platform>();
             for (int i = 0; i < 3; i++)
             {
@@ -172,18 +175,23 @@ namespace Host
                 .Set("platformPooler", Pooler("PlatformPooler", 6, Platform(Engine.Prefab("Platform"), PlatformTypeEnum.Normal).gameObject))
                 .Set("inversePlatformPooler", Pooler("InversePlatformPooler", 6, Platform(Engine.Prefab("InversePlatform"), PlatformTypeEnum.Inverse).gameObject))
                 .Set("dodgingPlatformPooler", Pooler("DodgingPlatformPooler", 6, Platform(Engine.Prefab("DodgingPlatform"), PlatformTypeEnum.Dodging).gameObject))
+                .Set("pushPlatformsLevelPooler", Pooler("PushPlatformsLevelPooler", 6, pushLevelPrefab))
                 .Set("specialZoneController", spawner.AddComponent<SpecialZoneController>().Set("bonusParticlesMat", Build.Material("BonusParticles")));
         }
 
-        /// <summary>A platform: solid side parts 20 wide on layer 9 and the breakable middle, with its chest, destruction and highlight animators; part tops at the platform's y.</summary>
+        /// <summary>A platform: solid side parts 20 wide on layer 9 and the breakable middle, with its chest, destruction and highlight animators; part tops at the platform's y. A push takes one level (one unit of height) off a push platform.</summary>
         static Platform Platform(GameObject go, PlatformTypeEnum type)
         {
             var platform = go.AddComponent<Platform>().Set("platformType", type);
             var middle = Part<DestructablePlatform>("Middle", platform, 1f, PlatformPartTypeEnum.Destructable);
             var bonusObj = Build.Obj("Bonus", go);
+            var chest = Build.Obj("Chest", bonusObj);
+            chest.AddComponent<Animator>().runtimeAnimatorController = Build.Controller("Chest", "Idle", ("Idle", 1f, "Idle", null), ("Open", 0.5f, null, null));
             var bonus = bonusObj.AddComponent<BonusObject>()
                 .Set("colliderObj", Build.Obj("ChestCollider", bonusObj))
-                .Set("bonusModel", Build.Obj("Chest", bonusObj))
+                .Set("bonusModel", chest)
+                .Set("chestAnimatorHandler", chest.AddComponent<ChestAnimatorHandler>())
+                .Set("chestOpenParticles", Build.Obj("ChestParticles", bonusObj).AddComponent<ParticleSystem>())
                 .Set("destructableScript", new List<DestructablePlatform> { middle });
             var destruction = Build.Obj("Destruction", middle.gameObject, false).AddComponent<Animator>();
             destruction.runtimeAnimatorController = Build.Controller("PlatformDestruction", "Destroy", ("Destroy", 0.5f, null, null));
@@ -194,6 +202,10 @@ namespace Host
                 .Set("highlightAnimator", highlight.AddComponent<Animator>())
                 .Set("hitParticles", Build.Obj("HitParticles", middle.gameObject).AddComponent<ParticleSystem>())
                 .Set("highlightMaterial", Build.Material("Highlight"))
+                .Set("pushSpeed", 1f)
+                .Set("pushPlatformLevelPrefab", pushLevelPrefab)
+                .Set("pushPlatformImagePrimaryScale", Vector3.one)
+                .Set("pushPlatformImageSecondaryScale", new Vector3(0.8f, 0.8f, 1))
                 .Set("defaultMaterial", Build.Material("Destructable"));
             return platform
                 .Set("leftPlatform", Part<IndestructablePlatform>("Left", platform, 20f, PlatformPartTypeEnum.Indestructable))
@@ -313,6 +325,56 @@ namespace Host
             prefab.AddComponent<RectTransform>();
             prefab.AddComponent<BonusCounterItem>().Set("bonusImage", Build.Image("BonusImage", prefab)).Set("bonusCounterText", Build.Text("BonusCounterText", prefab));
             return prefab;
+        }
+
+        static GameObject pushLevelPrefab;
+
+        /// <summary>A push platform's level marker: a trigger the Player passes through as the platform is pushed down.</summary>
+        static GameObject PushLevelPrefab()
+        {
+            var prefab = Engine.Prefab("PushPlatformLevel");
+            prefab.AddComponent<BoxCollider>().isTrigger = true;
+            prefab.AddComponent<PushPlatformLevel>().Set("levelImage", Build.Obj("LevelImage", prefab));
+            return prefab;
+        }
+
+        /// <summary>The charge meters: the push meter (push platforms), the safe-zone slider (Dodging_Push zones) and the slow-down timer over the Player.</summary>
+        static void ChargeMeters(GameObject canvas)
+        {
+            var push = Build.UI("PushTimeFiller", canvas);
+            var pushRoot = Build.UI("PushRoot", push);
+            var mask = Build.Image("PushMask", pushRoot);
+            var trail = Build.UI("PushTrail", pushRoot);
+            push.AddComponent<PushTimeFiller>()
+                .Set("rootHolder", pushRoot)
+                .Set("timerAlphaTween", Tween<TweenAlphaUI>(pushRoot))
+                .Set("maskAlphaTween", Tween<TweenAlphaUI>(mask.gameObject))
+                .Set("scaleTween", Tween<TweenScale>(pushRoot))
+                .Set("trailHolder", trail)
+                .Set("trailParticles", trail.AddComponent<ParticleSystem>())
+                .Set("filler", Build.Image("PushFiller", pushRoot))
+                .Set("safeZoneFiller", Build.Image("PushSafeZone", pushRoot))
+                .Set("imageMask", mask);
+
+            var slider = Build.UI("SafeZoneSlider", canvas);
+            var sliderRoot = Build.UI("SliderRoot", slider);
+            var area = Build.UI("SliderArea", sliderRoot);
+            ((RectTransform)area.transform).sizeDelta = new Vector2(800, 60);
+            slider.AddComponent<SafeZoneSlider>()
+                .Set("rootHolder", sliderRoot)
+                .Set("alphaTween", Tween<TweenAlphaUI>(sliderRoot))
+                .Set("slider", Build.UI<Slider>("Slider", sliderRoot))
+                .Set("safeZone", (RectTransform)Build.UI("SafeZone", area).transform)
+                .Set("fullSliderArea", (RectTransform)area.transform);
+
+            var timer = Build.UI("PowerUpTimer", canvas);
+            timer.AddComponent<PowerUpTimer>()
+                .Set("timerImage", Build.Image("PowerUpFill", timer))
+                .Set("reverseTimerImage", Build.Image("PowerUpReverseFill", timer))
+                .Set("rectTransform", (RectTransform)timer.transform)
+                .Set("parentCanvas", canvas.GetComponent<Canvas>())
+                .Set("startColor", Color.white)
+                .Set("endColor", new Color(1, 0, 0, 1));
         }
 
         static NotificationItem Notification(string text) => new NotificationItem { notificationText = text, textMaterial = Build.Material(text) };

@@ -59,6 +59,17 @@ namespace Drasarex.MB.Core
         /// The platform the character last landed on; strikes reach it until it is passed.
         /// </summary>
         private Platform currentPlatform;
+        /// <summary>
+        /// Set once the pickaxe is picked for a charge, until the tap is released.
+        /// </summary>
+        private bool isCharging;
+        private bool missedSafeZone;
+        /// <summary>
+        /// The push platform under way: its side parts let the character through after the first
+        /// push, so it stays over the column until the platform breaks.
+        /// </summary>
+        private DestructablePlatform pushedPlatform;
+        private int leapPlatformsLeft;
 
         public SessionData SessionData { get; private set; }
         /// <summary>
@@ -107,9 +118,13 @@ namespace Drasarex.MB.Core
             DeadZone.OnDeadZoneReachTarget += OnDeadZoneReachTarget;
             Boss.OnShootCharged += ChangeHealth;
             Bomb.OnExplode += ChangeHealth;
-            UI.SafeZoneSlider.OnPlayerMissedSafeZone += ChangeHealth;
             SROptions.OnHealthChange += SetHealth;
             SROptions.OnCurrentZoneChange += SetCurrentZone;
+
+            InputReader.OnTapUp += ReleaseCharge;
+            PlayerAnimationHandler.OnPickaxePicked += PickaxePicked;
+            UI.PushTimeFiller.OnSafeZoneTap += PushPlatform;
+            UI.SafeZoneSlider.OnPlayerMissedSafeZone += MissSafeZone;
         }
 
         private void OnDisable()
@@ -122,9 +137,14 @@ namespace Drasarex.MB.Core
             DeadZone.OnDeadZoneReachTarget -= OnDeadZoneReachTarget;
             Boss.OnShootCharged -= ChangeHealth;
             Bomb.OnExplode -= ChangeHealth;
-            UI.SafeZoneSlider.OnPlayerMissedSafeZone -= ChangeHealth;
             SROptions.OnHealthChange -= SetHealth;
             SROptions.OnCurrentZoneChange -= SetCurrentZone;
+
+            InputReader.OnTapUp -= ReleaseCharge;
+            PlayerAnimationHandler.OnPickaxePicked -= PickaxePicked;
+            UI.PushTimeFiller.OnSafeZoneTap -= PushPlatform;
+            UI.SafeZoneSlider.OnPlayerMissedSafeZone -= MissSafeZone;
+            WorldSpawner.OnWholeDestructableEnd -= NormalizeZone;
         }
 
         /// <summary>
@@ -148,8 +168,9 @@ namespace Drasarex.MB.Core
             if (GameManager.Instance == null) return;
 
             Vector3 position = transform.position;
-            // It falls straight down through a broken platform.
-            if (currentPlatform == null || !currentPlatform.IsPassed)
+            // It falls straight down through a broken platform and holds still while charging or
+            // pushing.
+            if ((currentPlatform == null || !currentPlatform.IsPassed) && !isCharging && pushedPlatform == null)
                 position.x = Mathf.Clamp(position.x + (IsJumpingRight ? 1 : -1) * velocity * Time.deltaTime, LeftBoundary, RightBoundary);
             verticalSpeed = Math.Max(verticalSpeed - Gravity * Time.deltaTime, -CurrentLevelData.FallSpeedClamp);
             float fallDistance = -verticalSpeed * Time.deltaTime;
@@ -197,6 +218,7 @@ namespace Drasarex.MB.Core
         private void Strike()
         {
             if (GameManager.Instance == null || !GameManager.Instance.IsGameStarted || currentPlatform == null || currentPlatform.IsPassed) return;
+            if (NeedsChargedHit()) { BeginCharge(); return; }
 
             if (WorldSpawner.Instance.CheckIsPlayerAboveDestructable(currentPlatform))
                 animator.Play(PlayerAnimationEnum.Hit.ToString());
@@ -218,9 +240,156 @@ namespace Drasarex.MB.Core
             // Destroying the part marks the platform passed; a push platform only takes the hit.
             if (currentPlatform.IsPassed)
             {
+                CountLeapPlatform();
+                TakeBonus(destructable);
                 AudioManager.Instance.PlaySound(SoundGroup.Break);
                 OnDestroyPlatform();
             }
+        }
+        #endregion
+
+        #region Charge
+        /// <summary>
+        /// Over a push platform or a Dodging_Push zone's platform a tap down picks the pickaxe for
+        /// a charge instead of striking.
+        /// </summary>
+        private bool NeedsChargedHit()
+        {
+            var destructable = (DestructablePlatform)currentPlatform.GetMiddlePlatformPart;
+            return (destructable.IsForPush || currentPlatform.PlatformType == PlatformTypeEnum.Dodging) && WorldSpawner.Instance.CheckIsPlayerAboveDestructable(currentPlatform);
+        }
+
+        /// <summary>
+        /// The charge animation picks the pickaxe (PickaxePicked).
+        /// </summary>
+        private void BeginCharge()
+        {
+            animator.Play(PlayerAnimationEnum.PickaxeSwing.ToString());
+        }
+
+        /// <summary>
+        /// Animation event, through PlayerAnimationHandler: a push platform starts the push meter
+        /// (PushTimeFiller); a Dodging_Push platform starts the safe-zone slider and lets the dead
+        /// zone move.
+        /// </summary>
+        private void PickaxePicked()
+        {
+            if (isCharging || currentPlatform == null) return;
+
+            isCharging = true;
+            if (currentPlatform.PlatformType == PlatformTypeEnum.Dodging)
+                OnBeginCharge();
+            else
+                OnPickaxePickedForCharge();
+        }
+
+        /// <summary>
+        /// Releasing the tap hits with the charged pickaxe. The meters judge the timing: a push in
+        /// PushTimeFiller's safe zone pushes the push platform (PushPlatform); a miss of the slider's
+        /// safe zone costs health and the platform holds, otherwise the hit breaks it.
+        /// </summary>
+        private void ReleaseCharge()
+        {
+            if (!isCharging) return;
+
+            isCharging = false;
+            missedSafeZone = false;
+            OnChargedPickaxeHit();
+
+            if (!missedSafeZone && !currentPlatform.IsPassed)
+                animator.Play((WorldSpawner.Instance.CheckIsPlayerAboveDestructable(currentPlatform) ? PlayerAnimationEnum.Hit : PlayerAnimationEnum.Fail_Kick).ToString());
+        }
+
+        private void MissSafeZone(int damage)
+        {
+            missedSafeZone = true;
+            ChangeHealth(damage);
+        }
+
+        /// <summary>
+        /// Each push lowers the push platform's top; the push that takes the last of it makes it
+        /// disappear (BreakPushedPlatform).
+        /// </summary>
+        private void PushPlatform(float fill)
+        {
+            pushedPlatform = (DestructablePlatform)currentPlatform.GetMiddlePlatformPart;
+            pushedPlatform.OnPushPlatformDissapear -= BreakPushedPlatform;
+            pushedPlatform.OnPushPlatformDissapear += BreakPushedPlatform;
+            pushedPlatform.Push();
+        }
+
+        private void BreakPushedPlatform(DestructablePlatform destructable)
+        {
+            destructable.OnPushPlatformDissapear -= BreakPushedPlatform;
+            pushedPlatform = null;
+            destructable.DestroyWithParticles();
+            AudioManager.Instance.PlaySound(SoundGroup.Break);
+            OnDestroyPlatform();
+        }
+        #endregion
+
+        #region Bonus
+        /// <summary>
+        /// Breaking a platform that carries a chest opens it and starts its bonus for the time its
+        /// upgrade level gives (BonusTime). The zone expands (its platforms ahead rebuilt, not
+        /// counted) for the whole-width destruction and for the leap, whose BonusTime counts
+        /// platforms.
+        /// </summary>
+        private void TakeBonus(DestructablePlatform destructable)
+        {
+            SpecialZoneType type = destructable.SpecialZoneType;
+            if (type == SpecialZoneType.NotDefined || type == SpecialZoneType.PushPlatform) return;
+
+            OnBonusChestHit(type);
+            currentPlatform.GetComponentInChildren<BonusObject>().TakeBonus();
+            AudioManager.Instance.PlaySound(SoundGroup.PowerUp);
+            OnBonusTaken(type);
+
+            int bonusTime = DB.GameData.GetBonusData(type).BonusTime[PlayerDataManager.Instance.GetBonusUpgradeLevel(type)];
+            switch (type)
+            {
+                case SpecialZoneType.MultiplierZone:
+                    GameManager.Instance.DoubleScoreGain();
+                    GameNotifications.Instance.PlayMultiplyNotification();
+                    break;
+                case SpecialZoneType.SlowDownZone:
+                    WorldSpawner.Instance.SlowDownPlatforms();
+                    GameNotifications.Instance.PlaySlowDownNotification();
+                    OnSlowDown(bonusTime, gameObject);
+                    break;
+                case SpecialZoneType.DestructableWholeZone:
+                    WorldSpawner.Instance.SpawnWholeDestructable();
+                    GameNotifications.Instance.PlayDestructableNotification();
+                    ExpandZone(type);
+                    break;
+                case SpecialZoneType.LeapZone:
+                    leapPlatformsLeft = bonusTime;
+                    ExpandZone(type);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The zone normalizes once the spawner has paid back the expanded platforms
+        /// (OnWholeDestructableEnd), only once per expansion.
+        /// </summary>
+        private void ExpandZone(SpecialZoneType type)
+        {
+            WorldSpawner.OnWholeDestructableEnd -= NormalizeZone;
+            WorldSpawner.OnWholeDestructableEnd += NormalizeZone;
+            OnZoneExpand(type);
+        }
+
+        private void NormalizeZone()
+        {
+            WorldSpawner.OnWholeDestructableEnd -= NormalizeZone;
+            OnZoneNormalize();
+        }
+
+        private void CountLeapPlatform()
+        {
+            if (leapPlatformsLeft > 0 && --leapPlatformsLeft == 0)
+                OnExpandComplete();
         }
         #endregion
 

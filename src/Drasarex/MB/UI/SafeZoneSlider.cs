@@ -89,11 +89,22 @@ namespace Drasarex.MB.UI
         }
 
         /// <summary>
+        /// A charge the Player begins (in Dodging_Push zones) shows the slider.
+        /// </summary>
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            Player.OnBeginCharge += ActivateSlider;
+        }
+
+        /// <summary>
         /// The base OnDisable is not called, so this element keeps its OnGameStarted subscription
         /// while disabled.
         /// </summary>
         protected override void OnDisable()
         {
+            Player.OnBeginCharge -= ActivateSlider;
+            Player.OnChargedPickaxeHit -= ChargedPickaxeHit;
             GameManager.OnGameOver           -= DeactivateSlider;
             DeadZone.OnDeadZoneReachTarget -= DeactivateSlider;
         }
@@ -106,6 +117,7 @@ namespace Drasarex.MB.UI
             // Each activation subscribes again, and every exit path unsubscribes, so the handlers
             // do not pile up between rounds.
             GameManager.OnGameOver += DeactivateSlider;
+            Player.OnChargedPickaxeHit += ChargedPickaxeHit;
 
             alphaTween.ResetToBeginning();
             Activate();
@@ -147,6 +159,7 @@ namespace Drasarex.MB.UI
         {
             GameManager.OnGameOver                 -= DeactivateSlider;
             DeadZone.OnDeadZoneReachTarget -= DeactivateSlider;
+            Player.OnChargedPickaxeHit -= ChargedPickaxeHit;
 
             if (moveSliderCoroutine != null)
             {
