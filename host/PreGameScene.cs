@@ -109,7 +109,7 @@ namespace Host
 
         /// <summary>Quest-won items unlock after destroying platforms; the others have an empty quest, as an unset inspector field.</summary>
         static DailyQuestData Quest(TakenType taken) => taken == TakenType.DailyQuest
-            ? new DailyQuestData { QuestType = QuestType.DestroyPlatform, QuestTarget = 30, Description = "ID_QUEST_DESTROY_PLATFORMS", QuestProgressTitle = "ID_QUEST_PROGRESS" }
+            ? new DailyQuestData { QuestType = QuestType.DestroyPlatform, QuestTarget = 10, Description = "ID_QUEST_DESTROY_PLATFORMS", QuestProgressTitle = "ID_QUEST_PROGRESS" }
             : new DailyQuestData();
     }
 }
