@@ -7,7 +7,9 @@ namespace Drasarex.MB.Core
     /// <summary>
     /// The player character: it owns the run's SessionData, hops from one side of the lane to the
     /// other across the platform it stands on, and strikes on each tap. A strike over the breakable
-    /// middle part breaks the platform and the character falls to the next one.
+    /// middle part breaks the platform and the character falls to the next one. Over a push
+    /// platform or in a Dodging_Push zone a long tap charges the pickaxe instead; breaking a
+    /// platform that carries a chest takes its bonus.
     /// </summary>
     public class Player : MonoBehaviour
     {
@@ -169,8 +171,8 @@ namespace Drasarex.MB.Core
 
             Vector3 position = transform.position;
             // It falls straight down through a broken platform and holds still while charging or
-            // pushing.
-            if ((currentPlatform == null || !currentPlatform.IsPassed) && !isCharging && pushedPlatform == null)
+            // pushing the platform it stands on.
+            if ((currentPlatform == null || !currentPlatform.IsPassed) && !isCharging && (pushedPlatform == null || pushedPlatform.Platform != currentPlatform))
                 position.x = Mathf.Clamp(position.x + (IsJumpingRight ? 1 : -1) * velocity * Time.deltaTime, LeftBoundary, RightBoundary);
             verticalSpeed = Math.Max(verticalSpeed - Gravity * Time.deltaTime, -CurrentLevelData.FallSpeedClamp);
             float fallDistance = -verticalSpeed * Time.deltaTime;
