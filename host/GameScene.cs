@@ -95,6 +95,8 @@ namespace Host
                 .Set("fadeOutColor", Color.clear)
                 .Set("isIngameFader", true);
             EndGameScreen(inGame, fader);
+            BonusLevel(inGame);
+            BossLevel(inGame);
 
             var ui = Canvas("UICanvas");
             ui.tag = "UICanvas";
@@ -130,7 +132,7 @@ namespace Host
         static Pooler Pooler(string name, float size, GameObject prefab) =>
             Build.Obj(name).AddComponent<Pooler>().Set("poolerName", name).Set("maxPoolSize", size).Set("objectToPool", new List<GameObject> { prefab });
 
-        /// <summary>The character: tagged Player with its collider; its animator (on a child, with PlayerAnimationHandler) hops, and kicks on a layer of its own.</summary>
+        /// <summary>The character: tagged Player with its collider; its animator (on a child, with PlayerAnimationHandler) hops, kicks on a layer of its own, and plays the chest round (the chest falls, kicks, the OpenChest trigger).</summary>
         static Player Player()
         {
             var go = Build.Obj("Player");
@@ -145,12 +147,17 @@ namespace Host
                 ("Idle", 1f, "Idle", null),
                 ("Jump", 1f, "Idle", null),
                 ("Hit", 0.3f, null, new[] { (0.1f, "PlatformHit") }),
-                ("Fail_Kick", 0.3f, null, new[] { (0.1f, "FailKick") }));
+                ("Fail_Kick", 0.3f, null, new[] { (0.1f, "FailKick") }),
+                ("ChestFall", 1f, "ChestIdle", new[] { (0f, "ChestFall"), (1f, "ChestFallEnd") }),
+                ("ChestIdle", 1f, "ChestIdle", null),
+                ("ChestHit", 0.3f, "ChestIdle", new[] { (0.1f, "ChestHit"), (0.3f, "ChestHitEnd") }),
+                ("ChestOpen", 1.5f, null, new[] { (0.3f, "ChestOpen"), (1f, "ChestOpenEnd") }));
+            controller.triggers["OpenChest"] = "ChestOpen";
             controller.layers.Add("Kick");
             controller.states["Hit"].layer = controller.states["Fail_Kick"].layer = 1;
             animator.runtimeAnimatorController = controller;
             model.AddComponent<PlayerAnimationHandler>();
-            return go.AddComponent<Player>().Set("animator", animator).Set("platformLayers", (LayerMask)(1 << 9));
+            return go.AddComponent<Player>().Set("animator", animator).Set("platformLayers", (LayerMask)(1 << 9)).Set("bombLayers", (LayerMask)(1 << 10));
         }
 
         /// <summary>The spawner, three platforms under the player 7 apart, the platform poolers and the bonus schedule.</summary>
@@ -397,6 +404,134 @@ namespace Host
                 .Set("playBtn", Build.Button("PlayAgainBtn", root))
                 .Set("upgradesBtn", Build.Button("EndUpgradesBtn", root))
                 .Set("homeBtn", Build.Button("HomeBtn", root));
+        }
+
+        /// <summary>The chest round: its countdown and tap particles; the bonus platform (ground on the platform layer, no platform part) and the chest with its controller and animator.</summary>
+        static void BonusLevel(GameObject canvas)
+        {
+            var bonus = Build.UI("BonusLevel", canvas);
+            var root = Build.UI("BonusRoot", bonus);
+            var tap = Build.UI("TapParticles", bonus);
+            var platform = Engine.Prefab("BonusPlatform");
+            platform.layer = 9;
+            var ground = platform.AddComponent<BoxCollider>();
+            ground.center = new Vector3(0, -0.5f, 0);
+            ground.size = new Vector3(20, 1, 1);
+            bonus.AddComponent<BonusLevelManager>()
+                .Set("rootHolder", root)
+                .Set("timerText", Build.Text("BonusTimer", root))
+                .Set("bonusPlatformPrefab", platform)
+                .Set("tapParticlesHolder", (RectTransform)tap.transform)
+                .Set("tapParticles", tap.AddComponent<ParticleSystem>())
+                .Set("chestPrefab", ChestPrefab());
+        }
+
+        /// <summary>The chest: its clips, the particles, and the rhythm that flies from it to the counter once it opens.</summary>
+        static GameObject ChestPrefab()
+        {
+            var chest = Engine.Prefab("Chest");
+            chest.AddComponent<Animator>().runtimeAnimatorController = Build.Controller("Chest", "Idle",
+                ("Idle", 1f, "Idle", null), ("Fall", 0.5f, "Idle", null), ("Hit", 0.2f, "Idle", null), ("Open", 1f, null, null));
+            var rhythm = Build.Obj("ChestRhythm", chest).AddComponent<ParticleSystem>();
+            var main = rhythm.main;
+            main.startLifetimeMultiplier = 1f;
+            main.startDelayMultiplier = 0.5f;
+            var fly = Build.UI("ChestRhythmFly", chest);
+            fly.AddComponent<RhythmFly>()
+                .Set("flyParticle", Build.Obj("Particles", fly).AddComponent<ParticleSystem>())
+                .Set("flySpeed", 4000f)
+                .Set("scaleCurve", AnimationCurve.Linear(0, 1, 1, 1))
+                .Set("ResourceImage", fly.AddComponent<Image>());
+            chest.AddComponent<ChestController>()
+                .Set("hitParticles", Build.Obj("HitParticles", chest).AddComponent<ParticleSystem>())
+                .Set("openChestParticles", Build.Obj("OpenParticles", chest).AddComponent<ParticleSystem>())
+                .Set("rhythmChestParticle", rhythm)
+                .Set("starParticles", Build.Obj("StarParticles", chest).AddComponent<ParticleSystem>())
+                .Set("rhythmFlyObj", (RectTransform)fly.transform);
+            chest.AddComponent<ChestAnimatorHandler>();
+            return chest;
+        }
+
+        /// <summary>The boss level: the bomb timer (this UITimer) and the blind flash; the boss with an animator table per mechanic, and the bomb pool.</summary>
+        static void BossLevel(GameObject canvas)
+        {
+            var boss = Build.UI("BossLevel", canvas);
+            var root = Build.UI("BossRoot", boss);
+            var timer = Build.Image("BombTimer", root);
+            var blind = Build.Image("Blind", boss);
+            boss.AddComponent<BossLevelManager>()
+                .Set("rootHolder", root)
+                .Set("bossSpawnOffset", new Vector3(0, 0, 0))
+                .Set("bossCanvasPositionOffset", new Vector3(0, -800, 0))
+                .Set("bossPrefab", BossPrefab())
+                .Set("blindTween", Tween<TweenAlphaUI>(blind.gameObject))
+                .Set("bossAnimatorTypeItems", new List<BossAnimatorTypeItem>
+                {
+                    new BossAnimatorTypeItem { bossMechanics = BossMechanicsEnum.Charge, animator = BossController("BossCharge",
+                        ("Charge", 3f, "Idle", null), ("Laugh", 1f, "Idle", new[] { (0.5f, "Shoot") }),
+                        ("Dissapear", 0.5f, null, new[] { (0.3f, "Shoot") }), ("Dissapear_pose", 0.5f, null, new[] { (0.3f, "DissapearEnd") })) },
+                    new BossAnimatorTypeItem { bossMechanics = BossMechanicsEnum.BombThrow, animator = BossController("BossBombThrow",
+                        ("Appear_Pose", 1f, "Appear_Pose", null), ("Appear_Move", 1f, "Idle", new[] { (0.2f, "Appear") }),
+                        ("Shoot", 0.5f, "Idle", new[] { (0.3f, "DropBomb") }), ("Dissapear", 1f, null, null)) },
+                })
+                .Set("timerImage", timer)
+                .Set("rectTransform", (RectTransform)timer.transform)
+                .Set("parentCanvas", canvas.GetComponent<Canvas>())
+                .Set("unscaled", false);
+        }
+
+        /// <summary>A boss clip table: idle, the hit (ending in HitEnd), and the mechanic's own clips.</summary>
+        static RuntimeAnimatorController BossController(string name, params (string, float, string, (float, string)[])[] states)
+        {
+            var controller = Build.Controller(name, "Idle", states.Append(("Idle", 1f, "Idle", null)).Append(("Hit", 0.5f, "Idle", new[] { (0.5f, "HitEnd") })).ToArray());
+            controller.triggers["Charge"] = "Charge";
+            return controller;
+        }
+
+        /// <summary>The boss: its model (animator), where bombs leave it, the charge meter, the particles; bombs come from a pool in the scene.</summary>
+        static GameObject BossPrefab()
+        {
+            var prefab = Engine.Prefab("Boss");
+            var model = Build.Obj("BossModel", prefab);
+            model.AddComponent<Animator>();
+            var spawn = Build.Obj("BombSpawn", prefab);
+            spawn.transform.localPosition = new Vector3(0, 2, 0);
+            var charge = Build.UI("ChargeTimer", prefab);
+            prefab.AddComponent<Boss>()
+                .Set("bombSpawnPos", spawn.transform)
+                .Set("bombPooler", Pooler("BombPooler", 4, BombPrefab()))
+                .Set("rotationTween", Tween<TweenRotation>(prefab))
+                .Set("bossAnimationHandler", model.AddComponent<BossAnimationHandler>())
+                .Set("finalHitParticles", Build.Obj("FinalHit", prefab).AddComponent<ParticleSystem>())
+                .Set("appearParticles", Build.Obj("Appear", prefab).AddComponent<ParticleSystem>())
+                .Set("finalShoot", Build.Obj("FinalShoot", prefab).AddComponent<ParticleSystem>())
+                .Set("chargeParticles", Build.Obj("Charge", prefab).AddComponent<ParticleSystem>())
+                .Set("chargeTimerHolder", charge)
+                .Set("chargeTimerFiller", Build.Image("ChargeFiller", charge))
+                .Set("tweenAlpha", Tween<TweenAlphaUI>(charge));
+            return prefab;
+        }
+
+        /// <summary>A bomb: its model holds the collider (layer 10) a strike reaches and hides when it explodes; the arrow shows its countdown.</summary>
+        static GameObject BombPrefab()
+        {
+            var prefab = Engine.Prefab("Bomb");
+            var model = Build.Obj("BombModel", prefab);
+            model.layer = 10;
+            var body = model.AddComponent<BoxCollider>();
+            body.center = new Vector3(0, 0.5f, 0);
+            body.size = new Vector3(1.5f, 1, 1);
+            var arrow = Build.Obj("Arrow", prefab);
+            var explode = Build.Obj("Explosion", prefab).AddComponent<ParticleSystem>();
+            var main = explode.main;
+            main.startLifetimeMultiplier = 0.5f;
+            prefab.AddComponent<Drasarex.MB.Bomb>()
+                .Set("scalerTween", Tween<TweenScale>(prefab))
+                .Set("rootHolder", model)
+                .Set("explodeParticles", explode)
+                .Set("arrow3D", arrow)
+                .Set("arrowTween", Tween<TweenPosition>(arrow));
+            return prefab;
         }
 
         /// <summary>The pause window (settings toggles, the daily quest, the resume countdown) and its leave question; the buttons are wired as in the inspector.</summary>

@@ -53,12 +53,22 @@ namespace Drasarex.MB.Core
         [SerializeField] private float gravityMultiplier = 20f;
         [SerializeField] private float speedMultiplier = 1f;
         [SerializeField] private float groundCheckOffset = 0.5f;
+        /// <summary>
+        /// Layers of the bombs a strike knocks back.
+        /// </summary>
+        [SerializeField] private LayerMask bombLayers;
 
         private float verticalSpeed = 0;
         /// <summary>
         /// The platform the character last landed on; strikes reach it until it is passed.
         /// </summary>
         private Platform currentPlatform;
+        private bool isOnBonusPlatform;
+        private bool isBossPending;
+        /// <summary>
+        /// The platform a BombThrow boss is fought on: strikes there only knock bombs back.
+        /// </summary>
+        private Platform bossPlatform;
 
         public SessionData SessionData { get; private set; }
         /// <summary>
@@ -110,6 +120,13 @@ namespace Drasarex.MB.Core
             UI.SafeZoneSlider.OnPlayerMissedSafeZone += ChangeHealth;
             SROptions.OnHealthChange += SetHealth;
             SROptions.OnCurrentZoneChange += SetCurrentZone;
+            PlayerAnimationHandler.OnChestFallEnd += StartChestHits;
+            PlayerAnimationHandler.OnChestHit += CollectChestHit;
+            PlayerAnimationHandler.OnChestOpen += CollectChestReward;
+            BonusLevelManager.OnBonusTimeEnded += StopChestHits;
+            WorldSpawner.OnAfterBonusLevel += EndRunAfterBonusLevel;
+            BossLevelManager.OnBossLevelStarted += AwaitBossPlatform;
+            Boss.OnExplodeAllBombs += HitBoss;
         }
 
         private void OnDisable()
@@ -125,6 +142,14 @@ namespace Drasarex.MB.Core
             UI.SafeZoneSlider.OnPlayerMissedSafeZone -= ChangeHealth;
             SROptions.OnHealthChange -= SetHealth;
             SROptions.OnCurrentZoneChange -= SetCurrentZone;
+            PlayerAnimationHandler.OnChestFallEnd -= StartChestHits;
+            PlayerAnimationHandler.OnChestHit -= CollectChestHit;
+            PlayerAnimationHandler.OnChestOpen -= CollectChestReward;
+            BonusLevelManager.OnBonusTimeEnded -= StopChestHits;
+            InputReader.OnTapDown -= HitChest;
+            WorldSpawner.OnAfterBonusLevel -= EndRunAfterBonusLevel;
+            BossLevelManager.OnBossLevelStarted -= AwaitBossPlatform;
+            Boss.OnExplodeAllBombs -= HitBoss;
         }
 
         /// <summary>
@@ -158,7 +183,17 @@ namespace Drasarex.MB.Core
             {
                 position.y = hit.point.y;
                 transform.position = position;
-                currentPlatform = hit.collider.GetComponent<PlatformPart>().Platform;
+                PlatformPart part = hit.collider.GetComponent<PlatformPart>();
+                // The bonus platform is the only ground that is no platform part; the character
+                // stays on it.
+                if (part == null)
+                {
+                    verticalSpeed = 0;
+                    ReachBonusPlatform();
+                    return;
+                }
+                currentPlatform = part.Platform;
+                if (isBossPending) ReachBossPlatform();
                 Jump();
             }
             else
@@ -191,14 +226,23 @@ namespace Drasarex.MB.Core
         #region Strike
         /// <summary>
         /// Taps count only while the game runs and the character stands on a platform not yet
-        /// broken. Over the breakable part the hit animation breaks it (PlatformHit); elsewhere it
-        /// is a failed kick.
+        /// broken. A bomb lying on the platform is kicked back to the boss first; over the
+        /// breakable part the hit animation breaks it (PlatformHit), except on a BombThrow boss's
+        /// platform; elsewhere it is a failed kick.
         /// </summary>
         private void Strike()
         {
             if (GameManager.Instance == null || !GameManager.Instance.IsGameStarted || currentPlatform == null || currentPlatform.IsPassed) return;
 
-            if (WorldSpawner.Instance.CheckIsPlayerAboveDestructable(currentPlatform))
+            // Looks along the platform's top across the lane; a bomb's collider sits on its model,
+            // a child hidden once it explodes.
+            Vector3 laneStart = new Vector3(LeftBoundary, currentPlatform.GetPlatformPositionY + groundCheckOffset, transform.position.z);
+            if (Physics.Raycast(laneStart, Vector3.right, out RaycastHit hit, maxJumpLength, bombLayers, QueryTriggerInteraction.Collide))
+            {
+                animator.Play(PlayerAnimationEnum.Fail_Kick.ToString());
+                hit.transform.parent.GetComponent<Bomb>().PushBackToBoss();
+            }
+            else if (currentPlatform != bossPlatform && WorldSpawner.Instance.CheckIsPlayerAboveDestructable(currentPlatform))
                 animator.Play(PlayerAnimationEnum.Hit.ToString());
             else
                 animator.Play(PlayerAnimationEnum.Fail_Kick.ToString());
@@ -221,6 +265,90 @@ namespace Drasarex.MB.Core
                 AudioManager.Instance.PlaySound(SoundGroup.Break);
                 OnDestroyPlatform();
             }
+        }
+        #endregion
+
+        #region Bonus level
+        /// <summary>
+        /// Landing on the bonus platform stops the game's play (GameManager) and lets the chest
+        /// fall; the clip's ChestFall and ChestFallEnd events start the round.
+        /// </summary>
+        private void ReachBonusPlatform()
+        {
+            if (isOnBonusPlatform) return;
+
+            isOnBonusPlatform = true;
+            OnBonusPlatformReached();
+            animator.Play("ChestFall");
+        }
+
+        /// <summary>
+        /// Once the chest has landed, each tap kicks it until the bonus time ends; the kick's
+        /// ChestHit event gives one Rhythm (PlayerDataManager).
+        /// </summary>
+        private void StartChestHits()
+        {
+            InputReader.OnTapDown += HitChest;
+        }
+
+        private void StopChestHits()
+        {
+            InputReader.OnTapDown -= HitChest;
+        }
+
+        private void HitChest()
+        {
+            animator.Play("ChestHit");
+        }
+
+        private void CollectChestHit()
+        {
+            SessionData.rhythmEarned++;
+        }
+
+        /// <summary>
+        /// The opened chest gives the level's reward (PlayerDataManager.GetLevelReward); it counts
+        /// in the run's Rhythm.
+        /// </summary>
+        private void CollectChestReward()
+        {
+            SessionData.rhythmEarned += DB.GameData.GetDifficultyData(PlayerDataManager.Instance.MaxCompletedLevel).DifficultyReward.Value;
+        }
+
+        /// <summary>
+        /// The chest round ends the run: after the opened chest has passed the level, the run is
+        /// over with health left, and the end screen shows it completed.
+        /// </summary>
+        private void EndRunAfterBonusLevel()
+        {
+            GameManager.Instance.GameOver();
+        }
+        #endregion
+
+        #region Boss level
+        private void AwaitBossPlatform(BossMechanicsEnum mechanics)
+        {
+            isBossPending = true;
+        }
+
+        /// <summary>
+        /// The first landing after the boss level starts is on the boss's platform.
+        /// </summary>
+        private void ReachBossPlatform()
+        {
+            isBossPending = false;
+            if (PlayerDataManager.Instance.BossMechanics == BossMechanicsEnum.BombThrow) bossPlatform = currentPlatform;
+            OnPlayerReachBossPlatform();
+        }
+
+        /// <summary>
+        /// The BombThrow boss's last bombs break its platform, and the falling character strikes
+        /// the boss.
+        /// </summary>
+        private void HitBoss()
+        {
+            bossPlatform = null;
+            OnBossHit();
         }
         #endregion
 
@@ -251,7 +379,8 @@ namespace Drasarex.MB.Core
 
         /// <summary>
         /// Damage events carry negative values. Health stays between 0 and maxHealth, changes only
-        /// while the game runs, and the run ends when none is left.
+        /// while the game runs, and the run ends when none is left; damage that leaves some is a
+        /// non-lethal hit.
         /// </summary>
         private void ChangeHealth(int value)
         {
@@ -263,6 +392,10 @@ namespace Drasarex.MB.Core
             if (SessionData.currentHealth <= 0)
             {
                 GameManager.Instance.GameOver();
+            }
+            else if (value < 0)
+            {
+                OnNonLethalHit();
             }
         }
 
