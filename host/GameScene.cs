@@ -1,4 +1,4 @@
-// Host: the GameScene builder: camera, the Player, the world (platforms, spawner, pickups, dead zone), the game's managers, the HUD and the end-of-run screens, the pause and upgrade windows.
+// Host: the GameScene builder: camera, the Player, the world (platforms, spawner, pickups, dead zone), the game's managers, the HUD and the end-of-run screens, the chest round and the boss level, the pause and upgrade windows.
 using System.Collections.Generic;
 using System.Linq;
 using Drasarex.MB.Core;
@@ -406,7 +406,7 @@ namespace Host
                 .Set("homeBtn", Build.Button("HomeBtn", root));
         }
 
-        /// <summary>The chest round: its countdown and tap particles; the bonus platform (ground on the platform layer, no platform part) and the chest with its controller and animator.</summary>
+        /// <summary>The chest round (made after GameManager, which hears the chest's end before the run ends): its countdown and tap particles; the bonus platform (ground on the platform layer, no platform part) and the chest with its controller and animator.</summary>
         static void BonusLevel(GameObject canvas)
         {
             var bonus = Build.UI("BonusLevel", canvas);
@@ -461,8 +461,6 @@ namespace Host
             var blind = Build.Image("Blind", boss);
             boss.AddComponent<BossLevelManager>()
                 .Set("rootHolder", root)
-                .Set("bossSpawnOffset", new Vector3(0, 0, 0))
-                .Set("bossCanvasPositionOffset", new Vector3(0, -800, 0))
                 .Set("bossPrefab", BossPrefab())
                 .Set("blindTween", Tween<TweenAlphaUI>(blind.gameObject))
                 .Set("bossAnimatorTypeItems", new List<BossAnimatorTypeItem>
@@ -476,8 +474,7 @@ namespace Host
                 })
                 .Set("timerImage", timer)
                 .Set("rectTransform", (RectTransform)timer.transform)
-                .Set("parentCanvas", canvas.GetComponent<Canvas>())
-                .Set("unscaled", false);
+                .Set("parentCanvas", canvas.GetComponent<Canvas>());
         }
 
         /// <summary>A boss clip table: idle, the hit (ending in HitEnd), and the mechanic's own clips.</summary>

@@ -7,7 +7,8 @@ namespace Drasarex.MB.Core
     /// <summary>
     /// The player character: it owns the run's SessionData, hops from one side of the lane to the
     /// other across the platform it stands on, and strikes on each tap. A strike over the breakable
-    /// middle part breaks the platform and the character falls to the next one.
+    /// middle part breaks the platform and the character falls to the next one. On the bonus
+    /// platform it kicks the chest; in a boss level it kicks bombs back to the boss.
     /// </summary>
     public class Player : MonoBehaviour
     {
@@ -64,7 +65,10 @@ namespace Drasarex.MB.Core
         /// </summary>
         private Platform currentPlatform;
         private bool isOnBonusPlatform;
-        private bool isBossPending;
+        /// <summary>
+        /// The mechanic of a boss level that has started and waits for the character to land.
+        /// </summary>
+        private BossMechanicsEnum pendingBoss;
         /// <summary>
         /// The platform a BombThrow boss is fought on: strikes there only knock bombs back.
         /// </summary>
@@ -193,7 +197,7 @@ namespace Drasarex.MB.Core
                     return;
                 }
                 currentPlatform = part.Platform;
-                if (isBossPending) ReachBossPlatform();
+                if (pendingBoss != BossMechanicsEnum.NotDefined) ReachBossPlatform();
                 Jump();
             }
             else
@@ -328,7 +332,7 @@ namespace Drasarex.MB.Core
         #region Boss level
         private void AwaitBossPlatform(BossMechanicsEnum mechanics)
         {
-            isBossPending = true;
+            pendingBoss = mechanics;
         }
 
         /// <summary>
@@ -336,8 +340,8 @@ namespace Drasarex.MB.Core
         /// </summary>
         private void ReachBossPlatform()
         {
-            isBossPending = false;
-            if (PlayerDataManager.Instance.BossMechanics == BossMechanicsEnum.BombThrow) bossPlatform = currentPlatform;
+            if (pendingBoss == BossMechanicsEnum.BombThrow) bossPlatform = currentPlatform;
+            pendingBoss = BossMechanicsEnum.NotDefined;
             OnPlayerReachBossPlatform();
         }
 
