@@ -68,7 +68,7 @@ namespace Game.Tests
         public void TheBombThrowBosssBombsExplodeForDamageUnlessKnockedBackAndAtItsHpItLeavesForTheChestRound()
         {
             // Three bombs left to explode take the three hearts: the offer to continue comes after the third.
-            var idle = GameRun.Run(Profile(2, "BombThrow"), StartAtZone(3) + Taps(60, "0.2") + "wait 11; screen; wait 5; screen", "--offline");
+            var idle = GameRun.Run(Profile(2, "BombThrow"), StartAtZone(3) + Taps(52, "0.2") + "wait 11; screen; wait 5; screen", "--offline");
             Assert.Equal(2, Count(idle.Split("> screen")[0], "play sound Bomb_Explode"));
             Assert.DoesNotContain("panel RetryWindow", Screen(idle, 0));
             Assert.Contains("panel RetryWindow", Screen(idle, 1));
@@ -94,7 +94,7 @@ namespace Game.Tests
         {
             var data = Profile(2, "Charge");
             // On one heart, idle on the boss's first platform: the charge ends in a shot that takes it.
-            var output = GameRun.Run(data, StartAtZone(3) + Taps(45, "0.2") + "option Health 1; option SetHealth; wait 10; screen; click WatchVideoBtn; wait 1; " +
+            var output = GameRun.Run(data, StartAtZone(3) + Taps(52, "0.2") + "option Health 1; option SetHealth; wait 8; screen; click WatchVideoBtn; wait 1; " +
                 Taps(250) + "wait 5; screen", "--offline");
             Assert.Contains("panel RetryWindow", Screen(output, 0));
             Assert.DoesNotContain("Boss_Hurt", output.Split("> click WatchVideoBtn")[0]);
