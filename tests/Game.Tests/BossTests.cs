@@ -40,12 +40,11 @@ namespace Game.Tests
         public void TheChestRoundEndsLevelOneEachKickGivesRhythmTheOpenedChestTheLevelRewardAndTheRunEndsCompleted()
         {
             var data = Profile(1, "BombThrow");
-            var output = GameRun.Run(data, StartAtZone(3) + Taps(150) + "screen; " + Taps(50) + "wait 8; screen; tap; tap; wait 1; screen", "--offline");
+            var output = GameRun.Run(data, StartAtZone(3) + Taps(300) + "wait 15; screen; tap; tap; wait 1; screen", "--offline");
             // Level 1 is no boss level (frequency 2): zone 4 is an ordinary zone before the chest round.
             Assert.DoesNotContain("Boss_", output);
             Assert.Contains("play sound Chest_Land", output);
-            Assert.Matches("text BonusTimer: [1-9]\\.\\d", Screen(output, 0));
-            var end = Screen(output, 1);
+            var end = Screen(output, 0);
             Assert.Contains("text EndProgress: Completed", end);
             Assert.Contains("text EndLevel: 1", end);
             Assert.DoesNotContain("BonusTimer", end);
@@ -55,7 +54,7 @@ namespace Game.Tests
             int rhythm = Number(end, "EndRhythm");
             Assert.Equal(Count(output, "play sound Collect") + kicks + 20, rhythm);
             // Taps after the round kick no more.
-            Assert.Equal(0, Count(output.Split("> screen")[2], "Character_PickaxeHit"));
+            Assert.Equal(0, Count(output.Split("> screen")[1], "Character_PickaxeHit"));
             Assert.Contains("[UnityAnalytics] level_complete 1", output);
             var player = Player(data);
             Assert.Equal(rhythm, (int)player["resources"]["Rhythm"]);

@@ -7,8 +7,10 @@ namespace Drasarex.MB.Core
     /// <summary>
     /// The player character: it owns the run's SessionData, hops from one side of the lane to the
     /// other across the platform it stands on, and strikes on each tap. A strike over the breakable
-    /// middle part breaks the platform and the character falls to the next one. On the bonus
-    /// platform it kicks the chest; in a boss level it kicks bombs back to the boss.
+    /// middle part breaks the platform and the character falls to the next one. Over a push
+    /// platform or in a Dodging_Push zone a long tap charges the pickaxe instead; breaking a
+    /// platform that carries a chest takes its bonus. On the bonus platform it kicks the chest;
+    /// in a boss level it kicks bombs back to the boss.
     /// </summary>
     public class Player : MonoBehaviour
     {
@@ -73,6 +75,17 @@ namespace Drasarex.MB.Core
         /// The platform a BombThrow boss is fought on: strikes there only knock bombs back.
         /// </summary>
         private Platform bossPlatform;
+        /// <summary>
+        /// Set once the pickaxe is picked for a charge, until the tap is released.
+        /// </summary>
+        private bool isCharging;
+        private bool missedSafeZone;
+        /// <summary>
+        /// The push platform under way: its side parts let the character through after the first
+        /// push, so it stays over the column until the platform breaks.
+        /// </summary>
+        private DestructablePlatform pushedPlatform;
+        private int leapPlatformsLeft;
 
         public SessionData SessionData { get; private set; }
         /// <summary>
@@ -121,7 +134,6 @@ namespace Drasarex.MB.Core
             DeadZone.OnDeadZoneReachTarget += OnDeadZoneReachTarget;
             Boss.OnShootCharged += ChangeHealth;
             Bomb.OnExplode += ChangeHealth;
-            UI.SafeZoneSlider.OnPlayerMissedSafeZone += ChangeHealth;
             SROptions.OnHealthChange += SetHealth;
             SROptions.OnCurrentZoneChange += SetCurrentZone;
             PlayerAnimationHandler.OnChestFallEnd += StartChestHits;
@@ -131,6 +143,11 @@ namespace Drasarex.MB.Core
             WorldSpawner.OnAfterBonusLevel += EndRunAfterBonusLevel;
             BossLevelManager.OnBossLevelStarted += AwaitBossPlatform;
             Boss.OnExplodeAllBombs += HitBoss;
+
+            InputReader.OnTapUp += ReleaseCharge;
+            PlayerAnimationHandler.OnPickaxePicked += PickaxePicked;
+            UI.PushTimeFiller.OnSafeZoneTap += PushPlatform;
+            UI.SafeZoneSlider.OnPlayerMissedSafeZone += MissSafeZone;
         }
 
         private void OnDisable()
@@ -143,7 +160,6 @@ namespace Drasarex.MB.Core
             DeadZone.OnDeadZoneReachTarget -= OnDeadZoneReachTarget;
             Boss.OnShootCharged -= ChangeHealth;
             Bomb.OnExplode -= ChangeHealth;
-            UI.SafeZoneSlider.OnPlayerMissedSafeZone -= ChangeHealth;
             SROptions.OnHealthChange -= SetHealth;
             SROptions.OnCurrentZoneChange -= SetCurrentZone;
             PlayerAnimationHandler.OnChestFallEnd -= StartChestHits;
@@ -154,6 +170,12 @@ namespace Drasarex.MB.Core
             WorldSpawner.OnAfterBonusLevel -= EndRunAfterBonusLevel;
             BossLevelManager.OnBossLevelStarted -= AwaitBossPlatform;
             Boss.OnExplodeAllBombs -= HitBoss;
+
+            InputReader.OnTapUp -= ReleaseCharge;
+            PlayerAnimationHandler.OnPickaxePicked -= PickaxePicked;
+            UI.PushTimeFiller.OnSafeZoneTap -= PushPlatform;
+            UI.SafeZoneSlider.OnPlayerMissedSafeZone -= MissSafeZone;
+            WorldSpawner.OnWholeDestructableEnd -= NormalizeZone;
         }
 
         /// <summary>
@@ -177,8 +199,9 @@ namespace Drasarex.MB.Core
             if (GameManager.Instance == null) return;
 
             Vector3 position = transform.position;
-            // It falls straight down through a broken platform.
-            if (currentPlatform == null || !currentPlatform.IsPassed)
+            // It falls straight down through a broken platform and holds still while charging or
+            // pushing the platform it stands on.
+            if ((currentPlatform == null || !currentPlatform.IsPassed) && !isCharging && (pushedPlatform == null || pushedPlatform.Platform != currentPlatform))
                 position.x = Mathf.Clamp(position.x + (IsJumpingRight ? 1 : -1) * velocity * Time.deltaTime, LeftBoundary, RightBoundary);
             verticalSpeed = Math.Max(verticalSpeed - Gravity * Time.deltaTime, -CurrentLevelData.FallSpeedClamp);
             float fallDistance = -verticalSpeed * Time.deltaTime;
@@ -237,6 +260,7 @@ namespace Drasarex.MB.Core
         private void Strike()
         {
             if (GameManager.Instance == null || !GameManager.Instance.IsGameStarted || currentPlatform == null || currentPlatform.IsPassed) return;
+            if (NeedsChargedHit()) { BeginCharge(); return; }
 
             // Looks along the platform's top across the lane; a bomb's collider sits on its model,
             // a child hidden once it explodes.
@@ -266,6 +290,8 @@ namespace Drasarex.MB.Core
             // Destroying the part marks the platform passed; a push platform only takes the hit.
             if (currentPlatform.IsPassed)
             {
+                CountLeapPlatform();
+                TakeBonus(destructable);
                 AudioManager.Instance.PlaySound(SoundGroup.Break);
                 OnDestroyPlatform();
             }
@@ -353,6 +379,151 @@ namespace Drasarex.MB.Core
         {
             bossPlatform = null;
             OnBossHit();
+        }
+        #endregion
+
+        #region Charge
+        /// <summary>
+        /// Over a push platform or a Dodging_Push zone's platform a tap down picks the pickaxe for
+        /// a charge instead of striking.
+        /// </summary>
+        private bool NeedsChargedHit()
+        {
+            var destructable = (DestructablePlatform)currentPlatform.GetMiddlePlatformPart;
+            return (destructable.IsForPush || currentPlatform.PlatformType == PlatformTypeEnum.Dodging) && WorldSpawner.Instance.CheckIsPlayerAboveDestructable(currentPlatform);
+        }
+
+        /// <summary>
+        /// The charge animation picks the pickaxe (PickaxePicked).
+        /// </summary>
+        private void BeginCharge()
+        {
+            animator.Play(PlayerAnimationEnum.PickaxeSwing.ToString());
+        }
+
+        /// <summary>
+        /// Animation event, through PlayerAnimationHandler: a push platform starts the push meter
+        /// (PushTimeFiller); a Dodging_Push platform starts the safe-zone slider and lets the dead
+        /// zone move.
+        /// </summary>
+        private void PickaxePicked()
+        {
+            if (isCharging || currentPlatform == null) return;
+
+            isCharging = true;
+            if (currentPlatform.PlatformType == PlatformTypeEnum.Dodging)
+                OnBeginCharge();
+            else
+                OnPickaxePickedForCharge();
+        }
+
+        /// <summary>
+        /// Releasing the tap hits with the charged pickaxe. The meters judge the timing: a push in
+        /// PushTimeFiller's safe zone pushes the push platform (PushPlatform); a miss of the slider's
+        /// safe zone costs health and the platform holds, otherwise the hit breaks it.
+        /// </summary>
+        private void ReleaseCharge()
+        {
+            if (!isCharging) return;
+
+            isCharging = false;
+            missedSafeZone = false;
+            OnChargedPickaxeHit();
+
+            if (!missedSafeZone && !currentPlatform.IsPassed)
+                animator.Play((WorldSpawner.Instance.CheckIsPlayerAboveDestructable(currentPlatform) ? PlayerAnimationEnum.Hit : PlayerAnimationEnum.Fail_Kick).ToString());
+        }
+
+        private void MissSafeZone(int damage)
+        {
+            missedSafeZone = true;
+            ChangeHealth(damage);
+        }
+
+        /// <summary>
+        /// Each push lowers the push platform's top; the push that takes the last of it makes it
+        /// disappear (BreakPushedPlatform).
+        /// </summary>
+        private void PushPlatform(float fill)
+        {
+            pushedPlatform = (DestructablePlatform)currentPlatform.GetMiddlePlatformPart;
+            pushedPlatform.OnPushPlatformDissapear -= BreakPushedPlatform;
+            pushedPlatform.OnPushPlatformDissapear += BreakPushedPlatform;
+            pushedPlatform.Push();
+        }
+
+        private void BreakPushedPlatform(DestructablePlatform destructable)
+        {
+            destructable.OnPushPlatformDissapear -= BreakPushedPlatform;
+            pushedPlatform = null;
+            destructable.DestroyWithParticles();
+            AudioManager.Instance.PlaySound(SoundGroup.Break);
+            OnDestroyPlatform();
+        }
+        #endregion
+
+        #region Bonus
+        /// <summary>
+        /// Breaking a platform that carries a chest opens it and starts its bonus for the time its
+        /// upgrade level gives (BonusTime). The zone expands (its platforms ahead rebuilt, not
+        /// counted) for the whole-width destruction and for the leap, whose BonusTime counts
+        /// platforms.
+        /// </summary>
+        private void TakeBonus(DestructablePlatform destructable)
+        {
+            SpecialZoneType type = destructable.SpecialZoneType;
+            if (type == SpecialZoneType.NotDefined || type == SpecialZoneType.PushPlatform) return;
+
+            OnBonusChestHit(type);
+            currentPlatform.GetComponentInChildren<BonusObject>().TakeBonus();
+            AudioManager.Instance.PlaySound(SoundGroup.PowerUp);
+            OnBonusTaken(type);
+
+            int bonusTime = DB.GameData.GetBonusData(type).BonusTime[PlayerDataManager.Instance.GetBonusUpgradeLevel(type)];
+            switch (type)
+            {
+                case SpecialZoneType.MultiplierZone:
+                    GameManager.Instance.DoubleScoreGain();
+                    GameNotifications.Instance.PlayMultiplyNotification();
+                    break;
+                case SpecialZoneType.SlowDownZone:
+                    WorldSpawner.Instance.SlowDownPlatforms();
+                    GameNotifications.Instance.PlaySlowDownNotification();
+                    OnSlowDown(bonusTime, gameObject);
+                    break;
+                case SpecialZoneType.DestructableWholeZone:
+                    WorldSpawner.Instance.SpawnWholeDestructable();
+                    GameNotifications.Instance.PlayDestructableNotification();
+                    ExpandZone(type);
+                    break;
+                case SpecialZoneType.LeapZone:
+                    leapPlatformsLeft = bonusTime;
+                    ExpandZone(type);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The zone normalizes once the spawner has paid back the expanded platforms
+        /// (OnWholeDestructableEnd), only once per expansion.
+        /// </summary>
+        private void ExpandZone(SpecialZoneType type)
+        {
+            WorldSpawner.OnWholeDestructableEnd -= NormalizeZone;
+            WorldSpawner.OnWholeDestructableEnd += NormalizeZone;
+            OnZoneExpand(type);
+        }
+
+        private void NormalizeZone()
+        {
+            WorldSpawner.OnWholeDestructableEnd -= NormalizeZone;
+            OnZoneNormalize();
+        }
+
+        private void CountLeapPlatform()
+        {
+            if (leapPlatformsLeft > 0 && --leapPlatformsLeft == 0)
+                OnExpandComplete();
         }
         #endregion
 
