@@ -9,7 +9,8 @@ namespace Drasarex.MB.Core
     /// other across the platform it stands on, and strikes on each tap. A strike over the breakable
     /// middle part breaks the platform and the character falls to the next one. Over a push
     /// platform or in a Dodging_Push zone a long tap charges the pickaxe instead; breaking a
-    /// platform that carries a chest takes its bonus.
+    /// platform that carries a chest takes its bonus. On the bonus platform it kicks the chest;
+    /// in a boss level it kicks bombs back to the boss.
     /// </summary>
     public class Player : MonoBehaviour
     {
@@ -55,12 +56,25 @@ namespace Drasarex.MB.Core
         [SerializeField] private float gravityMultiplier = 20f;
         [SerializeField] private float speedMultiplier = 1f;
         [SerializeField] private float groundCheckOffset = 0.5f;
+        /// <summary>
+        /// Layers of the bombs a strike knocks back.
+        /// </summary>
+        [SerializeField] private LayerMask bombLayers;
 
         private float verticalSpeed = 0;
         /// <summary>
         /// The platform the character last landed on; strikes reach it until it is passed.
         /// </summary>
         private Platform currentPlatform;
+        private bool isOnBonusPlatform;
+        /// <summary>
+        /// The mechanic of a boss level that has started and waits for the character to land.
+        /// </summary>
+        private BossMechanicsEnum pendingBoss;
+        /// <summary>
+        /// The platform a BombThrow boss is fought on: strikes there only knock bombs back.
+        /// </summary>
+        private Platform bossPlatform;
         /// <summary>
         /// Set once the pickaxe is picked for a charge, until the tap is released.
         /// </summary>
@@ -122,6 +136,13 @@ namespace Drasarex.MB.Core
             Bomb.OnExplode += ChangeHealth;
             SROptions.OnHealthChange += SetHealth;
             SROptions.OnCurrentZoneChange += SetCurrentZone;
+            PlayerAnimationHandler.OnChestFallEnd += StartChestHits;
+            PlayerAnimationHandler.OnChestHit += CollectChestHit;
+            PlayerAnimationHandler.OnChestOpen += CollectChestReward;
+            BonusLevelManager.OnBonusTimeEnded += StopChestHits;
+            WorldSpawner.OnAfterBonusLevel += EndRunAfterBonusLevel;
+            BossLevelManager.OnBossLevelStarted += AwaitBossPlatform;
+            Boss.OnExplodeAllBombs += HitBoss;
 
             InputReader.OnTapUp += ReleaseCharge;
             PlayerAnimationHandler.OnPickaxePicked += PickaxePicked;
@@ -141,6 +162,14 @@ namespace Drasarex.MB.Core
             Bomb.OnExplode -= ChangeHealth;
             SROptions.OnHealthChange -= SetHealth;
             SROptions.OnCurrentZoneChange -= SetCurrentZone;
+            PlayerAnimationHandler.OnChestFallEnd -= StartChestHits;
+            PlayerAnimationHandler.OnChestHit -= CollectChestHit;
+            PlayerAnimationHandler.OnChestOpen -= CollectChestReward;
+            BonusLevelManager.OnBonusTimeEnded -= StopChestHits;
+            InputReader.OnTapDown -= HitChest;
+            WorldSpawner.OnAfterBonusLevel -= EndRunAfterBonusLevel;
+            BossLevelManager.OnBossLevelStarted -= AwaitBossPlatform;
+            Boss.OnExplodeAllBombs -= HitBoss;
 
             InputReader.OnTapUp -= ReleaseCharge;
             PlayerAnimationHandler.OnPickaxePicked -= PickaxePicked;
@@ -181,7 +210,17 @@ namespace Drasarex.MB.Core
             {
                 position.y = hit.point.y;
                 transform.position = position;
-                currentPlatform = hit.collider.GetComponent<PlatformPart>().Platform;
+                PlatformPart part = hit.collider.GetComponent<PlatformPart>();
+                // The bonus platform is the only ground that is no platform part; the character
+                // stays on it.
+                if (part == null)
+                {
+                    verticalSpeed = 0;
+                    ReachBonusPlatform();
+                    return;
+                }
+                currentPlatform = part.Platform;
+                if (pendingBoss != BossMechanicsEnum.NotDefined) ReachBossPlatform();
                 Jump();
             }
             else
@@ -214,15 +253,24 @@ namespace Drasarex.MB.Core
         #region Strike
         /// <summary>
         /// Taps count only while the game runs and the character stands on a platform not yet
-        /// broken. Over the breakable part the hit animation breaks it (PlatformHit); elsewhere it
-        /// is a failed kick.
+        /// broken. A bomb lying on the platform is kicked back to the boss first; over the
+        /// breakable part the hit animation breaks it (PlatformHit), except on a BombThrow boss's
+        /// platform; elsewhere it is a failed kick.
         /// </summary>
         private void Strike()
         {
             if (GameManager.Instance == null || !GameManager.Instance.IsGameStarted || currentPlatform == null || currentPlatform.IsPassed) return;
             if (NeedsChargedHit()) { BeginCharge(); return; }
 
-            if (WorldSpawner.Instance.CheckIsPlayerAboveDestructable(currentPlatform))
+            // Looks along the platform's top across the lane; a bomb's collider sits on its model,
+            // a child hidden once it explodes.
+            Vector3 laneStart = new Vector3(LeftBoundary, currentPlatform.GetPlatformPositionY + groundCheckOffset, transform.position.z);
+            if (Physics.Raycast(laneStart, Vector3.right, out RaycastHit hit, maxJumpLength, bombLayers, QueryTriggerInteraction.Collide))
+            {
+                animator.Play(PlayerAnimationEnum.Fail_Kick.ToString());
+                hit.transform.parent.GetComponent<Bomb>().PushBackToBoss();
+            }
+            else if (currentPlatform != bossPlatform && WorldSpawner.Instance.CheckIsPlayerAboveDestructable(currentPlatform))
                 animator.Play(PlayerAnimationEnum.Hit.ToString());
             else
                 animator.Play(PlayerAnimationEnum.Fail_Kick.ToString());
@@ -247,6 +295,90 @@ namespace Drasarex.MB.Core
                 AudioManager.Instance.PlaySound(SoundGroup.Break);
                 OnDestroyPlatform();
             }
+        }
+        #endregion
+
+        #region Bonus level
+        /// <summary>
+        /// Landing on the bonus platform stops the game's play (GameManager) and lets the chest
+        /// fall; the clip's ChestFall and ChestFallEnd events start the round.
+        /// </summary>
+        private void ReachBonusPlatform()
+        {
+            if (isOnBonusPlatform) return;
+
+            isOnBonusPlatform = true;
+            OnBonusPlatformReached();
+            animator.Play("ChestFall");
+        }
+
+        /// <summary>
+        /// Once the chest has landed, each tap kicks it until the bonus time ends; the kick's
+        /// ChestHit event gives one Rhythm (PlayerDataManager).
+        /// </summary>
+        private void StartChestHits()
+        {
+            InputReader.OnTapDown += HitChest;
+        }
+
+        private void StopChestHits()
+        {
+            InputReader.OnTapDown -= HitChest;
+        }
+
+        private void HitChest()
+        {
+            animator.Play("ChestHit");
+        }
+
+        private void CollectChestHit()
+        {
+            SessionData.rhythmEarned++;
+        }
+
+        /// <summary>
+        /// The opened chest gives the level's reward (PlayerDataManager.GetLevelReward); it counts
+        /// in the run's Rhythm.
+        /// </summary>
+        private void CollectChestReward()
+        {
+            SessionData.rhythmEarned += DB.GameData.GetDifficultyData(PlayerDataManager.Instance.MaxCompletedLevel).DifficultyReward.Value;
+        }
+
+        /// <summary>
+        /// The chest round ends the run: after the opened chest has passed the level, the run is
+        /// over with health left, and the end screen shows it completed.
+        /// </summary>
+        private void EndRunAfterBonusLevel()
+        {
+            GameManager.Instance.GameOver();
+        }
+        #endregion
+
+        #region Boss level
+        private void AwaitBossPlatform(BossMechanicsEnum mechanics)
+        {
+            pendingBoss = mechanics;
+        }
+
+        /// <summary>
+        /// The first landing after the boss level starts is on the boss's platform.
+        /// </summary>
+        private void ReachBossPlatform()
+        {
+            if (pendingBoss == BossMechanicsEnum.BombThrow) bossPlatform = currentPlatform;
+            pendingBoss = BossMechanicsEnum.NotDefined;
+            OnPlayerReachBossPlatform();
+        }
+
+        /// <summary>
+        /// The BombThrow boss's last bombs break its platform, and the falling character strikes
+        /// the boss.
+        /// </summary>
+        private void HitBoss()
+        {
+            bossPlatform = null;
+            OnBossHit();
         }
         #endregion
 
@@ -422,7 +554,8 @@ namespace Drasarex.MB.Core
 
         /// <summary>
         /// Damage events carry negative values. Health stays between 0 and maxHealth, changes only
-        /// while the game runs, and the run ends when none is left.
+        /// while the game runs, and the run ends when none is left; damage that leaves some is a
+        /// non-lethal hit.
         /// </summary>
         private void ChangeHealth(int value)
         {
@@ -434,6 +567,10 @@ namespace Drasarex.MB.Core
             if (SessionData.currentHealth <= 0)
             {
                 GameManager.Instance.GameOver();
+            }
+            else if (value < 0)
+            {
+                OnNonLethalHit();
             }
         }
 
