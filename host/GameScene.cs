@@ -1,4 +1,4 @@
-// Host: the GameScene builder: camera, the Player, the world (platforms, spawner, pickups, dead zone), the game's managers, the HUD and the end-of-run screens, the pause and upgrade windows.
+// Host: the GameScene builder: camera, the Player, the world (platforms with their chests and push level markers, spawner, pickups, dead zone), the game's managers, the HUD, the charge meters and the end-of-run screens, the chest round and the boss level, the pause and upgrade windows.
 using System.Collections.Generic;
 using System.Linq;
 using Drasarex.MB.Core;
@@ -76,6 +76,7 @@ namespace Host
             var scoreRoot = Build.UI("ScoreRoot", score);
             score.AddComponent<ScoreUI>().Set("rootHolder", scoreRoot).Set("counterText", Build.Text("Score", scoreRoot, "0"));
             LevelPanel(inGame);
+            ChargeMeters(inGame);
             Hints(inGame);
             Retry(inGame);
             var over = Build.UI("GameOver", inGame);
@@ -97,6 +98,8 @@ namespace Host
                 .Set("fadeOutColor", Color.clear)
                 .Set("isIngameFader", true);
             EndGameScreen(inGame, fader);
+            BonusLevel(inGame);
+            BossLevel(inGame);
 
             var ui = Canvas("UICanvas");
             ui.tag = "UICanvas";
@@ -132,7 +135,7 @@ namespace Host
         static Pooler Pooler(string name, float size, GameObject prefab) =>
             Build.Obj(name).AddComponent<Pooler>().Set("poolerName", name).Set("maxPoolSize", size).Set("objectToPool", new List<GameObject> { prefab });
 
-        /// <summary>The character: tagged Player with its collider; its animator (on a child, with PlayerAnimationHandler) hops, and kicks on a layer of its own.</summary>
+        /// <summary>The character: tagged Player with its collider; its animator (on a child, with PlayerAnimationHandler) hops, kicks on a layer of its own, and plays the chest round (the chest falls, kicks, the OpenChest trigger).</summary>
         static Player Player()
         {
             var go = Build.Obj("Player");
@@ -147,17 +150,24 @@ namespace Host
                 ("Idle", 1f, "Idle", null),
                 ("Jump", 1f, "Idle", null),
                 ("Hit", 0.3f, null, new[] { (0.1f, "PlatformHit") }),
-                ("Fail_Kick", 0.3f, null, new[] { (0.1f, "FailKick") }));
+                ("Fail_Kick", 0.3f, null, new[] { (0.1f, "FailKick") }),
+                ("PickaxeSwing", 0.5f, null, new[] { (0f, "PickaxePicked") }),
+                ("ChestFall", 1f, "ChestIdle", new[] { (0f, "ChestFall"), (1f, "ChestFallEnd") }),
+                ("ChestIdle", 1f, "ChestIdle", null),
+                ("ChestHit", 0.3f, "ChestIdle", new[] { (0.1f, "ChestHit"), (0.3f, "ChestHitEnd") }),
+                ("ChestOpen", 1.5f, null, new[] { (0.3f, "ChestOpen"), (1f, "ChestOpenEnd") }));
+            controller.triggers["OpenChest"] = "ChestOpen";
             controller.layers.Add("Kick");
-            controller.states["Hit"].layer = controller.states["Fail_Kick"].layer = 1;
+            controller.states["Hit"].layer = controller.states["Fail_Kick"].layer = controller.states["PickaxeSwing"].layer = 1;
             animator.runtimeAnimatorController = controller;
             model.AddComponent<PlayerAnimationHandler>();
-            return go.AddComponent<Player>().Set("animator", animator).Set("platformLayers", (LayerMask)(1 << 9));
+            return go.AddComponent<Player>().Set("animator", animator).Set("platformLayers", (LayerMask)(1 << 9)).Set("bombLayers", (LayerMask)(1 << 10));
         }
 
         /// <summary>The spawner, three platforms under the player 7 apart, the platform poolers and the bonus schedule.</summary>
         static void WorldSpawner()
         {
+            pushLevelPrefab = PushLevelPrefab();
             var existing = new List<Platform>();
             for (int i = 0; i < 3; i++)
             {
@@ -174,18 +184,23 @@ namespace Host
                 .Set("platformPooler", Pooler("PlatformPooler", 6, Platform(Engine.Prefab("Platform"), PlatformTypeEnum.Normal).gameObject))
                 .Set("inversePlatformPooler", Pooler("InversePlatformPooler", 6, Platform(Engine.Prefab("InversePlatform"), PlatformTypeEnum.Inverse).gameObject))
                 .Set("dodgingPlatformPooler", Pooler("DodgingPlatformPooler", 6, Platform(Engine.Prefab("DodgingPlatform"), PlatformTypeEnum.Dodging).gameObject))
+                .Set("pushPlatformsLevelPooler", Pooler("PushPlatformsLevelPooler", 6, pushLevelPrefab))
                 .Set("specialZoneController", spawner.AddComponent<SpecialZoneController>().Set("bonusParticlesMat", Build.Material("BonusParticles")));
         }
 
-        /// <summary>A platform: solid side parts 20 wide on layer 9 and the breakable middle, with its chest, destruction and highlight animators; part tops at the platform's y.</summary>
+        /// <summary>A platform: solid side parts 20 wide on layer 9 and the breakable middle, with its chest, destruction and highlight animators; part tops at the platform's y. A push takes one level (one unit of height) off a push platform.</summary>
         static Platform Platform(GameObject go, PlatformTypeEnum type)
         {
             var platform = go.AddComponent<Platform>().Set("platformType", type);
             var middle = Part<DestructablePlatform>("Middle", platform, 1f, PlatformPartTypeEnum.Destructable);
             var bonusObj = Build.Obj("Bonus", go);
+            var chest = Build.Obj("Chest", bonusObj);
+            chest.AddComponent<Animator>().runtimeAnimatorController = Build.Controller("Chest", "Idle", ("Idle", 1f, "Idle", null), ("Open", 0.5f, null, null));
             var bonus = bonusObj.AddComponent<BonusObject>()
                 .Set("colliderObj", Build.Obj("ChestCollider", bonusObj))
-                .Set("bonusModel", Build.Obj("Chest", bonusObj))
+                .Set("bonusModel", chest)
+                .Set("chestAnimatorHandler", chest.AddComponent<ChestAnimatorHandler>())
+                .Set("chestOpenParticles", Build.Obj("ChestParticles", bonusObj).AddComponent<ParticleSystem>())
                 .Set("destructableScript", new List<DestructablePlatform> { middle });
             var destruction = Build.Obj("Destruction", middle.gameObject, false).AddComponent<Animator>();
             destruction.runtimeAnimatorController = Build.Controller("PlatformDestruction", "Destroy", ("Destroy", 0.5f, null, null));
@@ -196,6 +211,10 @@ namespace Host
                 .Set("highlightAnimator", highlight.AddComponent<Animator>())
                 .Set("hitParticles", Build.Obj("HitParticles", middle.gameObject).AddComponent<ParticleSystem>())
                 .Set("highlightMaterial", Build.Material("Highlight"))
+                .Set("pushSpeed", 1f)
+                .Set("pushPlatformLevelPrefab", pushLevelPrefab)
+                .Set("pushPlatformImagePrimaryScale", Vector3.one)
+                .Set("pushPlatformImageSecondaryScale", new Vector3(0.8f, 0.8f, 1))
                 .Set("defaultMaterial", Build.Material("Destructable"));
             return platform
                 .Set("leftPlatform", Part<IndestructablePlatform>("Left", platform, 20f, PlatformPartTypeEnum.Indestructable))
@@ -317,6 +336,56 @@ namespace Host
             return prefab;
         }
 
+        static GameObject pushLevelPrefab;
+
+        /// <summary>A push platform's level marker: a trigger the Player passes through as the platform is pushed down.</summary>
+        static GameObject PushLevelPrefab()
+        {
+            var prefab = Engine.Prefab("PushPlatformLevel");
+            prefab.AddComponent<BoxCollider>().isTrigger = true;
+            prefab.AddComponent<PushPlatformLevel>().Set("levelImage", Build.Obj("LevelImage", prefab));
+            return prefab;
+        }
+
+        /// <summary>The charge meters: the push meter (push platforms), the safe-zone slider (Dodging_Push zones) and the slow-down timer over the Player.</summary>
+        static void ChargeMeters(GameObject canvas)
+        {
+            var push = Build.UI("PushTimeFiller", canvas);
+            var pushRoot = Build.UI("PushRoot", push);
+            var mask = Build.Image("PushMask", pushRoot);
+            var trail = Build.UI("PushTrail", pushRoot);
+            push.AddComponent<PushTimeFiller>()
+                .Set("rootHolder", pushRoot)
+                .Set("timerAlphaTween", Tween<TweenAlphaUI>(pushRoot))
+                .Set("maskAlphaTween", Tween<TweenAlphaUI>(mask.gameObject))
+                .Set("scaleTween", Tween<TweenScale>(pushRoot))
+                .Set("trailHolder", trail)
+                .Set("trailParticles", trail.AddComponent<ParticleSystem>())
+                .Set("filler", Build.Image("PushFiller", pushRoot))
+                .Set("safeZoneFiller", Build.Image("PushSafeZone", pushRoot))
+                .Set("imageMask", mask);
+
+            var slider = Build.UI("SafeZoneSlider", canvas);
+            var sliderRoot = Build.UI("SliderRoot", slider);
+            var area = Build.UI("SliderArea", sliderRoot);
+            ((RectTransform)area.transform).sizeDelta = new Vector2(800, 60);
+            slider.AddComponent<SafeZoneSlider>()
+                .Set("rootHolder", sliderRoot)
+                .Set("alphaTween", Tween<TweenAlphaUI>(sliderRoot))
+                .Set("slider", Build.UI<Slider>("Slider", sliderRoot))
+                .Set("safeZone", (RectTransform)Build.UI("SafeZone", area).transform)
+                .Set("fullSliderArea", (RectTransform)area.transform);
+
+            var timer = Build.UI("PowerUpTimer", canvas);
+            timer.AddComponent<PowerUpTimer>()
+                .Set("timerImage", Build.Image("PowerUpFill", timer))
+                .Set("reverseTimerImage", Build.Image("PowerUpReverseFill", timer))
+                .Set("rectTransform", (RectTransform)timer.transform)
+                .Set("parentCanvas", canvas.GetComponent<Canvas>())
+                .Set("startColor", Color.white)
+                .Set("endColor", new Color(1, 0, 0, 1));
+        }
+
         static NotificationItem Notification(string text) => new NotificationItem { notificationText = text, textMaterial = Build.Material(text) };
 
         /// <summary>Level progress: "Level N" and "Level N+1" around one zone item per zone.</summary>
@@ -399,6 +468,131 @@ namespace Host
                 .Set("playBtn", Build.Button("PlayAgainBtn", root))
                 .Set("upgradesBtn", Build.Button("EndUpgradesBtn", root))
                 .Set("homeBtn", Build.Button("HomeBtn", root));
+        }
+
+        /// <summary>The chest round (made after GameManager, which hears the chest's end before the run ends): its countdown and tap particles; the bonus platform (ground on the platform layer, no platform part) and the chest with its controller and animator.</summary>
+        static void BonusLevel(GameObject canvas)
+        {
+            var bonus = Build.UI("BonusLevel", canvas);
+            var root = Build.UI("BonusRoot", bonus);
+            var tap = Build.UI("TapParticles", bonus);
+            var platform = Engine.Prefab("BonusPlatform");
+            platform.layer = 9;
+            var ground = platform.AddComponent<BoxCollider>();
+            ground.center = new Vector3(0, -0.5f, 0);
+            ground.size = new Vector3(20, 1, 1);
+            bonus.AddComponent<BonusLevelManager>()
+                .Set("rootHolder", root)
+                .Set("timerText", Build.Text("BonusTimer", root))
+                .Set("bonusPlatformPrefab", platform)
+                .Set("tapParticlesHolder", (RectTransform)tap.transform)
+                .Set("tapParticles", tap.AddComponent<ParticleSystem>())
+                .Set("chestPrefab", ChestPrefab());
+        }
+
+        /// <summary>The chest: its clips, the particles, and the rhythm that flies from it to the counter once it opens.</summary>
+        static GameObject ChestPrefab()
+        {
+            var chest = Engine.Prefab("Chest");
+            chest.AddComponent<Animator>().runtimeAnimatorController = Build.Controller("Chest", "Idle",
+                ("Idle", 1f, "Idle", null), ("Fall", 0.5f, "Idle", null), ("Hit", 0.2f, "Idle", null), ("Open", 1f, null, null));
+            var rhythm = Build.Obj("ChestRhythm", chest).AddComponent<ParticleSystem>();
+            var main = rhythm.main;
+            main.startLifetimeMultiplier = 1f;
+            main.startDelayMultiplier = 0.5f;
+            var fly = Build.UI("ChestRhythmFly", chest);
+            fly.AddComponent<RhythmFly>()
+                .Set("flyParticle", Build.Obj("Particles", fly).AddComponent<ParticleSystem>())
+                .Set("flySpeed", 4000f)
+                .Set("scaleCurve", AnimationCurve.Linear(0, 1, 1, 1))
+                .Set("ResourceImage", fly.AddComponent<Image>());
+            chest.AddComponent<ChestController>()
+                .Set("hitParticles", Build.Obj("HitParticles", chest).AddComponent<ParticleSystem>())
+                .Set("openChestParticles", Build.Obj("OpenParticles", chest).AddComponent<ParticleSystem>())
+                .Set("rhythmChestParticle", rhythm)
+                .Set("starParticles", Build.Obj("StarParticles", chest).AddComponent<ParticleSystem>())
+                .Set("rhythmFlyObj", (RectTransform)fly.transform);
+            chest.AddComponent<ChestAnimatorHandler>();
+            return chest;
+        }
+
+        /// <summary>The boss level: the bomb timer (this UITimer) and the blind flash; the boss with an animator table per mechanic, and the bomb pool.</summary>
+        static void BossLevel(GameObject canvas)
+        {
+            var boss = Build.UI("BossLevel", canvas);
+            var root = Build.UI("BossRoot", boss);
+            var timer = Build.Image("BombTimer", root);
+            var blind = Build.Image("Blind", boss);
+            boss.AddComponent<BossLevelManager>()
+                .Set("rootHolder", root)
+                .Set("bossPrefab", BossPrefab())
+                .Set("blindTween", Tween<TweenAlphaUI>(blind.gameObject))
+                .Set("bossAnimatorTypeItems", new List<BossAnimatorTypeItem>
+                {
+                    new BossAnimatorTypeItem { bossMechanics = BossMechanicsEnum.Charge, animator = BossController("BossCharge",
+                        ("Charge", 3f, "Idle", null), ("Laugh", 1f, "Idle", new[] { (0.5f, "Shoot") }),
+                        ("Dissapear", 0.5f, null, new[] { (0.3f, "Shoot") }), ("Dissapear_pose", 0.5f, null, new[] { (0.3f, "DissapearEnd") })) },
+                    new BossAnimatorTypeItem { bossMechanics = BossMechanicsEnum.BombThrow, animator = BossController("BossBombThrow",
+                        ("Appear_Pose", 1f, "Appear_Pose", null), ("Appear_Move", 1f, "Idle", new[] { (0.2f, "Appear") }),
+                        ("Shoot", 0.5f, "Idle", new[] { (0.3f, "DropBomb") }), ("Dissapear", 1f, null, null)) },
+                })
+                .Set("timerImage", timer)
+                .Set("rectTransform", (RectTransform)timer.transform)
+                .Set("parentCanvas", canvas.GetComponent<Canvas>());
+        }
+
+        /// <summary>A boss clip table: idle, the hit (ending in HitEnd), and the mechanic's own clips.</summary>
+        static RuntimeAnimatorController BossController(string name, params (string, float, string, (float, string)[])[] states)
+        {
+            var controller = Build.Controller(name, "Idle", states.Append(("Idle", 1f, "Idle", null)).Append(("Hit", 0.5f, "Idle", new[] { (0.5f, "HitEnd") })).ToArray());
+            controller.triggers["Charge"] = "Charge";
+            return controller;
+        }
+
+        /// <summary>The boss: its model (animator), where bombs leave it, the charge meter, the particles; bombs come from a pool in the scene.</summary>
+        static GameObject BossPrefab()
+        {
+            var prefab = Engine.Prefab("Boss");
+            var model = Build.Obj("BossModel", prefab);
+            model.AddComponent<Animator>();
+            var spawn = Build.Obj("BombSpawn", prefab);
+            spawn.transform.localPosition = new Vector3(0, 2, 0);
+            var charge = Build.UI("ChargeTimer", prefab);
+            prefab.AddComponent<Boss>()
+                .Set("bombSpawnPos", spawn.transform)
+                .Set("bombPooler", Pooler("BombPooler", 4, BombPrefab()))
+                .Set("rotationTween", Tween<TweenRotation>(prefab))
+                .Set("bossAnimationHandler", model.AddComponent<BossAnimationHandler>())
+                .Set("finalHitParticles", Build.Obj("FinalHit", prefab).AddComponent<ParticleSystem>())
+                .Set("appearParticles", Build.Obj("Appear", prefab).AddComponent<ParticleSystem>())
+                .Set("finalShoot", Build.Obj("FinalShoot", prefab).AddComponent<ParticleSystem>())
+                .Set("chargeParticles", Build.Obj("Charge", prefab).AddComponent<ParticleSystem>())
+                .Set("chargeTimerHolder", charge)
+                .Set("chargeTimerFiller", Build.Image("ChargeFiller", charge))
+                .Set("tweenAlpha", Tween<TweenAlphaUI>(charge));
+            return prefab;
+        }
+
+        /// <summary>A bomb: its model holds the collider (layer 10) a strike reaches and hides when it explodes; the arrow shows its countdown.</summary>
+        static GameObject BombPrefab()
+        {
+            var prefab = Engine.Prefab("Bomb");
+            var model = Build.Obj("BombModel", prefab);
+            model.layer = 10;
+            var body = model.AddComponent<BoxCollider>();
+            body.center = new Vector3(0, 0.5f, 0);
+            body.size = new Vector3(1.5f, 1, 1);
+            var arrow = Build.Obj("Arrow", prefab);
+            var explode = Build.Obj("Explosion", prefab).AddComponent<ParticleSystem>();
+            var main = explode.main;
+            main.startLifetimeMultiplier = 0.5f;
+            prefab.AddComponent<Drasarex.MB.Bomb>()
+                .Set("scalerTween", Tween<TweenScale>(prefab))
+                .Set("rootHolder", model)
+                .Set("explodeParticles", explode)
+                .Set("arrow3D", arrow)
+                .Set("arrowTween", Tween<TweenPosition>(arrow));
+            return prefab;
         }
 
         /// <summary>The pause window (settings toggles, the daily quest, the resume countdown) and its leave question; the buttons are wired as in the inspector.</summary>
