@@ -613,12 +613,14 @@ namespace Drasarex.MB.Core
             if (!PlayerDataManager.Instance.IsTutorial) return;
             OnDestroyPlatform += FirstPlatformDestroyed;
             DestructablePlatform.OnPushPlatformFullDestroy += FirstPushPlatformDestroyed;
+            TutorialManager.OnTutorialMaskTap += TakeMaskTap;
         }
 
         private void RemoveTutorialListeners()
         {
             OnDestroyPlatform -= FirstPlatformDestroyed;
             DestructablePlatform.OnPushPlatformFullDestroy -= FirstPushPlatformDestroyed;
+            TutorialManager.OnTutorialMaskTap -= TakeMaskTap;
         }
 
         private void FirstPlatformDestroyed()
@@ -631,6 +633,15 @@ namespace Drasarex.MB.Core
         {
             DestructablePlatform.OnPushPlatformFullDestroy -= FirstPushPlatformDestroyed;
             OnFirstPushPlatformDestroyed();
+        }
+
+        /// <summary>
+        /// The tutorial's mask takes the release that ends the first charge; PushTimeFiller
+        /// pushes from it, so the charged hit is not made again here.
+        /// </summary>
+        private void TakeMaskTap()
+        {
+            isCharging = false;
         }
         #endregion
     }

@@ -43,6 +43,10 @@ namespace Drasarex.MB.Core
         /// What the step waiting for the player does once the player taps; null while none waits.
         /// </summary>
         private Action onStepDone;
+        /// <summary>
+        /// The step waits for the tap's release instead of the tap.
+        /// </summary>
+        private bool isWaitingForRelease;
         private Platform firstRhythmPlatform;
         private bool isOnFirstRhythmPlatform;
 
@@ -61,11 +65,13 @@ namespace Drasarex.MB.Core
         {
             if (!PlayerDataManager.Instance.IsTutorial) return;
 
-            InputReader.OnTapDown += OnTap;
+            InputReader.OnTapDown += OnTapDown;
+            InputReader.OnTapUp += OnTapUp;
             GameManager.OnFirstPlatformToDestroy += FirstPlatformStep;
             GameManager.OnAbovePushPlatform += PushPlatformStep;
             PushTimeFiller.OnFirstSafeZoneReach += SafeZoneStep;
             Player.OnFirstPushPlatformDestroyed += FirstPushPlatformDestroyed;
+            GameManager.OnFirstBonusChest += FirstBonusChest;
             GameManager.OnAboveFirstBonusChest += BonusChestStep;
             ResourceSpawnController.OnFirstRhythmInPlatform += FirstRhythmInPlatform;
             BossLevelManager.OnBossLevelStarted += FirstBossStep;
@@ -74,35 +80,49 @@ namespace Drasarex.MB.Core
 
         private void OnDisable()
         {
-            InputReader.OnTapDown -= OnTap;
+            InputReader.OnTapDown -= OnTapDown;
+            InputReader.OnTapUp -= OnTapUp;
             GameManager.OnFirstPlatformToDestroy -= FirstPlatformStep;
             GameManager.OnAbovePushPlatform -= PushPlatformStep;
             PushTimeFiller.OnFirstSafeZoneReach -= SafeZoneStep;
             Player.OnFirstPushPlatformDestroyed -= FirstPushPlatformDestroyed;
+            GameManager.OnFirstBonusChest -= FirstBonusChest;
             GameManager.OnAboveFirstBonusChest -= BonusChestStep;
             ResourceSpawnController.OnFirstRhythmInPlatform -= FirstRhythmInPlatform;
             BossLevelManager.OnBossLevelStarted -= FirstBossStep;
             EndGameScreen.OnTutorialEndScreenActivated -= TutorialEndScreenActivated;
             // Added only while their step runs.
             Player.OnBonusTaken -= FirstBonusTaken;
+            Boss.OnBombSpawned -= FirstBombSpawned;
             Player.OnJump -= CheckFirstRhythmPlatform;
             RhythmObject.OnRhythmCollided -= FirstRhythmTaken;
         }
 
         #region Steps
         /// <summary>
-        /// Stops the game's time and shows the hints until the player taps.
+        /// Stops the game's time and shows the hints until the player taps (or releases the tap).
         /// </summary>
-        private void WaitForPlayer(HintTextEnum hint, Action onDone)
+        private void WaitForPlayer(HintTextEnum hint, Action onDone, bool onRelease = false)
         {
             Debug.Log("Tutorial: " + hint);
             GameManager.Instance.SetGameTimeScale(0f);
             onStepDone = onDone;
+            isWaitingForRelease = onRelease;
             OnRequestTextHint(hint);
             OnRequestHandHint();
         }
 
-        private void OnTap()
+        private void OnTapDown()
+        {
+            if (!isWaitingForRelease) EndStep();
+        }
+
+        private void OnTapUp()
+        {
+            if (isWaitingForRelease) EndStep();
+        }
+
+        private void EndStep()
         {
             if (onStepDone == null) return;
 
@@ -128,11 +148,12 @@ namespace Drasarex.MB.Core
         }
 
         /// <summary>
-        /// The push meter holds in its safe zone until the tap.
+        /// The push meter holds in its safe zone until the long tap is released: the tutorial's
+        /// mask takes that release and pushes (PushTimeFiller).
         /// </summary>
         private void SafeZoneStep()
         {
-            WaitForPlayer(HintTextEnum.Tap, () => OnTutorialMaskTap());
+            WaitForPlayer(HintTextEnum.Tap, () => OnTutorialMaskTap(), true);
         }
 
         private void FirstPushPlatformDestroyed()
@@ -141,16 +162,23 @@ namespace Drasarex.MB.Core
         }
 
         /// <summary>
-        /// The dead zone, held since the chest came in sight, goes on once the chest's bonus is taken.
+        /// The dead zone, held since the chest came in sight, goes on once the chest's bonus is
+        /// taken; a chest broken before its step comes needs no step.
         /// </summary>
+        private void FirstBonusChest()
+        {
+            Player.OnBonusTaken += FirstBonusTaken;
+        }
+
         private void BonusChestStep()
         {
-            WaitForPlayer(HintTextEnum.Tap, () => Player.OnBonusTaken += FirstBonusTaken);
+            WaitForPlayer(HintTextEnum.Tap, () => { });
         }
 
         private void FirstBonusTaken(SpecialZoneType bonus)
         {
             Player.OnBonusTaken -= FirstBonusTaken;
+            GameManager.OnAboveFirstBonusChest -= BonusChestStep;
             OnFirstBonusTaken();
         }
 
@@ -193,10 +221,26 @@ namespace Drasarex.MB.Core
             OnFirstRhythmTaken();
         }
 
+        /// <summary>
+        /// The first boss's first bomb to land on the platform asks for the tap that kicks it back.
+        /// </summary>
         private void FirstBossStep(BossMechanicsEnum bossMechanics)
         {
             BossLevelManager.OnBossLevelStarted -= FirstBossStep;
+            Boss.OnBombSpawned += FirstBombSpawned;
             OnFirstBoss();
+        }
+
+        private void FirstBombSpawned(Bomb bomb)
+        {
+            Boss.OnBombSpawned -= FirstBombSpawned;
+            bomb.OnReachedPlatform += FirstBombReachedPlatform;
+        }
+
+        private void FirstBombReachedPlatform(Bomb bomb)
+        {
+            bomb.OnReachedPlatform -= FirstBombReachedPlatform;
+            WaitForPlayer(HintTextEnum.Tap, () => { });
         }
 
         private void TutorialEndScreenActivated()
