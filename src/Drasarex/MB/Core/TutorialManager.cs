@@ -49,6 +49,7 @@ namespace Drasarex.MB.Core
         private bool isWaitingForRelease;
         private Platform firstRhythmPlatform;
         private bool isOnFirstRhythmPlatform;
+        private Coroutine firstRhythmCoroutine;
 
         public float TutorialSkipDelay => tutorialSkipDelay;
 
@@ -185,13 +186,15 @@ namespace Drasarex.MB.Core
         /// <summary>
         /// The first rhythm under a platform: its step comes once the character stands on that
         /// platform right above it, so the tap breaks the platform and the fall takes the rhythm.
+        /// A rhythm taken before that needs no step.
         /// </summary>
         private void FirstRhythmInPlatform(Transform rhythm, Platform platform)
         {
             ResourceSpawnController.OnFirstRhythmInPlatform -= FirstRhythmInPlatform;
             firstRhythmPlatform = platform;
             Player.OnJump += CheckFirstRhythmPlatform;
-            StartCoroutine(StartWaitAboveFirstRhythm(rhythm));
+            RhythmObject.OnRhythmCollided += FirstRhythmTaken;
+            firstRhythmCoroutine = StartCoroutine(StartWaitAboveFirstRhythm(rhythm));
         }
 
         /// <summary>
@@ -212,12 +215,14 @@ namespace Drasarex.MB.Core
 
             Player.OnJump -= CheckFirstRhythmPlatform;
             OnAboveFirstRhythm();
-            WaitForPlayer(HintTextEnum.Tap, () => RhythmObject.OnRhythmCollided += FirstRhythmTaken);
+            WaitForPlayer(HintTextEnum.Tap, () => { });
         }
 
         private void FirstRhythmTaken(RhythmObject rhythm)
         {
             RhythmObject.OnRhythmCollided -= FirstRhythmTaken;
+            Player.OnJump -= CheckFirstRhythmPlatform;
+            StopCoroutine(firstRhythmCoroutine);
             OnFirstRhythmTaken();
         }
 
