@@ -1,4 +1,4 @@
-// Host: the GameScene builder: camera, the Player, the world (platforms with their chests and push level markers, spawner, pickups, dead zone), the game's managers, the HUD, the charge meters and the end-of-run screens, the chest round and the boss level, the pause and upgrade windows.
+// Host: the GameScene builder: camera, the Player, the world (platforms with their chests and push level markers, spawner, pickups, dead zone), the game's managers, the HUD, the charge meters and the end-of-run screens, the chest round and the boss level, the TutorialManager and its hints, the pause and upgrade windows.
 using System.Collections.Generic;
 using System.Linq;
 using Drasarex.MB.Core;

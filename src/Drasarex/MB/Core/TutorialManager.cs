@@ -7,8 +7,9 @@ namespace Drasarex.MB.Core
 {
     /// <summary>
     /// Drives the tutorial steps and the hints shown during them. At each first (platform, push
-    /// platform, bonus chest, rhythm) the game stops and the hints ask for a tap or a long tap;
-    /// the step goes on when the player does it. The dead zone is held by the events raised here.
+    /// platform and its safe zone, bonus chest, rhythm, boss bomb) the game stops and the hints ask
+    /// for a tap or a long tap; the step goes on when the player does it. The dead zone is held by
+    /// the events raised here; the end screen ends the tutorial.
     /// </summary>
     public class TutorialManager : MonoBehaviour
     {
