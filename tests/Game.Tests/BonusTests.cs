@@ -23,18 +23,7 @@ namespace Game.Tests
         static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
 
         /// <summary>A profile past the tutorial whose daily quest is the second one (pick up 2 multiply bonuses).</summary>
-        static string PickUpQuestProfile()
-        {
-            var data = GameRun.PastTutorial();
-            var path = Path.Combine(data, "prefs.json");
-            var prefs = JObject.Parse(File.ReadAllText(path));
-            var player = JObject.Parse((string)prefs["PlayerData"]);
-            player["CurrentQuestIndex"] = 1;
-            player["dailyQuestData"] = null;
-            prefs["PlayerData"] = player.ToString(Newtonsoft.Json.Formatting.None);
-            File.WriteAllText(path, prefs.ToString());
-            return data;
-        }
+        static string PickUpQuestProfile() => GameRun.PastTutorial(p => { p["CurrentQuestIndex"] = 1; p["dailyQuestData"] = null; });
 
         [Fact]
         public void BreakingAChestPlatformTakesItsBonusForItsUpgradeTimeAndThePickUpQuestAdvances()

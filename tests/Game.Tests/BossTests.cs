@@ -23,18 +23,7 @@ namespace Game.Tests
         static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
 
         /// <summary>A profile past the tutorial at the given level, with the given boss mechanic next.</summary>
-        static string Profile(int level, string mechanic)
-        {
-            var data = GameRun.PastTutorial();
-            var path = Path.Combine(data, "prefs.json");
-            var prefs = JObject.Parse(File.ReadAllText(path));
-            var player = JObject.Parse((string)prefs["PlayerData"]);
-            player["MaxCompletedLevel"] = level;
-            player["BossMechanics"] = mechanic;
-            prefs["PlayerData"] = player.ToString(Newtonsoft.Json.Formatting.None);
-            File.WriteAllText(path, prefs.ToString());
-            return data;
-        }
+        static string Profile(int level, string mechanic) => GameRun.PastTutorial(p => { p["MaxCompletedLevel"] = level; p["BossMechanics"] = mechanic; });
 
         [Fact]
         public void TheChestRoundEndsLevelOneEachKickGivesRhythmTheOpenedChestTheLevelRewardAndTheRunEndsCompleted()

@@ -2,6 +2,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using Newtonsoft.Json.Linq;
 
 namespace Game.Tests
 {
@@ -32,24 +33,38 @@ namespace Game.Tests
             return output.Result + stderr.Result;
         }
 
-        /// <summary>A data folder whose profile is past the tutorial: one start, then IsTutorial false in the saved PlayerData.</summary>
-        public static string PastTutorial()
+        static readonly Lazy<string> pastTutorialPrefs = new Lazy<string>(() =>
         {
             var data = NewData();
             Run(data, "wait 10", "--offline");
+            EditPlayer(data, p => p["IsTutorial"] = false);
+            return File.ReadAllText(Path.Combine(data, "prefs.json"));
+        });
+
+        /// <summary>A data folder whose profile is past the tutorial (a start's save with IsTutorial false), edited further if asked.</summary>
+        public static string PastTutorial(Action<JObject> edit = null)
+        {
+            var data = NewData();
+            File.WriteAllText(Path.Combine(data, "prefs.json"), pastTutorialPrefs.Value);
+            if (edit != null) EditPlayer(data, edit);
+            return data;
+        }
+
+        /// <summary>Edits the saved PlayerData JSON, as a save from an earlier session would hold it.</summary>
+        public static void EditPlayer(string data, Action<JObject> edit)
+        {
             var path = Path.Combine(data, "prefs.json");
-            var prefs = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path));
-            var player = Newtonsoft.Json.Linq.JObject.Parse((string)prefs["PlayerData"]);
-            player["IsTutorial"] = false;
+            var prefs = JObject.Parse(File.ReadAllText(path));
+            var player = JObject.Parse((string)prefs["PlayerData"]);
+            edit(player);
             prefs["PlayerData"] = player.ToString(Newtonsoft.Json.Formatting.None);
             File.WriteAllText(path, prefs.ToString());
-            return data;
         }
 
         /// <summary>The saved player data (PlayerPrefs "PlayerData") as JSON text.</summary>
         public static string SavedPlayer(string data)
         {
-            var prefs = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(data, "prefs.json")));
+            var prefs = JObject.Parse(File.ReadAllText(Path.Combine(data, "prefs.json")));
             return (string)prefs["PlayerData"];
         }
     }

@@ -13,16 +13,6 @@ namespace Game.Tests
         static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
 
         /// <summary>Changes the saved player data as a later session would find it.</summary>
-        static void EditPlayer(string data, Action<JObject> edit)
-        {
-            var path = Path.Combine(data, "prefs.json");
-            var prefs = JObject.Parse(File.ReadAllText(path));
-            var player = Player(data);
-            edit(player);
-            prefs["PlayerData"] = player.ToString(Newtonsoft.Json.Formatting.None);
-            File.WriteAllText(path, prefs.ToString());
-        }
-
         /// <summary>What each `screen` printed, in order.</summary>
         static string[] Screens(string output) =>
             output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
@@ -77,7 +67,7 @@ namespace Game.Tests
             var data = GameRun.NewData();
             GameRun.Run(data, "wait 10; pause", "--offline");
             Action<JObject> dayFive = p => { p["dailyBonusData"]["CurrentDay"] = 5; p["dailyBonusData"]["TakenBonusDay"] = 4; };
-            EditPlayer(data, dayFive);
+            GameRun.EditPlayer(data, dayFive);
             var take = "wait 10; click DailyBtn; wait 1; screen; click Day5Btn; wait 125; screen";
             var s = Screens(GameRun.Run(data, take, "--offline"));
             Assert.Contains("text Day5Reward: Golden", s[0]);
@@ -87,7 +77,7 @@ namespace Game.Tests
             Assert.True((bool)player["IsSkinDailyBonusTaken"]);
             Assert.Equal(1, (int)player["dailyBonusData"]["CurrentDay"]);
             // Once the skin is taken, day five may give the track; taken once, it gives the crystals only.
-            EditPlayer(data, p => { dayFive(p); p["dailyBonusData"]["DailyRewards"]["5"] = new JObject { ["RewardType"] = "Track", ["Value"] = 103 }; });
+            GameRun.EditPlayer(data, p => { dayFive(p); p["dailyBonusData"]["DailyRewards"]["5"] = new JObject { ["RewardType"] = "Track", ["Value"] = 103 }; });
             s = Screens(GameRun.Run(data, take, "--offline"));
             Assert.Contains("text Day5Reward: Gold Rush", s[0]);
             Assert.Contains("text Day5Reward: 50", s[1]);
@@ -173,7 +163,7 @@ namespace Game.Tests
             var data = GameRun.NewData();
             GameRun.Run(data, "wait 10; pause", "--offline");
             // A profile past the tutorial: the saved data says so, as after a finished tutorial.
-            EditPlayer(data, p => p["IsTutorial"] = false);
+            GameRun.EditPlayer(data, p => p["IsTutorial"] = false);
 
             var output = GameRun.Run(data, "wait 10; click SettingsBtn; wait 1; click MusicBtn; click SoundBtn; screen; click LanguageBtn; wait 1; click LangFR; wait 1; click LanguageCloseBtn; screen; "
                 + "click TutorialBtn; wait 8; screen", "--offline");
@@ -191,7 +181,7 @@ namespace Game.Tests
             Assert.True((bool)player["IsTutorial"]);
 
             // With music and sound off, a run breaks platforms without a sound or a music clip.
-            EditPlayer(data, p => p["IsTutorial"] = false);
+            GameRun.EditPlayer(data, p => p["IsTutorial"] = false);
             var run = GameRun.Run(data, "wait 10; click PlayBtn; wait 6; tap; wait 0.5; " + string.Concat(Enumerable.Repeat("tap; wait 0.2; ", 20)) + "screen", "--offline");
             Assert.Matches("text Score: [1-9]", Screens(run)[0]);
             Assert.DoesNotContain("[MasterAudio] play sound", run);
