@@ -5,22 +5,14 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
+using static Game.Tests.GameRun;
+
 namespace Game.Tests
 {
     public class BonusTests
     {
-        const string Start = "wait 10; click PlayBtn; wait 6; tap; wait 0.5; ";
-
         /// <summary>The debug panel picks the zone that follows the start zone.</summary>
         static string NextZone(int zone) => $"option NextZoneIndex {zone}; option SetNextZoneIndex; ";
-
-        static string Taps(int count, string after = "") => string.Concat(Enumerable.Repeat("tap; wait 0.2; " + after, count));
-
-        static string[] Screens(string output) => output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-
-        static int Score(string screen) => int.Parse(Regex.Match(screen, "text Score: (\\d+)").Groups[1].Value);
-
-        static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
 
         /// <summary>A profile past the tutorial whose daily quest is the second one (pick up 2 multiply bonuses).</summary>
         static string PickUpQuestProfile() => GameRun.PastTutorial(p => { p["CurrentQuestIndex"] = 1; p["dailyQuestData"] = null; });
@@ -30,7 +22,7 @@ namespace Game.Tests
         {
             // Seed 7: zone 2 brings a multiply chest, then a whole-destruction one; the multiply bonus is upgraded to level 2 (5 s).
             var upgrade = "option BonusType MultiplierZone; option BonusLevel 2; option SetBonusUpgradeLevel; ";
-            var output = GameRun.Run(PickUpQuestProfile(), "wait 10; " + upgrade + "click PlayBtn; wait 6; tap; wait 0.5; " + NextZone(2) + Taps(120, "screen; ") +
+            var output = GameRun.Run(PickUpQuestProfile(), "wait 10; " + upgrade + "click PlayBtn; wait 6; tap; wait 0.5; " + NextZone(2) + Taps(120, after: "screen; ") +
                 "click PauseBtn; wait 0.5; screen", "--offline --seed 7");
             var screens = Screens(output);
             Assert.Contains(screens, s => s.Contains("text Notification: Multiply") && s.Contains("text BonusCounterText: 4.9"));
@@ -60,7 +52,7 @@ namespace Game.Tests
             Assert.Contains(Screens(output), s => s.Contains("text Notification: Perfect"));
             // A push that passes a level scores without breaking anything.
             var settled = output.Split("> wait 0.4\n> screen");
-            Assert.Contains(Enumerable.Range(2, settled.Length - 2), i => !settled[i - 1].Contains("play sound Break") && Score(settled[i]) > Score(settled[i - 1]));
+            Assert.Contains(Enumerable.Range(2, settled.Length - 2), i => !settled[i - 1].Contains("play sound Break") && Number(settled[i], "Score") > Number(settled[i - 1], "Score"));
             Assert.Contains("Zone: ", output.Split("text Notification: Perfect").Last());
         }
 

@@ -5,22 +5,14 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
+using static Game.Tests.GameRun;
+
 namespace Game.Tests
 {
     public class BossTests
     {
         /// <summary>From the menu into the run, with zone 2 (a normal one) next and the session moved to the given zone.</summary>
-        static string StartAtZone(int zone) => "wait 10; click PlayBtn; wait 6; tap; wait 0.5; option NextZoneIndex 2; option SetNextZoneIndex; option ZoneIndex " + zone + "; option SetCurrentZoneIndex; ";
-
-        static string Taps(int count, string every = "0.1") => string.Concat(Enumerable.Repeat("tap; wait " + every + "; ", count));
-
-        static int Count(string output, string line) => Regex.Matches(output, Regex.Escape(line)).Count;
-
-        static string Screen(string output, int index) => output.Split("> screen")[index + 1].Split("\n> ")[0];
-
-        static int Number(string screen, string text) => int.Parse(Regex.Match(screen, "text " + text + ": (\\d+)").Groups[1].Value);
-
-        static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
+        static string StartAtZone(int zone) => Start + "option NextZoneIndex 2; option SetNextZoneIndex; option ZoneIndex " + zone + "; option SetCurrentZoneIndex; ";
 
         /// <summary>A profile past the tutorial at the given level, with the given boss mechanic next.</summary>
         static string Profile(int level, string mechanic) => GameRun.PastTutorial(p => { p["MaxCompletedLevel"] = level; p["BossMechanics"] = mechanic; });
@@ -29,11 +21,11 @@ namespace Game.Tests
         public void TheChestRoundEndsLevelOneEachKickGivesRhythmTheOpenedChestTheLevelRewardAndTheRunEndsCompleted()
         {
             var data = Profile(1, "BombThrow");
-            var output = GameRun.Run(data, StartAtZone(3) + Taps(300) + "wait 15; screen; tap; tap; wait 1; screen", "--offline");
+            var output = GameRun.Run(data, StartAtZone(3) + Taps(300, "0.1") + "wait 15; screen; tap; tap; wait 1; screen", "--offline");
             // Level 1 is no boss level (frequency 2): zone 4 is an ordinary zone before the chest round.
             Assert.DoesNotContain("Boss_", output);
             Assert.Contains("play sound Chest_Land", output);
-            var end = Screen(output, 0);
+            var end = Screens(output)[0];
             Assert.Contains("text EndProgress: Completed", end);
             Assert.Contains("text EndLevel: 1", end);
             Assert.DoesNotContain("BonusTimer", end);
@@ -58,8 +50,8 @@ namespace Game.Tests
             // Three bombs left to explode take the three hearts: the offer to continue comes after the third.
             var idle = GameRun.Run(Profile(2, "BombThrow"), StartAtZone(3) + Taps(52, "0.2") + "wait 11; screen; wait 5; screen", "--offline");
             Assert.Equal(2, Count(idle.Split("> screen")[0], "play sound Bomb_Explode"));
-            Assert.DoesNotContain("panel RetryWindow", Screen(idle, 0));
-            Assert.Contains("panel RetryWindow", Screen(idle, 1));
+            Assert.DoesNotContain("panel RetryWindow", Screens(idle)[0]);
+            Assert.Contains("panel RetryWindow", Screens(idle)[1]);
             Assert.DoesNotContain("Boss_Hurt", idle);
 
             var data = Profile(2, "BombThrow");
@@ -67,7 +59,7 @@ namespace Game.Tests
             Assert.Equal(3, Count(output, "play sound Boss_Hurt"));
             var afterBoss = output.Split("play sound Boss_Defeat")[1];
             Assert.Contains("play sound Chest_Land", afterBoss);
-            var end = Screen(output, 0);
+            var end = Screens(output)[0];
             Assert.Contains("text EndProgress: Completed", end);
             Assert.Contains("text EndLevel: 2", end);
             // Level 2's reward is 25.
@@ -83,14 +75,14 @@ namespace Game.Tests
             var data = Profile(2, "Charge");
             // On one heart, idle on the boss's first platform: the charge ends in a shot that takes it.
             var output = GameRun.Run(data, StartAtZone(3) + Taps(52, "0.2") + "option Health 1; option SetHealth; wait 8; screen; click WatchVideoBtn; wait 1; " +
-                Taps(250) + "wait 5; screen", "--offline");
-            Assert.Contains("panel RetryWindow", Screen(output, 0));
+                Taps(250, "0.1") + "wait 5; screen", "--offline");
+            Assert.Contains("panel RetryWindow", Screens(output)[0]);
             Assert.DoesNotContain("Boss_Hurt", output.Split("> click WatchVideoBtn")[0]);
             // After the continue the boss charges again; bombs on the platforms, kicked back, strike it.
             var fight = output.Split("> click WatchVideoBtn")[1];
             Assert.Equal(3, Count(fight, "play sound Boss_Hurt"));
             Assert.Contains("play sound Chest_Land", fight.Split("play sound Boss_Defeat")[1]);
-            Assert.Contains("text EndProgress: Completed", Screen(output, 1));
+            Assert.Contains("text EndProgress: Completed", Screens(output)[1]);
             var player = Player(data);
             Assert.Equal(3, (int)player["MaxCompletedLevel"]);
             Assert.Equal("BombThrow", (string)player["BossMechanics"]);

@@ -2,6 +2,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 
 namespace Game.Tests
@@ -60,6 +62,21 @@ namespace Game.Tests
             prefs["PlayerData"] = player.ToString(Newtonsoft.Json.Formatting.None);
             File.WriteAllText(path, prefs.ToString());
         }
+
+        /// <summary>From the menu into GameScene; the first tap after the loader's fade starts the run.</summary>
+        public const string Start = "wait 10; click PlayBtn; wait 6; tap; wait 0.5; ";
+
+        public static string Taps(int count, string every = "0.2", string after = "") => string.Concat(Enumerable.Repeat("tap; wait " + every + "; " + after, count));
+
+        /// <summary>What each `screen` command printed, in order.</summary>
+        public static string[] Screens(string output) => output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+
+        public static int Count(string output, string line) => Regex.Matches(output, Regex.Escape(line)).Count;
+
+        /// <summary>The number a `screen` shows in the text named so.</summary>
+        public static int Number(string screen, string text) => int.Parse(Regex.Match(screen, "text " + text + ": (\\d+)").Groups[1].Value);
+
+        public static JObject Player(string data) => JObject.Parse(SavedPlayer(data));
 
         /// <summary>The saved player data (PlayerPrefs "PlayerData") as JSON text.</summary>
         public static string SavedPlayer(string data)

@@ -6,17 +6,12 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
+using static Game.Tests.GameRun;
+
 namespace Game.Tests
 {
     public class MenuTests
     {
-        static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
-
-        /// <summary>Changes the saved player data as a later session would find it.</summary>
-        /// <summary>What each `screen` printed, in order.</summary>
-        static string[] Screens(string output) =>
-            output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-
         [Fact]
         public void EachStartButtonOpensItsWindowAndTheBackButtonReturns()
         {

@@ -3,12 +3,12 @@ using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
+using static Game.Tests.GameRun;
+
 namespace Game.Tests
 {
     public class StartupTests
     {
-        static JObject Player(string data) => JObject.Parse(GameRun.SavedPlayer(data));
-
         [Fact]
         public void AFreshStartShowsTheMenuAtLevelOne()
         {

@@ -4,16 +4,12 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
+using static Game.Tests.GameRun;
+
 namespace Game.Tests
 {
     public class TutorialTests
     {
-        static string Taps(int count) => string.Concat(Enumerable.Repeat("tap; wait 0.2; ", count));
-
-        static string[] Screens(string output) => output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-
-        static int Score(string screen) => int.Parse(Regex.Match(screen, "text Score: (\\d+)").Groups[1].Value);
-
         [Fact]
         public void TheTutorialWaitsForEachTapItAsksForEndsInTheProfileAndComesBackFromTheSettings()
         {
@@ -33,7 +29,7 @@ namespace Game.Tests
             Assert.Contains("panel PushTimeFiller", s[3]);
             // The release pushes once; the dead zone waits through every step.
             Assert.DoesNotContain("panel HintUI", s[4]);
-            Assert.Equal(Score(s[3]) + 1, Score(s[4]));
+            Assert.Equal(Number(s[3], "Score") + 1, Number(s[4], "Score"));
             Assert.DoesNotContain("DeadZoneHit", output);
             var steps = Regex.Matches(output, "Tutorial: (\\w+)").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(new[] { "Tap", "LongTap", "Tap" }, steps.Take(3));
