@@ -1,8 +1,5 @@
 // Tests: bonus chests on platforms, push platforms, Dodging_Push zones, skins and tracks won by a quest; each runs the start command with typed commands on a profile past the tutorial.
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 using static Game.Tests.GameRun;
@@ -30,7 +27,7 @@ namespace Game.Tests
             var whole = output.Split("text Notification: Destruction")[1];
             Assert.Contains("text BonusCounterText: 2.9", whole);
             var expanded = whole.Split("In-Zone destroyed platforms")[0];
-            Assert.True(Regex.Matches(expanded, "play sound Break").Count >= 4, expanded);
+            Assert.True(Count(expanded, "play sound Break") >= 4, expanded);
             Assert.Contains("Zone: ", whole);
             Assert.Contains("text QuestProgress: 1/2", screens.Last());
             Assert.DoesNotContain("Exception", output.Split("> quit")[0]);
@@ -38,7 +35,7 @@ namespace Game.Tests
             // Seed 4: a leap chest; the chest's platform, the leap's platforms (BonusTime 3) and the two the spawner pays back do not
             // count for the zone, the next one does.
             var leap = GameRun.Run(GameRun.PastTutorial(), Start + NextZone(2) + Taps(160), "--offline --seed 4").Split("play sound PowerUp")[1];
-            Assert.Equal(7, Regex.Matches(leap.Split("In-Zone destroyed platforms")[0], "play sound Break").Count);
+            Assert.Equal(7, Count(leap.Split("In-Zone destroyed platforms")[0], "play sound Break"));
             Assert.Contains("Zone: ", leap);
         }
 

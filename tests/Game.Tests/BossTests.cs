@@ -1,8 +1,4 @@
 // Tests: the special levels (the chest round that ends the run, the boss with each mechanic); each runs the start command on a profile past the tutorial, brought near the level by the debug panel.
-using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 using static Game.Tests.GameRun;

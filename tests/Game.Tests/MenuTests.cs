@@ -1,7 +1,6 @@
 // Tests: the menu's windows (navigation, daily bonus, skins, tracks, bonus upgrades, settings), the sign-in window and the notifications; each runs the start command with typed commands.
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;

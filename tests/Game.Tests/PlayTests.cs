@@ -1,7 +1,4 @@
 // Tests: the game's run (a level, pause, death and continue, game over and the end screen, daily quest progress); each runs the start command with typed commands on a profile past the tutorial.
-using System.Linq;
-using System.Text.RegularExpressions;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 using static Game.Tests.GameRun;
