@@ -161,7 +161,7 @@ namespace Host
             controller.states["Hit"].layer = controller.states["Fail_Kick"].layer = controller.states["PickaxeSwing"].layer = 1;
             animator.runtimeAnimatorController = controller;
             model.AddComponent<PlayerAnimationHandler>();
-            return go.AddComponent<Player>().Set("animator", animator).Set("platformLayers", (LayerMask)(1 << 9)).Set("bombLayers", (LayerMask)(1 << 10));
+            return go.AddComponent<Player>().Set("animator", animator).Set("skinRenderer", model.AddComponent<SkinnedMeshRenderer>()).Set("platformLayers", (LayerMask)(1 << 9)).Set("bombLayers", (LayerMask)(1 << 10));
         }
 
         /// <summary>The spawner, three platforms under the player 7 apart, the platform poolers and the bonus schedule.</summary>
@@ -361,8 +361,8 @@ namespace Host
                 .Set("scaleTween", Tween<TweenScale>(pushRoot))
                 .Set("trailHolder", trail)
                 .Set("trailParticles", trail.AddComponent<ParticleSystem>())
-                .Set("filler", Build.Image("PushFiller", pushRoot))
-                .Set("safeZoneFiller", Build.Image("PushSafeZone", pushRoot))
+                .Set("filler", Build.Fill("PushFiller", pushRoot))
+                .Set("safeZoneFiller", Build.Fill("PushSafeZone", pushRoot))
                 .Set("imageMask", mask);
 
             var slider = Build.UI("SafeZoneSlider", canvas);
@@ -378,8 +378,8 @@ namespace Host
 
             var timer = Build.UI("PowerUpTimer", canvas);
             timer.AddComponent<PowerUpTimer>()
-                .Set("timerImage", Build.Image("PowerUpFill", timer))
-                .Set("reverseTimerImage", Build.Image("PowerUpReverseFill", timer))
+                .Set("timerImage", Build.Fill("PowerUpFill", timer))
+                .Set("reverseTimerImage", Build.Fill("PowerUpReverseFill", timer))
                 .Set("rectTransform", (RectTransform)timer.transform)
                 .Set("parentCanvas", canvas.GetComponent<Canvas>())
                 .Set("startColor", Color.white)
@@ -429,7 +429,7 @@ namespace Host
                 .Set("rootHolder", root)
                 .Set("tapToText", Build.Text("RetryTapTo", root))
                 .Set("retryMainHolder", main)
-                .Set("reverseGraphicsTimer", Build.Image("RetryTimer", main).gameObject.AddComponent<ReverseGraphicsTimer>().Set("isUnscaled", true))
+                .Set("reverseGraphicsTimer", Build.Fill("RetryTimer", main).gameObject.AddComponent<ReverseGraphicsTimer>().Set("isUnscaled", true))
                 .Set("resourceImage", Build.Image("RetryResource", main))
                 .Set("retryCost", Build.Text("RetryCost", main))
                 .Set("watchVideoBtn", Build.Button("WatchVideoBtn", main))
@@ -521,7 +521,7 @@ namespace Host
         {
             var boss = Build.UI("BossLevel", canvas);
             var root = Build.UI("BossRoot", boss);
-            var timer = Build.Image("BombTimer", root);
+            var timer = Build.Fill("BombTimer", root);
             var blind = Build.Image("Blind", boss);
             boss.AddComponent<BossLevelManager>()
                 .Set("rootHolder", root)
@@ -603,7 +603,7 @@ namespace Host
             var quest = Build.UI("PauseQuest", root).AddComponent<DailyQuestItem>();
             quest.Set("questDescriptionText", Build.Text("QuestDescription", quest.gameObject))
                 .Set("questProgressText", Build.Text("QuestProgress", quest.gameObject))
-                .Set("questProgressFiller", Build.Image("QuestFiller", quest.gameObject));
+                .Set("questProgressFiller", Build.Fill("QuestFiller", quest.gameObject));
             var music = Build.Button("MusicBtn", root);
             var sound = Build.Button("SoundBtn", root);
             var countdown = Build.Text("ResumeCountdown", pause);

@@ -125,7 +125,7 @@ namespace Host
             var holder = Build.UI("QuestRewardHolder", quest.gameObject);
             quest.Set("questDescriptionText", Build.Text("QuestText", quest.gameObject))
                 .Set("questProgressText", Build.Text("QuestProgress", quest.gameObject))
-                .Set("questProgressFiller", Build.Image("QuestFiller", quest.gameObject))
+                .Set("questProgressFiller", Build.Fill("QuestFiller", quest.gameObject))
                 .Set("questRewardValueText", Build.Text("QuestReward", holder))
                 .Set("questRewardValueIcon", Build.Image("QuestRewardIcon", holder))
                 .Set("takeRewardBtnText", Build.Text("QuestRewardBtnText", questBtn.gameObject))

@@ -21,7 +21,7 @@ namespace Host
             var holder = Build.UI("ProgressHolder", progress, false);
             var textHolder = Build.UI("ProgressTextHolder", holder, false);
             progress.AddComponent<ProgressBar>()
-                .Set("progressFiller", Build.Image("ProgressFiller", holder))
+                .Set("progressFiller", Build.Fill("ProgressFiller", holder))
                 .Set("progressValue", Build.Text("ProgressValue", textHolder))
                 .Set("loadingText", Build.Text("LoadingText", holder))
                 .Set("loadingTextDots", Build.Text("LoadingTextDots", holder))

@@ -17,6 +17,8 @@ namespace Firebase.Auth
         EmailAlreadyInUse = 3,
         ProviderAlreadyLinked = 4,
         NoSuchProvider = 5,
+        MissingEmail = 6,
+        MissingPassword = 7,
     }
 
     public interface IUserInfo
@@ -57,9 +59,11 @@ namespace Firebase.Auth
         {
         }
 
-        /// <summary>Adds an account and signs it in; fails if the e-mail is taken.</summary>
+        /// <summary>Adds an account and signs it in; fails if the e-mail or password is empty or the e-mail is taken.</summary>
         public Task<FirebaseUser> CreateUserWithEmailAndPasswordAsync(string email, string password)
         {
+            if (Missing(email, password, "create " + email) is Task<FirebaseUser> missing)
+                return missing;
             List<Account> accounts = Load();
             if (accounts.Any(a => a.Email == email))
                 return Fail(AuthError.EmailAlreadyInUse, "The email address is already in use by another account.", "create " + email);
@@ -70,6 +74,8 @@ namespace Firebase.Auth
 
         public Task<FirebaseUser> SignInWithEmailAndPasswordAsync(string email, string password)
         {
+            if (Missing(email, password, "sign in " + email) is Task<FirebaseUser> missing)
+                return missing;
             Account account = Load().FirstOrDefault(a => a.Email == email);
             if (account == null)
                 return Fail(AuthError.UserNotFound, "There is no user record corresponding to this identifier.", "sign in " + email);
@@ -100,6 +106,16 @@ namespace Firebase.Auth
             accounts.Add(account);
             Save(accounts);
             return account;
+        }
+
+        /// <summary>The refusal of an empty e-mail or password, or null when both are given.</summary>
+        private static Task<FirebaseUser> Missing(string email, string password, string operation)
+        {
+            if (string.IsNullOrEmpty(email))
+                return Fail(AuthError.MissingEmail, "An email address must be provided.", operation);
+            if (string.IsNullOrEmpty(password))
+                return Fail(AuthError.MissingPassword, "A password must be provided.", operation);
+            return null;
         }
 
         internal static Task<FirebaseUser> Fail(AuthError error, string message, string operation)

@@ -22,12 +22,17 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+
         [SerializeField] private Sprite m_Sprite;
+        [SerializeField] private Type m_Type;
         [SerializeField] private float m_FillAmount = 1f;
         [SerializeField] private bool m_FillClockwise = true;
         [SerializeField] private int m_FillOrigin;
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        /// <summary>Filled: drawn in part, as fillAmount says.</summary>
+        public Type type { get => m_Type; set => m_Type = value; }
         /// <summary>Kept between 0 and 1, as in Unity.</summary>
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
         public bool fillClockwise { get => m_FillClockwise; set => m_FillClockwise = value; }

@@ -41,6 +41,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALevelPastTheLastDifficultyRowTakesThatRowsReward()
+        {
+            // Level 7 (no boss level) is past the sheet's five rows: its chest gives level 5's 40.
+            var output = GameRun.Run(Profile(7, "BombThrow"), StartAtZone(3) + Taps(300, "0.1") + "wait 15; screen", "--offline");
+            var end = Screens(output)[0];
+            Assert.Contains("text EndLevel: 7", end);
+            Assert.Equal(Count(output, "play sound Collect") + Count(output, "play sound Character_PickaxeHit") + 40, Number(end, "EndRhythm"));
+        }
+
+        [Fact]
         public void TheBombThrowBosssBombsExplodeForDamageUnlessKnockedBackAndAtItsHpItLeavesForTheChestRound()
         {
             // Three bombs left to explode take the three hearts: the offer to continue comes after the third.

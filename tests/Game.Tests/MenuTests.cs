@@ -186,13 +186,16 @@ namespace Game.Tests
         public void TheSignInWindowSignsUpAndKeepsItselfOpenOnAWrongPassword()
         {
             var data = GameRun.NewData();
-            var first = GameRun.Run(data, "wait 10; screen; type EmailInput ann@example.com; type PasswordInput secret1; click SignUpBtn; wait 1; screen", "--offline");
+            var first = GameRun.Run(data, "wait 10; screen; click SignUpBtn; wait 1; screen; type EmailInput ann@example.com; type PasswordInput secret1; click SignUpBtn; wait 1; screen", "--offline");
             var s = Screens(first);
             Assert.Contains("panel AuthenticationWindow", s[0]);
             Assert.Contains("button SignUpBtn", s[0]);
+            // An empty e-mail is refused and stores no account: the window stays, and the next sign-up is the first uid.
+            Assert.Contains("[FirebaseAuth] create  failed: MissingEmail", first);
+            Assert.Contains("panel AuthenticationWindow", s[1]);
             Assert.Contains("[FirebaseAuth] created user ann@example.com (uid uid000001)", first);
             Assert.Contains("[FirebaseAuth] signed in ann@example.com (uid uid000001)", first);
-            Assert.DoesNotContain("panel AuthenticationWindow", s[1]);
+            Assert.DoesNotContain("panel AuthenticationWindow", s[2]);
 
             var second = GameRun.Run(data, "wait 10; type EmailInput ann@example.com; type PasswordInput wrong; click SignInBtn; wait 1; screen; type PasswordInput secret1; click SignInBtn; wait 1; screen", "--offline");
             s = Screens(second);

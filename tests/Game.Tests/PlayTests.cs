@@ -11,10 +11,11 @@ namespace Game.Tests
         const string NormalNextZone = "option NextZoneIndex 2; option SetNextZoneIndex; ";
 
         [Fact]
-        public void TapsBreakPlatformsScoreWithTheComboChangeZonesAndTheLastZonePassesTheLevel()
+        public void TheSelectedSkinIsWornTapsBreakPlatformsScoreWithTheComboChangeZonesAndTheLastZonePassesTheLevel()
         {
-            var data = GameRun.PastTutorial();
+            var data = GameRun.PastTutorial(p => p["SelectedSkinID"] = 2);
             var output = GameRun.Run(data, Start + NormalNextZone + Taps(50) + "screen; option ZoneIndex 5; option SetCurrentZoneIndex; " + Taps(70) + "screen", "--offline");
+            Assert.Contains("model PlayerModel: Rocker", Screens(output)[0]);
             var first = output.Split("> option ZoneIndex")[0];
             int breaks = Count(first, "[MasterAudio] play sound Break");
             Assert.True(breaks >= 5, first);

@@ -1,4 +1,5 @@
 // Tests: start-up to the menu, sign-in, local and cloud save, the debug panel; each runs the start command with typed commands.
+using System;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -60,6 +61,26 @@ namespace Game.Tests
             var next = GameRun.Run(data, "wait 10");
             Assert.Contains("Initial Player data creation", next);
             Assert.Equal(30, (int)Player(data)["resources"]["Crystal"]);
+        }
+
+        [Fact]
+        public void TheNextOnlineStartKeepsABoughtSkinAndANewerCloudCopysDailyBonusPays()
+        {
+            var data = GameRun.NewData();
+            GameRun.Run(data, "wait 10; option resourceType Crystal; option resourceAddValue 25; option IncreaseResource; click SkinsBtn; wait 1; click RightBtn; wait 1; click UnlockBtn; wait 1; click SelectBtn; wait 1");
+            var path = Path.Combine(data, "firebase_db.json");
+            var db = JObject.Parse(File.ReadAllText(path));
+            var cloud = db["users"][(string)Player(data)["currentUserData"]["userID"]];
+            cloud["resources"]["Crystal"] = 100;
+            cloud["versionTimeStamp"] = DateTime.UtcNow.AddDays(1);
+            File.WriteAllText(path, db.ToString());
+            var s = Screens(GameRun.Run(data, "wait 10; click SkinsBtn; wait 1; screen; click BackBtn; wait 1; click DailyBtn; wait 1; click Day1Btn; wait 1; screen"));
+            Assert.Contains("text SkinName: Rocker", s[0]);
+            Assert.Contains("button SelectedBtn", s[0]);
+            Assert.Contains("text CrystalCount: 110", s[1]);
+            var player = Player(data);
+            Assert.Equal(new[] { 1, 2 }, player["BoughtSkinsID"].Values<int>());
+            Assert.Equal(2, (int)player["SelectedSkinID"]);
         }
 
         [Fact]

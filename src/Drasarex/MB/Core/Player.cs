@@ -47,6 +47,10 @@ namespace Drasarex.MB.Core
 
         [SerializeField] private Animator animator;
         /// <summary>
+        /// The model's renderer; it wears the selected skin.
+        /// </summary>
+        [SerializeField] private SkinnedMeshRenderer skinRenderer;
+        /// <summary>
         /// Layers of the platform parts the character can stand on.
         /// </summary>
         [SerializeField] private LayerMask platformLayers;
@@ -181,11 +185,14 @@ namespace Drasarex.MB.Core
         }
 
         /// <summary>
-        /// Raised here, once every Awake has run, for the systems that set themselves up from the
-        /// session.
+        /// The model wears the selected skin; the session is raised here, once every Awake has run,
+        /// for the systems that set themselves up from it.
         /// </summary>
         private void Start()
         {
+            SkinData skin = AssetBundlesManager.Instance.SkinsAsset.GetSkinData(PlayerDataManager.Instance.SelectedSkinID);
+            skinRenderer.sharedMesh = skin.skinMesh;
+            skinRenderer.material = skin.skinMaterial;
             OnSessionDataInit(SessionData);
         }
 

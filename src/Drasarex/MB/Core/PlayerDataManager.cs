@@ -267,6 +267,7 @@ namespace Drasarex.MB.Core
                 data = new PlayerData();
                 PlayerData = data;
                 Instance.Init();
+                LoadSkinTrackData();
             }
             else
             {
@@ -275,13 +276,20 @@ namespace Drasarex.MB.Core
                 // loses to any saved copy.
                 if (data.versionTimeStamp > PlayerData.versionTimeStamp)
                 {
+                    // The received copy keeps its own skins and tracks, also when it replaces a
+                    // new profile whose defaults still wait for the loader.
+                    Loader.OnDataLoaded -= LoadSkinTrackData;
+                    RemoveDailyQuestListeners();
                     PlayerData = data;
+                    // Hooked as on a copy loaded from PlayerPrefs: handlers do not survive
+                    // serialization.
+                    InitDailyBonusData();
+                    InitDailyQuestData();
                 }
             }
 
             Instance.SetHighScore();
             InitConditionTakenObjects();
-            LoadSkinTrackData();
             OnDataUpdated.Invoke();
         }
 
@@ -300,8 +308,8 @@ namespace Drasarex.MB.Core
         }
 
         /// <summary>
-        /// Resets owned skins and tracks to the defaults. It runs after every UpdatePlayerData,
-        /// including when a newer server copy was just accepted.
+        /// Resets owned skins and tracks to the defaults. It runs only for a new profile, so a
+        /// stored or received copy keeps its own.
         /// </summary>
         void LoadSkinTrackData()
         {

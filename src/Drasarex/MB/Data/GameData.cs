@@ -60,7 +60,7 @@ namespace Drasarex.MB.Data
 			}
 			else if(index > DifficultyData.Count)
 			{
-				result = DifficultyData[DifficultyData.Count - 1];
+				result = DifficultyData[DifficultyData.Count];
 			}
 			else
 			{
