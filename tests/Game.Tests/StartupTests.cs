@@ -38,7 +38,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PauseSavesLocallyAndTheNextStartLoadsIt()
+        public void PauseSavesLocallyAndTheNextStartsLoadItAlsoWhenTheCloudHasNoCopy()
         {
             var data = GameRun.NewData();
             GameRun.Run(data, "wait 10; option resourceType Rhythm; option resourceAddValue 50; option IncreaseResource; pause", "--offline");
@@ -46,6 +46,9 @@ namespace Game.Tests
             var next = GameRun.Run(data, "wait 10", "--offline");
             Assert.Contains("Player data deserialized successfuly", next);
             Assert.DoesNotContain("Initial Player data creation", next);
+            Assert.Equal(50, (int)Player(data)["resources"]["Rhythm"]);
+            var online = GameRun.Run(data, "wait 10; pause");
+            Assert.Contains("get users/uid000001: no data", online);
             Assert.Equal(50, (int)Player(data)["resources"]["Rhythm"]);
         }
 

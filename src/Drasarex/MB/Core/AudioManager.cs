@@ -29,9 +29,9 @@ namespace Drasarex.MB.Core
             }
             else
             {
-                // This destroys the existing instance's object, not the new one, so the newer
-                // duplicate stays alive without becoming Instance.
-                Destroy(Instance.gameObject);
+                // A duplicate from a later scene destroys its own object, so the kept instance
+                // stays Instance.
+                Destroy(gameObject);
             }
         }
 

@@ -81,13 +81,11 @@ namespace Drasarex.MB.Core
                 if (task.IsCanceled)
                 {
                     Debug.LogError("CreateUserWithEmailAndPasswordAsync was canceled.");
-                    OnOperationFailed.Invoke();
                     return;
                 }
                 if (task.IsFaulted)
                 {
                     Debug.LogError("CreateUserWithEmailAndPasswordAsync encountered an error: " + task.Exception);
-                    OnOperationFailed.Invoke();
                     return;
                 }
 
@@ -183,13 +181,11 @@ namespace Drasarex.MB.Core
                 if (task.IsCanceled)
                 {
                     Debug.LogError("SignInAnonymouslyAsync was canceled.");
-                    OnOperationFailed.Invoke();
                     return;
                 }
                 if (task.IsFaulted)
                 {
                     Debug.LogError("SignInAnonymouslyAsync encountered an error: " + task.Exception);
-                    OnOperationFailed.Invoke();
                     return;
                 }
 
@@ -230,13 +226,11 @@ namespace Drasarex.MB.Core
                     if (task.IsCanceled)
                     {
                         Debug.LogError("LinkWithCredentialAsync was canceled.");
-                        OnOperationFailed.Invoke();
                         return;
                     }
                     if (task.IsFaulted)
                     {
                         Debug.LogError("LinkWithCredentialAsync encountered an error: " + task.Exception);
-                        OnOperationFailed.Invoke();
                         return;
                     }
 

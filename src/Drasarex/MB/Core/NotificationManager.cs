@@ -22,11 +22,11 @@ namespace Drasarex.MB.Core
 
         private void Awake()
         {
-            // A newer instance destroys the one already present; either way the channel is
-            // registered.
+            // A newer instance destroys its own object and the one already present stays; either
+            // way the channel is registered.
             if (Instance != null)
             {
-                Destroy(Instance.gameObject);
+                Destroy(gameObject);
             }
             else
             {

@@ -254,7 +254,9 @@ namespace Drasarex.MB.Core
             FirebaseDBManager.OnDataFailedToLoad -= CreateNewPlayerData;
         }
 
-        void CreateNewPlayerData() => UpdatePlayerData(null);
+        // A failed or empty load replaces only a profile that was never saved (it still carries the
+        // oldest stamp); a saved local profile stays.
+        void CreateNewPlayerData() => UpdatePlayerData(PlayerData?.versionTimeStamp > DateTime.MinValue ? PlayerData : null);
 
 
         void UpdatePlayerData(PlayerData data)
