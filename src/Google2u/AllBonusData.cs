@@ -88,7 +88,7 @@ namespace Google2u
 			if (_StartBackColor_parse.Length != 3 && _StartBackColor_parse.Length != 4)
 				Debug.LogError("Incorrect number of parameters for Color32 in " + __StartBackColor);
 			
-			byte[] _StartBackColor_outputValues = new byte[_StartBackColor_parse.Length];
+			byte[] _StartBackColor_outputValues = new byte[System.Math.Max(_StartBackColor_parse.Length, 3)];
 			for (int i=0;i<_StartBackColor_parse.Length;i++) {
 				byte _ParsedSBColor;
 				if(byte.TryParse(_StartBackColor_parse[i], NumberStyles.Any, CultureInfo.InvariantCulture, out _ParsedSBColor))
@@ -118,7 +118,7 @@ namespace Google2u
 			if (_EndBackColor_parse.Length != 3 && _EndBackColor_parse.Length != 4)
 				Debug.LogError("Incorrect number of parameters for Color32 in " + __EndBackColor);
 			
-			byte[] _EndBackColor_outputValues = new byte[_EndBackColor_parse.Length];
+			byte[] _EndBackColor_outputValues = new byte[System.Math.Max(_EndBackColor_parse.Length, 3)];
 			for (int i=0;i<_EndBackColor_parse.Length;i++) {
 				byte _ParsedEBColor;
 				if(byte.TryParse(_EndBackColor_parse[i], NumberStyles.Any, CultureInfo.InvariantCulture, out _ParsedEBColor))

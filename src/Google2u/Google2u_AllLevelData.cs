@@ -218,12 +218,12 @@ namespace Google2u
 			// __StartBackColor
 			string[] _Tmp__StartBackColor = __StartBackColor.Split("|".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
 			// A wrong component count is only logged; parsing still goes on with however many
-			// parts were found.
+			// parts were found, and a missing r, g or b stays 0.
 			if(_Tmp__StartBackColor.Length != 3 && _Tmp__StartBackColor.Length != 4)
 				Debug.LogError("Incorrect number of parameters for Color32 in " + __StartBackColor);
 			// A component that fails to parse stays 0 in this array. For example, "255|abc|0"
 			// gives r=255, g=0, b=0.
-			byte[] __TmpStartBackColor = new byte[_Tmp__StartBackColor.Length];
+			byte[] __TmpStartBackColor = new byte[System.Math.Max(_Tmp__StartBackColor.Length, 3)];
 			for(int __Tmp_p = 0; __Tmp_p < _Tmp__StartBackColor.Length; __Tmp_p++) {
 				byte __TmpVal;
 				// Each component must fit a byte (0 to 255), so "256" fails and leaves 0.
@@ -247,7 +247,7 @@ namespace Google2u
 			if(_Tmp__EndBackColor.Length != 3 && _Tmp__EndBackColor.Length != 4)
 				Debug.LogError("Incorrect number of parameters for Color32 in " + __EndBackColor);
 			// A component that fails to parse stays 0.
-			byte[] __TmpEndBackColor = new byte[_Tmp__EndBackColor.Length];
+			byte[] __TmpEndBackColor = new byte[System.Math.Max(_Tmp__EndBackColor.Length, 3)];
 			for(int __Tmp_p = 0; __Tmp_p < _Tmp__EndBackColor.Length; __Tmp_p++) {
 				byte __TmpVal;
 				if(byte.TryParse(_Tmp__EndBackColor[__Tmp_p], NumberStyles.Any, CultureInfo.InvariantCulture, out __TmpVal)) {

@@ -17,7 +17,7 @@ namespace Game.Tests
             Build.ReadCsv(Path.Combine(System.AppContext.BaseDirectory, "Google2u", "Sheets", sheet + ".csv")).First(r => r[0] == id).ToArray();
 
         [Fact]
-        public void DbGivesTheSheetRowsAndSerializerRoundTripsThePlayer()
+        public void DbGivesTheSheetRowsAShortColourCellLeavesItsChannelsZeroAndSerializerRoundTripsThePlayer()
         {
             Engine.Reset(GameRun.NewData(), 1);
             Engine.RegisterScene("Data", () => { var db = Build.Obj("DB"); Build.Sheets(db); db.AddComponent<DB>(); });
@@ -32,6 +32,13 @@ namespace Game.Tests
             Assert.Equal(bonusRow[5].Split(';').Select(int.Parse), bonus.BonusTime);
             Assert.Equal(bonusRow[6].Split(';').Select(int.Parse), bonus.UpgradePrice);
             Assert.Equal(byte.Parse(bonusRow[7].Split('|')[0]), ((Color32)bonus.StartBackColor).r);
+            var shortColors = Row("AllLevelData", "id_2");
+            shortColors[22] = "";
+            shortColors[23] = "40|90";
+            var sheet = new GameObject("Sheet").AddComponent<AllLevelData>();
+            sheet.AddRowGeneric(shortColors.ToList());
+            Assert.Equal(new Color32(0, 0, 0, 0), sheet.Rows[0]._StartBackColor);
+            Assert.Equal(new Color32(40, 90, 0, 0), sheet.Rows[0]._EndBackColor);
             Assert.Equal(Row("LocalizationData", "ID_DAY_X")[7], DB.Localize(LocalizationData.rowIds.ID_DAY_X));
             Assert.Equal("NO_SUCH_ID", DB.Localize("NO_SUCH_ID"));
 

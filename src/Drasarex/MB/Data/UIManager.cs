@@ -176,14 +176,14 @@ namespace Drasarex.MB.Data
         }
 
         /// <summary>
-        /// The underlay is the upper gradient colour darkened by the same amount on each channel.
-        /// For example, with an offset of 10, (200, 150, 120) becomes (190, 140, 110) and alpha
-        /// stays unchanged.
+        /// The underlay is the upper gradient colour darkened by the same amount on each channel,
+        /// down to 0 at most. For example, with an offset of 10, (200, 150, 5) becomes (190, 140, 0)
+        /// and alpha stays unchanged.
         /// </summary>
         private void UpdateMatUnderlayColor(Color upper, Color lower)
         {
             Color32 upperColor = upper;
-            upperColor = new Color32((byte)(upperColor.r - underlayColorOffset), (byte)(upperColor.g - underlayColorOffset), (byte)(upperColor.b - underlayColorOffset), upperColor.a);
+            upperColor = new Color32((byte)Mathf.Clamp(upperColor.r - underlayColorOffset, 0, 255), (byte)Mathf.Clamp(upperColor.g - underlayColorOffset, 0, 255), (byte)Mathf.Clamp(upperColor.b - underlayColorOffset, 0, 255), upperColor.a);
 
             underlayMaterial.SetColor(ShaderUtilities.ID_UnderlayColor, upperColor);
         }
@@ -202,7 +202,7 @@ namespace Drasarex.MB.Data
                 case SpecialZoneType.MultiplierZone:
                     var data = DB.GameData.GetBonusData(zoneType);
                     Color32 upperColor = data.StartBackColor;
-                    upperColor = new Color32((byte)(upperColor.r - underlayColorOffset), (byte)(upperColor.g - underlayColorOffset), (byte)(upperColor.b - underlayColorOffset), upperColor.a);
+                    upperColor = new Color32((byte)Mathf.Clamp(upperColor.r - underlayColorOffset, 0, 255), (byte)Mathf.Clamp(upperColor.g - underlayColorOffset, 0, 255), (byte)Mathf.Clamp(upperColor.b - underlayColorOffset, 0, 255), upperColor.a);
                     underlayMaterial.SetColor(ShaderUtilities.ID_UnderlayColor, upperColor);
                     break;
             }
