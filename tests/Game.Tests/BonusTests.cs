@@ -51,6 +51,12 @@ namespace Game.Tests
             var settled = output.Split("> wait 0.4\n> screen");
             Assert.Contains(Enumerable.Range(2, settled.Length - 2), i => !settled[i - 1].Contains("play sound Break") && Number(settled[i], "Score") > Number(settled[i - 1], "Score"));
             Assert.Contains("Zone: ", output.Split("text Notification: Perfect").Last());
+
+            // Left for the menu while the push's paid-back platforms are placed, the next run counts its own zones: zone 2 takes its platforms.
+            var again = GameRun.Run(GameRun.PastTutorial(), Start + NextZone(6) + Taps(40) + string.Concat(Enumerable.Repeat("tap; wait 0.2; tap; wait 0.2; down; wait 1.4; up; wait 0.5; ", 3)) +
+                "click PauseBtn; wait 0.5; click LeaveBtn; click ToMenuBtn; wait 6; click PlayBtn; wait 6; tap; wait 0.5; " + NextZone(2) + Taps(60), "--offline");
+            var zone2 = again.Split("> click PlayBtn").Last().Split("Zone: 2 | Type: Normal")[1].Split("Zone: ")[0];
+            Assert.True(Count(zone2, "play sound Break") >= 4, zone2);
         }
 
         [Fact]

@@ -148,13 +148,13 @@ namespace Drasarex.MB.Core
             }
 
             Instance = this;
-
-            AddListeners();
         }
 
         private void OnEnable()
         {
             difficultyData = DB.GameData.GetDifficultyData(PlayerDataManager.Instance.MaxCompletedLevel);            
+
+            AddListeners();
         }
 
         private void Start()
@@ -174,6 +174,18 @@ namespace Drasarex.MB.Core
         private void OnDisable()
         {
             RemoveListeners();
+        }
+
+        /// <summary>
+        /// The handlers hooked until an expansion, a push bonus or a whole-destructable run ends
+        /// are kept over a disable, so that it still ends once enabled again, and released here.
+        /// </summary>
+        private void OnDestroy()
+        {
+            OnPreSpawn -= DecreaseExpandedPlatformCount;
+            OnSpawned -= PushBonusSpawnEnded;
+            Player.OnDestroyPlatform -= CheckPushBonusPlatformsEnded;
+            Player.OnDestructableHit -= CheckIsWholeDestructable;
         }
 
         private void AddListeners()
@@ -401,6 +413,10 @@ namespace Drasarex.MB.Core
 
         private void ResumeSpawnAfterBonusLevel(Vector3 bonusPlatformPos)
         {
+            IsNextBonusLevel = false;
+            OnPreSpawn += IncreaseCurrentDestroyedPlatforms;
+            BonusLevelManager.OnBonusLevelStarted += OnBonusLevelPreStarted;
+            OnAfterPreSpawn += ChangePoolerType;
             OnEndZone();
             OnAfterBonusLevel();
         }
@@ -1011,7 +1027,7 @@ namespace Drasarex.MB.Core
 
             for (int i = 0; i < platformQueue.Count; i++)
             {
-                if(platformQueue[i] == platform.gameObject)
+                if(platform != null && platformQueue[i] == platform.gameObject)
                 {
                     platformQueue[i].SetActive(false);
                     platformQueue[i] = damagedPlatform.gameObject;
