@@ -439,7 +439,7 @@ namespace Drasarex.MB.Core
                 LevelData levelData = DB.GameData.GetLevelData(currentZone);
 
                 // The zone type is overridden from the saved session zone, not the zone index
-                // passed in, and this writes into the shared level data object.
+                // passed in; LevelData is a struct, so this writes into this copy only.
                 if (PlayerDataManager.Instance.CheckBonusZone(Player.SessionData.currentZone))
                     levelData.ZoneType = ZoneTypeEnum.Bonus;
                 else if (PlayerDataManager.Instance.CheckBossZone(Player.SessionData.currentZone))
@@ -593,6 +593,8 @@ namespace Drasarex.MB.Core
                 float startTimeScale = GameTimeScale;
                 while (targetTime > 0f)
                 {
+                    // A pause holds the blend where it is, so the zero time scale stays until resume.
+                    if (IsPaused) { yield return null; continue; }
                     targetTime -= Time.unscaledDeltaTime;
                     // Progress is elapsed over total: with scaleTime 2 and 0.5 s left, it is 0.75
                     // of the way from start to target.

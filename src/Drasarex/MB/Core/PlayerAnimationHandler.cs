@@ -46,6 +46,14 @@ namespace Drasarex.MB.Core
         }
 
         /// <summary>
+        /// A chest round left before its time ends leaves the tap handler hooked; it goes with the
+        /// handler.
+        /// </summary>
+        private void OnDestroy() {
+            InputReader.OnTapDown -= PlayerChestHit;
+        }
+
+        /// <summary>
         /// The speed captured here is the baseline that every speed change is later reset to.
         /// </summary>
         private void Start() {
@@ -99,7 +107,8 @@ namespace Drasarex.MB.Core
             // Tapping is enabled only after landing, so taps during the fall do not speed up the
             // animation.
             OnChestFallEnd();
-            // Each landing adds another subscription; only OnOpenChest removes it, and only once.
+            // Removed first so that a landing keeps a single subscription; OnOpenChest removes it.
+            InputReader.OnTapDown -= PlayerChestHit;
             InputReader.OnTapDown += PlayerChestHit;
         }
 

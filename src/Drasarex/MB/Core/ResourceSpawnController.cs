@@ -35,12 +35,11 @@ namespace Drasarex.MB.Core
 
         void Awake()
         {
-            if (Instance == null)
-                Instance = this;
-            else
+            if (Instance != null)
             {
                 Destroy(Instance.gameObject);
             }
+            Instance = this;
             AddListeners();
             currentResourcePlatformsIndex = 0;
         }
@@ -54,7 +53,7 @@ namespace Drasarex.MB.Core
         {
             RemoveListeners();
 
-            Instance = null;
+            if (Instance == this) Instance = null;
         }
 
         private void AddListeners()

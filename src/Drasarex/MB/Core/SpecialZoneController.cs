@@ -24,12 +24,16 @@ namespace Drasarex.MB.Core
 
         private void Awake()
         {
-            AddListeners();
-
             if (GameManager.Instance != null)
             {
-                GetPlatformBonusList(GameManager.Instance.CurrentZoneIndex);
+                currentZoneIndex = GameManager.Instance.CurrentZoneIndex;
+                GetPlatformBonusList(currentZoneIndex);
             }
+        }
+
+        private void OnEnable()
+        {
+            AddListeners();
         }
 
         private void OnDisable()
