@@ -79,6 +79,7 @@ namespace UnityEngine
 
         public void SetAsFirstSibling() { if (parentRef == null) return; Engine.RemoveRef(parentRef.children, this); parentRef.children.Insert(0, this); }
         public void SetAsLastSibling() { if (parentRef == null) return; Engine.RemoveRef(parentRef.children, this); parentRef.children.Add(this); }
+        public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.FindIndex(x => ReferenceEquals(x, this));
 
         static float Divide(float a, float b) => b == 0f ? 0f : a / b;
 

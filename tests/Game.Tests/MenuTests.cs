@@ -85,7 +85,8 @@ namespace Game.Tests
         {
             var data = GameRun.NewData();
             var output = GameRun.Run(data, "wait 10; click SkinsBtn; wait 1; screen; drag SkinList -300; wait 1; screen; click UnlockBtn; wait 0.5; screen; wait 2; screen; "
-                + "option resourceType Crystal; option resourceAddValue 50; option IncreaseResource; click UnlockBtn; wait 1; screen; click SelectBtn; click LeftBtn; wait 1; screen; click RightBtn; wait 1; screen; pause", "--offline");
+                + "option resourceType Crystal; option resourceAddValue 50; option IncreaseResource; click UnlockBtn; wait 1; screen; click SelectBtn; click LeftBtn; wait 1; screen; click RightBtn; wait 1; screen; "
+                + "drag SkinList 300; click BackBtn; wait 1; click SkinsBtn; wait 1; screen; click RightBtn; wait 1; screen; pause", "--offline");
             var s = Screens(output);
             Assert.Contains("text SkinName: Classic", s[0]);
             Assert.Contains("button SelectedBtn", s[0]);
@@ -103,6 +104,10 @@ namespace Game.Tests
             Assert.Contains("button SelectBtn", s[5]);
             Assert.Contains("text SkinName: Rocker", s[6]);
             Assert.Contains("button SelectedBtn", s[6]);
+            // A swipe cut short by closing the window ends when it opens again, and the next one runs.
+            Assert.Contains("text SkinName: Classic", s[7]);
+            Assert.DoesNotContain("(disabled)", s[7]);
+            Assert.Contains("text SkinName: Rocker", s[8]);
             var player = Player(data);
             Assert.Equal(2, (int)player["SelectedSkinID"]);
             Assert.Equal(new[] { 1, 2 }, player["BoughtSkinsID"].Select(t => (int)t));
@@ -114,7 +119,8 @@ namespace Game.Tests
         {
             var data = GameRun.NewData();
             var output = GameRun.Run(data, "wait 10; click TracksBtn; wait 1; click RightBtn; wait 1; screen; click UnlockBtn; wait 0.5; screen; "
-                + "option resourceType Rhythm; option resourceAddValue 40; option IncreaseResource; click UnlockBtn; wait 1; click SelectBtn; wait 1; screen; drag TrackList 300; wait 1; screen; pause", "--offline");
+                + "option resourceType Rhythm; option resourceAddValue 40; option IncreaseResource; click UnlockBtn; wait 1; click SelectBtn; wait 1; screen; drag TrackList 300; wait 1; screen; "
+                + "click RightBtn; click BackBtn; wait 1; click TracksBtn; wait 1; screen; click RightBtn; wait 1; screen; pause", "--offline");
             var s = Screens(output);
             Assert.Contains("[MasterAudio] play playlist clip Opening (preview)\n> wait 1\n> click RightBtn\n[MasterAudio] play playlist clip Groove (preview)", output.Replace("\r", ""));
             Assert.Contains("text TrackName: Groove", s[0]);
@@ -125,6 +131,9 @@ namespace Game.Tests
             Assert.Contains("text RhythmCount: 10", s[2]);
             Assert.Contains("text TrackName: Opening", s[3]);
             Assert.Contains("button SelectBtn", s[3]);
+            // A scroll cut short by closing the window ends when it opens again, and the next one runs.
+            Assert.Contains("text TrackName: Groove", s[4]);
+            Assert.Contains("text TrackName: Gold Rush", s[5]);
             var player = Player(data);
             Assert.Equal(102, (int)player["SelectedTrackID"]);
             Assert.Equal(new[] { 101, 102 }, player["BoughtTracksID"].Select(t => (int)t));

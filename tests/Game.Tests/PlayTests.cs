@@ -30,7 +30,7 @@ namespace Game.Tests
         public void PauseStopsTimeResumeCountsDownAndPlayGoesOnLeaveReturnsToTheMenu()
         {
             var output = GameRun.Run(GameRun.PastTutorial(), Start + "click PauseBtn; wait 10; screen; click ResumeBtn; wait 1; screen; wait 1.5; " + Taps(20) +
-                "screen; pause; resume; screen; click LeaveBtn; click ToMenuBtn; wait 6; screen", "--offline");
+                "screen; pause; resume; screen; click LeaveBtn; click LeaveBtn; click ToMenuBtn; wait 6; screen", "--offline");
             Assert.Contains("window PauseWindow", Screens(output)[0]);
             // An idle player is caught in about five seconds; ten paused seconds go by without it.
             Assert.DoesNotContain("DeadZoneHit", output.Split("> click ResumeBtn")[0]);
@@ -38,6 +38,7 @@ namespace Game.Tests
             Assert.DoesNotContain("window PauseWindow", Screens(output)[2]);
             Assert.True(Number(Screens(output)[2], "Score") > 0);
             Assert.Contains("window PauseWindow", Screens(output)[3]);
+            // Leave pressed twice keeps its question open.
             Assert.Contains("window StartWindow", Screens(output)[4]);
         }
 

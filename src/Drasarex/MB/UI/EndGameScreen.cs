@@ -106,6 +106,7 @@ namespace Drasarex.MB.UI
 
         protected override void OnDisable()
         {
+            base.OnDisable();
             DoubleResourceBtn.OnDoubleResourceBtnClick -= OnDoubleResourceClick;
             GameOver.OnGameOverTextGone -= OpenEndGameScreen;
             PlayerAnimationHandler.OnChestOpenEnd -= BonusChestOpened;

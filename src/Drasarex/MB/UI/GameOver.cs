@@ -150,11 +150,12 @@ namespace Drasarex.MB.UI
 
         /// <summary>
         /// On pause, skips the animation and raises OnGameOverTextGone immediately; the typing
-        /// coroutine may still be running and raise it again later.
+        /// coroutine is stopped so it does not raise it again later.
         /// </summary>
         private void OnAppUnfocus()
         {
             Core.GameManager.OnAppPaused -= OnAppUnfocus;
+            StopAllCoroutines();
             textMaskImage.gameObject.SetActive(false);
             mask.enabled = false;
             OnGameOverTextGone.Invoke();

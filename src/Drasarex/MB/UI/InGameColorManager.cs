@@ -34,6 +34,7 @@ namespace Drasarex.MB.UI
         private Color upper;
         private Color lower;
         private float gradientChangeStep;
+        private bool isBonusLevel = false;
 
         /// <summary>
         /// The empty default handler lets the event be invoked without a null check.
@@ -146,7 +147,9 @@ namespace Drasarex.MB.UI
 
         private void OnBonusEnd()
         {
-            WorldSpawner.OnDestroyPlatform += ChangeColors;
+            // Once a bonus level has started, platform recolouring stays stopped.
+            if (!isBonusLevel)
+                WorldSpawner.OnDestroyPlatform += ChangeColors;
             // Restores the last gradient computed before the bonus took over the background.
             SetBackgroundColors(upper, lower);
             OnColorChanged(upper, lower);
@@ -178,6 +181,7 @@ namespace Drasarex.MB.UI
             BonusLevelManager.OnBonusLevelStarted -= BonusZone;
             GameManager.OnNextZoneChanged -= SetNextLevelData;
             WorldSpawner.OnDestroyPlatform -= ChangeColors;
+            isBonusLevel = true;
         }
 
         private void SetNextLevelData(int currentZone)

@@ -154,10 +154,10 @@ namespace Drasarex.MB.UI
 		{
 			if (subWindows.ContainsKey(subWindowType))
 			{
-				// The new sub-window is activated before the old one is deactivated; if both are
-				// the same object it ends up hidden.
+				// The new sub-window is activated before the old one is deactivated; the old one is
+				// left open when it is the same object.
 				subWindows[subWindowType].Activate();
-				if (currentSubWindow != null)
+				if (currentSubWindow != null && currentSubWindow != subWindows[subWindowType])
 				{
 					currentSubWindow.Deactivate();
 				}

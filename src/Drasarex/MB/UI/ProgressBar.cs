@@ -53,8 +53,8 @@ namespace Drasarex.MB.UI
             // currentIndex is 1-based. With 4 parts, index 2 at value 0.5 gives 0.25 + 0.125 =
             // 0.375.
             progressFiller.fillAmount = Mathf.Clamp01((currentIndex - 1) * maxPartBound.Value + value * maxPartBound.Value);
-            // The "###" format drops leading zeros, so a fill of 0 prints just "%".
-            progressValue.text = string.Format("{0:###}%", progressFiller.fillAmount * 100);
+            // The "##0" format drops leading zeros but keeps one, so a fill of 0 prints "0%".
+            progressValue.text = string.Format("{0:##0}%", progressFiller.fillAmount * 100);
             loadingContentText.text = loadingContent;
         }
 

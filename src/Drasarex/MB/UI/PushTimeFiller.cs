@@ -200,10 +200,7 @@ namespace Drasarex.MB.UI
 
             isStarted = false;
             filler.fillAmount = 0;
-            // On timeout the miss events fire here, and TimerPush fires them again because the
-            // fill is now 0.
-            OnDangerZoneTap?.Invoke();
-            OnMissTimer?.Invoke();
+            // On timeout TimerPush fires the miss events, because the fill is now 0.
             TimerPush();
         }
 

@@ -77,6 +77,7 @@ namespace Drasarex.MB.UI
 
         protected override void OnDisable()
         {
+            base.OnDisable();
             StopAllCoroutines();
             HeartView.OnFirstLose -= Activate;
             OnContinueGame -= Deactivate;

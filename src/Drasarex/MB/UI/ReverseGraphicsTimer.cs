@@ -34,6 +34,7 @@ namespace Drasarex.MB.UI
 		{
 			this.countdownTime = countdownTime;
 			startCountdownValue = countdownTime;
+			suspendTimer = false;
 			if (timerImage == null)
 			{
 				timerImage = gameObject.GetComponent<Image>();
@@ -108,6 +109,10 @@ namespace Drasarex.MB.UI
 				StopCoroutine(everyFrameUpdateCoroutime);
 				everyFrameUpdateCoroutime = null;
 			}
+			if (everySecondUpdate)
+			{
+				Clock.OnTick -= EverySecondUpdate;
+			}
 		}
 
 		private IEnumerator StartEveryFrameUpdate()
@@ -115,7 +120,7 @@ namespace Drasarex.MB.UI
 			while (!IsTimerEnd)
 			{
 				float timeReduction = isUnscaled ? Time.unscaledDeltaTime : Time.deltaTime;
-				// While suspended the time holds; nothing shown here clears the flag.
+				// While suspended the time holds; the next Init clears the flag.
 				countdownTime = suspendTimer ? countdownTime : countdownTime - timeReduction;
 				timerImage.fillAmount = Mathf.Clamp01(countdownTime / startCountdownValue);
 				yield return null;

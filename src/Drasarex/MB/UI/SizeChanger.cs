@@ -39,16 +39,16 @@ namespace Drasarex.MB.UI {
         }
 
         /// <summary>
-        /// Counts digits by dividing by ten while the quotient stays above 1. With a boundary of 4
-        /// and offset 30, a value of 123456 has 6 digits and gives base plus 60.
+        /// Counts digits by dividing by ten while the quotient stays at or above 1. With a boundary
+        /// of 4 and offset 30, a value of 123456 has 6 digits and gives base plus 60.
         /// </summary>
         private void ChangeSize(int value) {
             int digitsCount = 1;
 
             float div = value;
-            // The strict comparison means an exact power of ten counts one digit short, so 10000
-            // counts as 4 digits like 9999.
-            while (div / 10f > 1f) {
+            // An exact power of ten counts its full digits, so 10000 counts as 5 digits and 9999
+            // as 4.
+            while (div / 10f >= 1f) {
                 div /= 10f;
                 digitsCount++;
             }

@@ -82,6 +82,10 @@ namespace Drasarex.MB.UI
 
         private void OnEnable() {
             InitSelectedSkin();
+            // A swipe cut short when the window closed goes on where it stopped: toward 0 when the
+            // incoming item was put first, toward 1 when it was put last.
+            if (swipeCoroutine != null)
+                swipeCoroutine = StartCoroutine(StartScrollSlightly(nextSkinItem.transform.GetSiblingIndex() == 0 ? 0f : 1f));
         }
 
         public void BeginDrag(Vector3 point) {
@@ -166,7 +170,8 @@ namespace Drasarex.MB.UI
         }
 
         private bool MayScroll(bool isRight) {
-            return (isRight) ? (CurrentSkinIndex - 1 >= 0) : (CurrentSkinIndex + 1 < SkinsAsset.skinData.Count);
+            // No scroll starts while one is animating.
+            return swipeCoroutine == null && ((isRight) ? (CurrentSkinIndex - 1 >= 0) : (CurrentSkinIndex + 1 < SkinsAsset.skinData.Count));
         }
 
         private void UpdateName() {

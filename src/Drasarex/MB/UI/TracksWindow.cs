@@ -77,6 +77,10 @@ namespace Drasarex.MB.UI
 		private void OnEnable()
 		{
 			InitSelectedTrack();
+			// A scroll cut short when the window closed goes on where it stopped: toward 0 when the
+			// incoming item was put first, toward 1 when it was put last.
+			if (scrollCoroutine != null)
+				scrollCoroutine = StartCoroutine(StartScrollSlightly(nextTrackItem.transform.GetSiblingIndex() == 0 ? 0f : 1f));
 			AudioManager.Instance.FadeInAllPlaylists();
 			AudioManager.Instance.PlayPlaylistTrackPreview(CurrentTrackData);
 		}
@@ -146,8 +150,8 @@ namespace Drasarex.MB.UI
 		public void Scroll(bool isRight)
 		{
 			var targetVal = isRight ? 0f : 1f;
-			// Only one scroll animation runs at a time; a second request made while one runs is
-			// dropped, though the index has already moved.
+			// Only one scroll animation runs at a time; MayScroll refuses a second request made
+			// while one runs.
 			if (scrollCoroutine == null)
 				scrollCoroutine = StartCoroutine(StartScrollSlightly(targetVal));
 		}
@@ -170,10 +174,10 @@ namespace Drasarex.MB.UI
 		}
 		private bool MayScroll(bool isRight)
 		{
-			// True when a neighbour exists in the requested direction; for an empty list both
-			// directions give false.
-			return isRight ? CurrentTrackIndex - 1 >= 0 :
-				CurrentTrackIndex + 1 < TracksAsset.trackData.Count;
+			// True when no scroll is running and a neighbour exists in the requested direction; for
+			// an empty list both directions give false.
+			return scrollCoroutine == null && (isRight ? CurrentTrackIndex - 1 >= 0 :
+				CurrentTrackIndex + 1 < TracksAsset.trackData.Count);
 		}
 		private void UpdateUI()
 		{

@@ -71,6 +71,16 @@ namespace Drasarex.MB.UI
         }
 
         /// <summary>
+        /// Disabling stops a running count-up, so its handle is dropped and the next update starts
+        /// a new one.
+        /// </summary>
+        protected override void OnDisable()
+        {
+            base.OnDisable();
+            updateCounterCoroutine = null;
+        }
+
+        /// <summary>
         /// Update counter after defined steps
         /// </summary>
         /// <param name="force">force counter update - no deferred display</param>

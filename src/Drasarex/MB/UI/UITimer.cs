@@ -124,6 +124,7 @@ namespace Drasarex.MB.UI
         protected void AddUpdateListener()
         {
             ToggleImage(true);
+            OnUpdate -= UpdateTimer;
             OnUpdate += UpdateTimer;
         }
 

@@ -22,6 +22,7 @@ namespace Drasarex.MB.UI
 
         protected override void OnDisable()
         {
+            base.OnDisable();
         }
 
         protected override void Activate()

@@ -167,14 +167,14 @@ namespace Drasarex.MB.UI
             // Both header and background are moved into the window's root as first children,
             // background last, so the order is background at index 0, header at 1, then content.
             // Each is shown only if the window enables it.
-            if (currentWindow.WindowType == windowType)
+            if (currentWindow != null && currentWindow.WindowType == windowType)
             {
                 topPanelObj?.SetActive(currentWindow.isHeaderEnabled);
-                topPanel.transform.SetParent(currentWindow.GetRoot());
-                topPanel.transform.SetAsFirstSibling();
+                topPanelObj?.transform.SetParent(currentWindow.GetRoot());
+                topPanelObj?.transform.SetAsFirstSibling();
                 backgroundObj?.SetActive(currentWindow.isBackgroundEnabled);
-                backgroundObj.transform.SetParent(currentWindow.GetRoot());
-                backgroundObj.transform.SetAsFirstSibling();
+                backgroundObj?.transform.SetParent(currentWindow.GetRoot());
+                backgroundObj?.transform.SetAsFirstSibling();
             }
             else
             {

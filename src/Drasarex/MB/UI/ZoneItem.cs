@@ -75,8 +75,8 @@ namespace Drasarex.MB.UI
         private void UpdateMatUnderlayColor(Color color) {
             Color32 underlayColor = color;
             // Each channel is lowered by the offset and cast to byte. If a channel is smaller than
-            // the offset the result does not clamp at zero.
-            underlayColor = new Color32((byte)(underlayColor.r - UnderlayColorOffset), (byte)(underlayColor.g - UnderlayColorOffset), (byte)(underlayColor.b - UnderlayColorOffset), underlayColor.a);
+            // the offset the result clamps at zero.
+            underlayColor = new Color32((byte)Mathf.Max(0, underlayColor.r - UnderlayColorOffset), (byte)Mathf.Max(0, underlayColor.g - UnderlayColorOffset), (byte)Mathf.Max(0, underlayColor.b - UnderlayColorOffset), underlayColor.a);
 
             // The icon is tinted only once the zone is completed; until then it keeps its
             // uncompleted colour from Init.
