@@ -183,7 +183,7 @@ namespace Drasarex.MB.Data
         private void UpdateMatUnderlayColor(Color upper, Color lower)
         {
             Color32 upperColor = upper;
-            upperColor = new Color32((byte)Mathf.Clamp(upperColor.r - underlayColorOffset, 0, 255), (byte)Mathf.Clamp(upperColor.g - underlayColorOffset, 0, 255), (byte)Mathf.Clamp(upperColor.b - underlayColorOffset, 0, 255), upperColor.a);
+            upperColor = new Color32((byte)Mathf.Max(0, upperColor.r - underlayColorOffset), (byte)Mathf.Max(0, upperColor.g - underlayColorOffset), (byte)Mathf.Max(0, upperColor.b - underlayColorOffset), upperColor.a);
 
             underlayMaterial.SetColor(ShaderUtilities.ID_UnderlayColor, upperColor);
         }
@@ -202,7 +202,7 @@ namespace Drasarex.MB.Data
                 case SpecialZoneType.MultiplierZone:
                     var data = DB.GameData.GetBonusData(zoneType);
                     Color32 upperColor = data.StartBackColor;
-                    upperColor = new Color32((byte)Mathf.Clamp(upperColor.r - underlayColorOffset, 0, 255), (byte)Mathf.Clamp(upperColor.g - underlayColorOffset, 0, 255), (byte)Mathf.Clamp(upperColor.b - underlayColorOffset, 0, 255), upperColor.a);
+                    upperColor = new Color32((byte)Mathf.Max(0, upperColor.r - underlayColorOffset), (byte)Mathf.Max(0, upperColor.g - underlayColorOffset), (byte)Mathf.Max(0, upperColor.b - underlayColorOffset), upperColor.a);
                     underlayMaterial.SetColor(ShaderUtilities.ID_UnderlayColor, upperColor);
                     break;
             }
