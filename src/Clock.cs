@@ -11,14 +11,18 @@ using UnityEngine;
 public class Clock : MonoBehaviour
 {
     public static Coroutine tickCoroutine;
+    // The Clock whose tick loop runs; the loop stops when that Clock is destroyed.
+    private static Clock tickClock;
 
     public static event Action OnTick = () => { };
     public static DateTime CurrentTime { get; private set; }
 
     private void Awake() {
-        // The static handle stops later Clock instances from starting a second tick loop.
-        if(tickCoroutine == null) {
+        // The static handle stops later Clock instances from starting a second tick loop while
+        // the Clock running it lives.
+        if(tickCoroutine == null || tickClock == null) {
             SyncTime();
+            tickClock = this;
             tickCoroutine = StartCoroutine(StartTick());
         }
     }

@@ -55,8 +55,8 @@ public class Pooler : MonoBehaviour
         GameObject poolerObj = Instantiate(objectToPool[index]);
         poolerObj.SetActive(false);
 
-        // Changes object like "Name(Clone)" to just "Name"
-        int removeIndex = poolerObj.name.IndexOf('(');
+        // Changes object like "Name(Clone)" to just "Name", keeping a "(" of the prefab's own name
+        int removeIndex = poolerObj.name.LastIndexOf('(');
         poolerObj.name = poolerObj.name.Remove(removeIndex);
 
         // The key must equal the prefab's own name, because GetObjectFromPool looks lists up by

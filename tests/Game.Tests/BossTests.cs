@@ -53,12 +53,16 @@ namespace Game.Tests
         [Fact]
         public void TheBombThrowBosssBombsExplodeForDamageUnlessKnockedBackAndAtItsHpItLeavesForTheChestRound()
         {
-            // Three bombs left to explode take the three hearts: the offer to continue comes after the third.
-            var idle = GameRun.Run(Profile(2, "BombThrow"), StartAtZone(3) + Taps(52, "0.2") + "wait 11; screen; wait 5; screen", "--offline");
+            // Three bombs left to explode take the three hearts: the offer to continue comes after the third. After the
+            // continue the mouth stays still while the boss fights, and bombs knocked back win the fight.
+            var idle = GameRun.Run(Profile(2, "BombThrow"), StartAtZone(3) + Taps(52, "0.2") + "wait 11; screen; wait 5; screen; click WatchVideoBtn; wait 1; " +
+                Taps(250, "0.2") + "wait 5; screen", "--offline");
             Assert.Equal(2, Count(idle.Split("> screen")[0], "play sound Bomb_Explode"));
             Assert.DoesNotContain("panel RetryWindow", Screens(idle)[0]);
             Assert.Contains("panel RetryWindow", Screens(idle)[1]);
-            Assert.DoesNotContain("Boss_Hurt", idle);
+            Assert.DoesNotContain("Boss_Hurt", idle.Split("> click WatchVideoBtn")[0]);
+            Assert.DoesNotContain("DeadZoneHit", idle);
+            Assert.Contains("text EndProgress: Completed", Screens(idle)[2]);
 
             var data = Profile(2, "BombThrow");
             var output = GameRun.Run(data, StartAtZone(3) + Taps(250, "0.2") + "wait 5; screen", "--offline");
@@ -92,6 +96,12 @@ namespace Game.Tests
             var player = Player(data);
             Assert.Equal(3, (int)player["MaxCompletedLevel"]);
             Assert.Equal("BombThrow", (string)player["BossMechanics"]);
+
+            // Striking on from the first platform, a bomb is kicked back as the first charge ends: that bomb goes with the charge, and the
+            // pool's bombs kicked later still strike.
+            var struck = GameRun.Run(Profile(2, "Charge"), StartAtZone(3) + Taps(52, "0.2") + "wait 0.5; " + Taps(250, "0.1") + "wait 5; screen", "--offline");
+            Assert.Equal(3, Count(struck, "play sound Boss_Hurt"));
+            Assert.Contains("text EndProgress: Completed", Screens(struck)[0]);
         }
     }
 }

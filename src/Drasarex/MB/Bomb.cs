@@ -64,6 +64,10 @@ namespace Drasarex.MB
             Boss.OnChargeEnded -= DisableBomb;
             Boss.OnBossDead -= DisableBomb;
             Player.OnDestroyPlatform -= ExplodeWhileAbovePlayer;
+            // Deactivation stops every coroutine, so the guarding handles are cleared for the
+            // pooled bomb's next use.
+            explodeCoroutine = null;
+            moveBackToBossCoroutine = null;
         }
 
         /// <summary>

@@ -304,13 +304,13 @@ namespace Drasarex.MB.Core
             currentHealth--;
             OnTakeDamage();
 
-            if (currentHealth <= 0)
+            if (currentHealth == 0)
             {
                 print("Boss is dead!");
                 OnBossDead();
-                // DeathBehaviour waits for the hit animation to finish. The subscription is added
-                // on every hit at or below zero health, but DeathBehaviour unsubscribes itself on
-                // its first call.
+                // DeathBehaviour waits for the hit animation to finish. Only the hit that takes the
+                // last health point subscribes it, so a further hit before the event cannot run
+                // the death twice; DeathBehaviour unsubscribes itself.
                 BossAnimationHandler.OnHitEnd += DeathBehaviour;
             }
         }
@@ -469,7 +469,9 @@ namespace Drasarex.MB.Core
                 {
                     bombScript.InitOnPlatform(gameObject, bombFlyTime);
                     // Hitting any platform bomb stops platform bomb spawning until the next
-                    // ChargeStarted subscribes again.
+                    // ChargeStarted subscribes again. Removed before adding so a pooled bomb that
+                    // exploded without a hit holds only one handler.
+                    bombScript.OnHitByPlayer -= StopBombSpawn;
                     bombScript.OnHitByPlayer += StopBombSpawn;
                 }
 

@@ -184,9 +184,8 @@ namespace Drasarex.MB.Core
             {
                 float xVal = Random.Range(-1f, 1f) * shakeMagnitude;
                 float yVal = Random.Range(-1f, 1f) * shakeMagnitude;
-                // The z offset adds startShakePos.z a second time, so z shifts during the shake
-                // and is restored only at the end.
-                transform.localPosition = startShakePos + new Vector3(xVal, yVal, startShakePos.z);
+                // Only x and y jitter; z keeps the rest depth.
+                transform.localPosition = startShakePos + new Vector3(xVal, yVal, 0);
                 elapsed += Time.deltaTime;
                 yield return null;
             }

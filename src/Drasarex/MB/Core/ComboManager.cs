@@ -100,7 +100,10 @@ namespace Drasarex.MB.Core
             comboFiller.fillAmount = 0;
             comboMultiplierTMP = comboMultiplierTextScaler.GetComponent<TextMeshProUGUI>();
             comboTMP = comboTextScaler.GetComponent<TextMeshProUGUI>();
+        }
 
+        private void OnEnable() {
+            // OnDisable removes the listeners, so each enable adds them again.
             AddListeners();
         }
 

@@ -115,10 +115,10 @@ namespace Drasarex.MB.Core
             // The body starts at the serialized startPosition before ChangeSpeed measures
             // deadZonePassLength and rapidFollowTreshold from it.
             myBody.position = startPosition;
-            player = GameManager.Instance.Player;
 
             if (GameManager.Instance != null)
             {
+                player = GameManager.Instance.Player;
                 ChangeDeadZoneBehavior();
             }
         }
@@ -311,7 +311,9 @@ namespace Drasarex.MB.Core
 
         private void PullDeadZoneFully()
         {
-            UnblockMovement();
+            // A boss level keeps the mouth blocked until it ends (BossLevelManager.OnBossLevelEnded).
+            if (CurrentLevelData.ZoneType != ZoneTypeEnum.Boss)
+                UnblockMovement();
 
             // Start and target are set to the same height, so the body is placed exactly at the
             // follow threshold when play continues.
@@ -341,8 +343,9 @@ namespace Drasarex.MB.Core
                     deadZoneMat.color = dangerColor;
                     isRapidFollowEnabled = true;
                     speedMultiplier = 2.5f;
-                    // Subscribed for each change into a push zone; the default branch removes it,
-                    // and OnDisable also detaches it.
+                    // Removed before adding so push zones in a row hold one handler; the default
+                    // branch removes it, and OnDisable also detaches it.
+                    WorldSpawner.OnAfterPreSpawn -= BlockMovement;
                     WorldSpawner.OnAfterPreSpawn += BlockMovement;
                     if (startResetMousePosCoroutine != null)
                     {

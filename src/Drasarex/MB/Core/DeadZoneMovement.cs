@@ -17,16 +17,15 @@ namespace Drasarex.MB.Core
         private void Awake()
         {
             transform = GetComponent<Transform>();
-            // Computed once from the first frame's unscaled delta, so the step per frame is fixed
-            // and the scroll speed follows frame rate.
-            offset = Time.unscaledDeltaTime * speed;
+            // Units per second; each frame moves by it times the frame's unscaled delta.
+            offset = speed;
             startPosY = transform.localPosition.y;
         }
 
         private void Update()
         {
             pos = transform.localPosition;
-            pos.y += offset;
+            pos.y += offset * Time.unscaledDeltaTime;
 
             // Wraps the height into one unit above the start: a local y of start plus 1.05 becomes
             // start plus 0.05.

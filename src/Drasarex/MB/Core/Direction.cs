@@ -18,9 +18,9 @@ namespace Drasarex.MB.Core
 
         private void Awake()
         {
-            // Step is fixed from the frame time at Awake and never recomputed. For example,
-            // deltaTime 0.02 and speed 3 give 0.06 per frame.
-            offset = Time.deltaTime * speed;
+            // Step per second, times each frame's time in Update. For example, deltaTime 0.02
+            // and speed 3 give 0.06 in that frame.
+            offset = speed;
             direction = new Vector3(-startDirectionValue, 1, 0);
             directionMagnitude = direction.magnitude;
             transform = GetComponent<Transform>();
@@ -28,7 +28,7 @@ namespace Drasarex.MB.Core
 
         private void Update()
         {
-            direction = new Vector3(direction.x + offset, direction.y, 0);
+            direction = new Vector3(direction.x + offset * Time.deltaTime, direction.y, 0);
             mat.SetVector("_Direction", new Vector4(direction.x, direction.y, direction.z, 1));
             // Reverses once x squared exceeds the magnitude, not its square. For example, start 1
             // gives (-1,1,0), magnitude about 1.414, so x turns back past about ±1.19.
