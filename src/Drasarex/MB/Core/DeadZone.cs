@@ -38,7 +38,7 @@ namespace Drasarex.MB.Core
         private float playerHeightOffset = 2;
         private float speedMultiplier = 1f;
         private Player player;
-        private Coroutine startResetMousePosCoroutine;
+        private Coroutine startResetMouthPosCoroutine;
 
         private LevelData CurrentLevelData => GameManager.Instance.CurrentLevelData;
         /// <summary>
@@ -133,7 +133,7 @@ namespace Drasarex.MB.Core
                 if (getTooClose)
                 {
                     // Remembers the reference height from which mouth opening is measured in
-                    // SetMouseOpening.
+                    // SetMouthOpening.
                     distanceY = followTarget.position.y + rapidFollowTreshold;
                 }
                 if (isRapidFollowEnabled && getTooClose)
@@ -148,14 +148,14 @@ namespace Drasarex.MB.Core
                     {
                         // The null check stops a second close-mouth coroutine from starting while
                         // one is still running.
-                        if (startResetMousePosCoroutine == null &&
+                        if (startResetMouthPosCoroutine == null &&
                             CurrentLevelData.ZoneType != ZoneTypeEnum.Dodging_Push)
                         {
-                            startResetMousePosCoroutine = StartCoroutine(StartResetMouthPos());
+                            startResetMouthPosCoroutine = StartCoroutine(StartResetMouthPos());
                         }
                     }
 
-                    SetMouseOpening();
+                    SetMouthOpening();
                 }
                 else if (!blockDeadZoneMovement)
                 {
@@ -176,7 +176,7 @@ namespace Drasarex.MB.Core
                         var position = myBody.position + (Vector3.up * -1 * Time.deltaTime * speedMultiplier);
                         myBody.position = position;
 
-                        SetMouseOpening();
+                        SetMouthOpening();
                     }
                 }
             }
@@ -197,8 +197,8 @@ namespace Drasarex.MB.Core
                         if (other.gameObject.layer == 9)
                         {
                             Handheld.Vibrate();
-                            var managePlatforms = other.gameObject.GetComponent<IPlatformComponent>().GetPlatform();
-                            managePlatforms.DestroyEntirePlatform(true);
+                            var platform = other.gameObject.GetComponent<IPlatformComponent>().GetPlatform();
+                            platform.DestroyEntirePlatform(true);
                         }
                         break;
                 }
@@ -243,11 +243,11 @@ namespace Drasarex.MB.Core
             deadZoneAnimator.Play(WormAnimationEnum.Fatality.ToString(), OpenMouthLayer, 0f);
         }
 
-        private void SetMouseOpening()
+        private void SetMouthOpening()
         {
             // The mouth is only driven by distance while no close coroutine runs and the OpenMouth
             // state is playing, so it never overrides the fatality clips.
-            if (startResetMousePosCoroutine == null &&
+            if (startResetMouthPosCoroutine == null &&
                 deadZoneAnimator.GetCurrentAnimatorStateInfo(OpenMouthLayer).IsName(WormAnimationEnum.OpenMouth.ToString()))
             {
                 float previousMouthPos = deadZoneAnimator.GetCurrentAnimatorStateInfo(OpenMouthLayer).normalizedTime;
@@ -290,7 +290,7 @@ namespace Drasarex.MB.Core
                 deadZoneAnimator.Play(WormAnimationEnum.OpenMouth.ToString(), OpenMouthLayer, animationFrame);
                 yield return null;
             }
-            startResetMousePosCoroutine = null;
+            startResetMouthPosCoroutine = null;
         }
 
         private void ResetAnimatorOnCharge()
@@ -347,13 +347,13 @@ namespace Drasarex.MB.Core
                     // branch removes it, and OnDisable also detaches it.
                     WorldSpawner.OnAfterPreSpawn -= BlockMovement;
                     WorldSpawner.OnAfterPreSpawn += BlockMovement;
-                    if (startResetMousePosCoroutine != null)
+                    if (startResetMouthPosCoroutine != null)
                     {
-                        StopCoroutine(startResetMousePosCoroutine);
+                        StopCoroutine(startResetMouthPosCoroutine);
                     }
                     // Any running close is restarted so the mouth closes from its current frame
                     // when entering the zone.
-                    startResetMousePosCoroutine = StartCoroutine(StartResetMouthPos());
+                    startResetMouthPosCoroutine = StartCoroutine(StartResetMouthPos());
                     break;
                 default:
                     WorldSpawner.OnAfterPreSpawn -= BlockMovement;
