@@ -569,16 +569,13 @@ namespace Drasarex.MB.Core
             switch (levelData.ZoneType)
             {
                 case ZoneTypeEnum.Normal:
-                    Pooler normalZonePooler = platformPooler;
-                    PlatformToSpawn = normalZonePooler;
+                    PlatformToSpawn = platformPooler;
                     break;
                 case ZoneTypeEnum.Inverse:
-                    Pooler inverseZonePooler = inversePlatformPooler;
-                    PlatformToSpawn = inverseZonePooler;
+                    PlatformToSpawn = inversePlatformPooler;
                     break;
                 case ZoneTypeEnum.Dodging_Push:
-                    Pooler dodgingZonePooler = dodgingPlatformPooler;
-                    PlatformToSpawn = dodgingZonePooler;
+                    PlatformToSpawn = dodgingPlatformPooler;
                     break;
                 default:
                     PlatformToSpawn = platformPooler;
@@ -654,7 +651,7 @@ namespace Drasarex.MB.Core
                 ChangePoolerType();
             }            
 
-            Platform[] tempList = GetPlatformsUnderPlayer(true);
+            Platform[] platformsBelow = GetPlatformsUnderPlayer(true);
 
             isExpandingZone = false;        
         }
@@ -707,7 +704,7 @@ namespace Drasarex.MB.Core
             float platformSpeed;
             float oldPlatformWidth = isWholeDestructable ? wholeDestructableWidth : currentPlatformWidth;
             var platformQueue = platformsQueue.ToList();            
-            Platform[] tempList = GetPlatformsUnderPlayer(true);            
+            Platform[] platformsBelow = GetPlatformsUnderPlayer(true);            
             var closestPlatformToPlayer = GetClosestPlatformToPlayer();
             // Respawning restarts just below the platform closest to the player. Every platform
             // that was lower is rebuilt from this point.
@@ -729,15 +726,15 @@ namespace Drasarex.MB.Core
 
             // Only platforms above the highest platform under the player stay queued. The ones
             // below are dropped from the queue before new ones are spawned in their place.
-            if (tempList.Length != 0)
+            if (platformsBelow.Length != 0)
             {
                 platformsQueue.Clear();
 
                 platformQueue.ForEach((GameObject o) =>
                 {
-                    // This compares localPosition with the world position of tempList[0], so the
-                    // filter relies on both sharing the same frame.
-                    if (o.transform.localPosition.y > tempList[0].transform.position.y)
+                    // This compares localPosition with the world position of platformsBelow[0], so
+                    // the filter relies on both sharing the same frame.
+                    if (o.transform.localPosition.y > platformsBelow[0].transform.position.y)
                     {
                         platformsQueue.Enqueue(o);
                     }
@@ -748,11 +745,11 @@ namespace Drasarex.MB.Core
             {
                 if (degradeCount - i > 0)
                 {                    
-                    if (tempList.Length != 0)
+                    if (platformsBelow.Length != 0)
                     {
-                        if (i < tempList.Length)
+                        if (i < platformsBelow.Length)
                         {                            
-                            tempList[i].gameObject.SetActive(false);
+                            platformsBelow[i].gameObject.SetActive(false);
                         }
 
                         platformSpeed = 0;
@@ -766,7 +763,7 @@ namespace Drasarex.MB.Core
                 }
                 else
                 {                    
-                    if (tempList.Length == 0)
+                    if (platformsBelow.Length == 0)
                     {
                         blockNextZoneCheck = false;
                     }
@@ -961,26 +958,26 @@ namespace Drasarex.MB.Core
 
             UI.CounterManager.Instance.StartCounter(SpecialZoneType.SlowDownZone, slowDownTime);
 
-            Platform[] tempList = GetPlatformsUnderPlayer(false);
+            Platform[] platformsBelow = GetPlatformsUnderPlayer(false);
 
             // The multiplier is stored as well, so platforms spawned during the slow-down also
             // start slowed.
             slowDownMultiplier = slowDownValue;
 
-            for (int i = 0; i < tempList.Length; i++)
-                tempList[i].ChangeSpeed(slowDownMultiplier);
+            for (int i = 0; i < platformsBelow.Length; i++)
+                platformsBelow[i].ChangeSpeed(slowDownMultiplier);
             
             yield return new WaitForSeconds(slowDownTime);
 
             // The platform list is fetched again after the wait, because platforms spawned in the
             // meantime also have to be reset.
-            tempList = GetPlatformsUnderPlayer(false);
+            platformsBelow = GetPlatformsUnderPlayer(false);
 
             slowDownMultiplier = 1;
 
-            for (int i = 0; i < tempList.Length; i++)
+            for (int i = 0; i < platformsBelow.Length; i++)
             {
-                tempList[i].ChangeSpeed(slowDownMultiplier);
+                platformsBelow[i].ChangeSpeed(slowDownMultiplier);
             }
         }
 
@@ -1155,12 +1152,10 @@ namespace Drasarex.MB.Core
         private void InitObject(Vector3 newPos, Queue<GameObject> queueToPush, 
             Pooler pooler, float middleWidth = 1, float platformHeight = 1, float speed = 0, bool randomPositionX = true)
         {
-            int bonusplatformRotation = 1;
+            int locksCount = 1;
             float thisPlatformHeight = platformHeight;
 
             SpecialZoneType specialZoneType = SpecialZoneType.NotDefined;
-
-            Pooler poolerUsed = pooler;
 
             int platformValue = CurrentDestroyedPlatformCount + ExistingPlatformStartCount;
 
@@ -1187,7 +1182,7 @@ namespace Drasarex.MB.Core
                 }
             }            
 
-            var platformGO = poolerUsed.GetObjectFromPool();
+            var platformGO = pooler.GetObjectFromPool();
             queueToPush.Enqueue(platformGO);            
             platformGO.SetActive(true);
             platformGO.transform.position = newPos;
@@ -1220,7 +1215,7 @@ namespace Drasarex.MB.Core
                     platformWidthOffset = platform.PlatformType == PlatformTypeEnum.Inverse ? 1 / (2 * zonePlatformWidthMultiplier) : zonePlatformWidthMultiplier;
                 }
                                
-                platform.Init(middleWidth * platformWidthOffset, thisPlatformHeight, speed, slowDownMultiplier, specialZoneType, bonusplatformRotation, randomPositionX, isWholeDestructable);
+                platform.Init(middleWidth * platformWidthOffset, thisPlatformHeight, speed, slowDownMultiplier, specialZoneType, locksCount, randomPositionX, isWholeDestructable);
                 OnSpawned(platform, platformValue);
             }           
         }
