@@ -163,7 +163,7 @@ namespace Drasarex.MB.Core
             var startMain = starParticles.main;
             startMain.customSimulationSpace = GameObject.FindGameObjectWithTag("CanvasCamera").transform;
 
-            GameObject rhythmCounterObj = GameObject.FindGameObjectWithTag("RhythmCounter");
+            GameObject rhythmCounterObj = GameObject.FindGameObjectWithTag(Constant.RHYTHM_COUNTER);
             RectTransform rhythmCounterRect = rhythmCounterObj.GetComponent<RectTransform>();
 
             var comboCanvasRect = GameManager.Instance.ComboCanvas.GetComponent<RectTransform>();

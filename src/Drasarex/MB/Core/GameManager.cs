@@ -517,7 +517,7 @@ namespace Drasarex.MB.Core
         public void ToMainMenu()
         {
             Instance.SetGameTimeScale(1f);
-            Loader.Instance.LoadScene("MenuScene");
+            Loader.Instance.LoadScene(Constant.MENU_SCENE);
         }
 
         private void OnWindowOpened()

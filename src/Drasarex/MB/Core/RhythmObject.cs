@@ -46,7 +46,7 @@ namespace Drasarex.MB.Core
 
         private void OnTriggerExit(Collider other)
         {
-            if (other.CompareTag("Player"))
+            if (other.CompareTag(Constant.PLAYER))
             {
                 Player.OnJump -= DeactivateRhythm;
                 ActivateAll(false);
@@ -55,7 +55,7 @@ namespace Drasarex.MB.Core
 
         private void OnTriggerEnter(Collider other)
         {
-            if (other.CompareTag("Player"))
+            if (other.CompareTag(Constant.PLAYER))
             {
                 OnRhythmCollided.Invoke(this);
                 Collide();
@@ -92,7 +92,7 @@ namespace Drasarex.MB.Core
 
             #region UIRhythm
 
-            GameObject rhythmImage = GameObject.FindGameObjectWithTag("RhythmCounter");
+            GameObject rhythmImage = GameObject.FindGameObjectWithTag(Constant.RHYTHM_COUNTER);
             RectTransform rhythmImageRectTransform = rhythmImage.GetComponent<RectTransform>();
 
             RectTransform rhythmFlyCanvasRectTransform = GameManager.Instance.ComboCanvas.GetComponent<RectTransform>();
