@@ -165,9 +165,9 @@ namespace Drasarex.MB.Core
 
         public override void DestroyWithParticles()
         {
-            // Despite its name, this holds a Y coordinate, chosen the same way as in Destroy.
-            float x = PlatformPartHeight > 1f ? GameManager.Instance.Player.transform.position.y : transform.position.y;
-            destructionParticles.transform.position = new Vector3(GameManager.Instance.Player.transform.position.x, x, 0);
+            // The height is chosen the same way as in Destroy.
+            float particlesY = PlatformPartHeight > 1f ? GameManager.Instance.Player.transform.position.y : transform.position.y;
+            destructionParticles.transform.position = new Vector3(GameManager.Instance.Player.transform.position.x, particlesY, 0);
             destructionParticles.Play();
             Destroy();
         }
