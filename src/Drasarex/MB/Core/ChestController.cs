@@ -160,8 +160,8 @@ namespace Drasarex.MB.Core
             var delay = main.startLifetimeMultiplier + main.startDelayMultiplier - .1f;
             yield return WaitFor.GetWaitForSecond(delay);
 
-            var startMain = starParticles.main;
-            startMain.customSimulationSpace = GameObject.FindGameObjectWithTag("CanvasCamera").transform;
+            var starMain = starParticles.main;
+            starMain.customSimulationSpace = GameObject.FindGameObjectWithTag("CanvasCamera").transform;
 
             GameObject rhythmCounterObj = GameObject.FindGameObjectWithTag(Constant.RHYTHM_COUNTER);
             RectTransform rhythmCounterRect = rhythmCounterObj.GetComponent<RectTransform>();

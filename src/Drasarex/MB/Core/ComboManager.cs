@@ -276,8 +276,8 @@ namespace Drasarex.MB.Core
 
             List<float> comboTimeList = GameManager.Instance.CurrentLevelData.ComboTime;
 
-            for(int bonusesCount = 0; bonusesCount < comboTimeList.Count; bonusesCount++) {
-                bonusTime += comboTimeList[bonusesCount];
+            for(int i = 0; i < comboTimeList.Count; i++) {
+                bonusTime += comboTimeList[i];
             }
 
             // With segments [2, 1, 3] and a 300-wide filler: bonusTime is 6, dividers sit at 100

@@ -102,8 +102,8 @@ namespace Drasarex.MB.Core
             //PlatformSpawn roll. 
             if (!PlayerDataManager.Instance.IsTutorial)
             {
-                int rPGN = Enum.GetNames(typeof(PointDefinePositionEnum)).Length;
-                randomPosition = UnityEngine.Random.Range(0, rPGN);
+                int positionTypeCount = Enum.GetNames(typeof(PointDefinePositionEnum)).Length;
+                randomPosition = UnityEngine.Random.Range(0, positionTypeCount);
             }
 
             switch ((PointDefinePositionEnum)randomPosition)

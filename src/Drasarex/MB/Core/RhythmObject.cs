@@ -97,14 +97,14 @@ namespace Drasarex.MB.Core
 
             RectTransform rhythmFlyCanvasRectTransform = GameManager.Instance.ComboCanvas.GetComponent<RectTransform>();
 
-            Canvas c = rhythmFlyCanvasRectTransform.GetComponent<Canvas>();
+            Canvas canvas = rhythmFlyCanvasRectTransform.GetComponent<Canvas>();
 
             GameObject flyObj = ResourceSpawnController.Instance.RhythmFlyPooler.GetObjectFromPool();
             //Positions UI unit in right canvas
             flyObj.transform.SetParent(GameManager.Instance.ComboCanvas.transform);
 
             Vector3 wordPos = GameManager.Instance.MainCamera.WorldToScreenPoint(transform.position);
-            wordPos = new Vector2(wordPos.x / c.scaleFactor, wordPos.y / c.scaleFactor);
+            wordPos = new Vector2(wordPos.x / canvas.scaleFactor, wordPos.y / canvas.scaleFactor);
             wordPos.y -= rhythmFlyCanvasRectTransform.rect.height;
             flyObj.GetComponent<RectTransform>().anchoredPosition3D = wordPos;
 
