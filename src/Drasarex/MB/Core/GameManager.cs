@@ -45,7 +45,7 @@ namespace Drasarex.MB.Core
         private Coroutine timeScaleCoroutine;
         private Coroutine multiplyScoreCoroutine;
 
-        private int tutorialStartZone = 0;
+        private int tutorialZoneIndex = 0;
         public LevelData CurrentLevelData { get; private set; }
         public Camera MainCamera => mainCamera;
         public Player Player => player;
@@ -216,7 +216,7 @@ namespace Drasarex.MB.Core
             AddListeners();
             // Tutorial zones are walked in order from here: RandomZoneIndex increments this
             // counter before returning it, so the first next zone is 2.
-            tutorialStartZone = 1;
+            tutorialZoneIndex = 1;
             CurrentZoneIndex = StartZoneIndex();
             NextZoneIndex = RandomZoneIndex();
             CurrentDestroyedPlatforms = 0;
@@ -239,18 +239,18 @@ namespace Drasarex.MB.Core
         {
             if (PlayerDataManager.Instance.IsTutorial)
             {
-                tutorialStartZone += 1;
-                return tutorialStartZone;
+                tutorialZoneIndex += 1;
+                return tutorialZoneIndex;
             }
 
-            var tempIndex = CurrentZoneIndex;
+            var zoneIndex = CurrentZoneIndex;
             // Loops until a valid zone is drawn, so the level data must hold at least one
             // non-start zone besides the current one or this never ends.
-            while (tempIndex == CurrentZoneIndex || DB.GameData.GetLevelData(tempIndex).ZoneType == ZoneTypeEnum.StartZone)
+            while (zoneIndex == CurrentZoneIndex || DB.GameData.GetLevelData(zoneIndex).ZoneType == ZoneTypeEnum.StartZone)
             {
-                tempIndex = UnityEngine.Random.Range(1, DB.GameData.LevelData.Count);
+                zoneIndex = UnityEngine.Random.Range(1, DB.GameData.LevelData.Count);
             }
-            return tempIndex;
+            return zoneIndex;
         }
 
         /// <summary>
@@ -259,12 +259,12 @@ namespace Drasarex.MB.Core
         /// </summary>
         private int StartZoneIndex()
         {
-            var tempIndex = 1;
-            while (DB.GameData.GetLevelData(tempIndex).ZoneType != ZoneTypeEnum.StartZone)
+            var zoneIndex = 1;
+            while (DB.GameData.GetLevelData(zoneIndex).ZoneType != ZoneTypeEnum.StartZone)
             {
-                tempIndex = UnityEngine.Random.Range(1, DB.GameData.LevelData.Count);
+                zoneIndex = UnityEngine.Random.Range(1, DB.GameData.LevelData.Count);
             }
-            return tempIndex;
+            return zoneIndex;
         }
 
 
