@@ -123,13 +123,13 @@ namespace Drasarex.MB.Core
         {
             rootHolder.SetActive(true);
             float countdownTo = 0f;
-            float startTime = bonusLevelDuration;
+            float timeLeft = bonusLevelDuration;
             // Counts down from bonusLevelDuration by frame time, e.g. 10.0 to 9.9 and so on; the
             // last value shown may be just above or below 0.
-            while (startTime > countdownTo)
+            while (timeLeft > countdownTo)
             {
-                startTime -= Time.deltaTime;
-                timerText.text = startTime.ToString("F1");
+                timeLeft -= Time.deltaTime;
+                timerText.text = timeLeft.ToString("F1");
                 yield return null;
             }
 

@@ -589,16 +589,16 @@ namespace Drasarex.MB.Core
         {
             if (scaleTime > 0)
             {
-                float targetTime = scaleTime;
+                float timeLeft = scaleTime;
                 float startTimeScale = GameTimeScale;
-                while (targetTime > 0f)
+                while (timeLeft > 0f)
                 {
                     // A pause holds the blend where it is, so the zero time scale stays until resume.
                     if (IsPaused) { yield return null; continue; }
-                    targetTime -= Time.unscaledDeltaTime;
+                    timeLeft -= Time.unscaledDeltaTime;
                     // Progress is elapsed over total: with scaleTime 2 and 0.5 s left, it is 0.75
                     // of the way from start to target.
-                    Time.timeScale = Mathf.Lerp(startTimeScale, newScale, Mathf.Clamp01(1f - (targetTime / scaleTime)));
+                    Time.timeScale = Mathf.Lerp(startTimeScale, newScale, Mathf.Clamp01(1f - (timeLeft / scaleTime)));
                     yield return null;
                 }
             }
