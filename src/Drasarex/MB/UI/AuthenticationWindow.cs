@@ -72,7 +72,7 @@ namespace Drasarex.MB.UI
 		/// </summary>
 		private void LogInWindow(Scene scene, LoadSceneMode loadSceneMode)
 		{
-			if ((scene.name.Equals("MenuScene")) && (!PlayerDataManager.Instance.IsLoggedIn))
+			if ((scene.name.Equals(Constant.MENU_SCENE)) && (!PlayerDataManager.Instance.IsLoggedIn))
 			{
 				Fader.OnFadeInEnded += FaderEnd;
 			}

@@ -15,7 +15,7 @@ namespace Drasarex.MB.UI
 		{
 			// Time scale goes back to 1 before loading the menu, so the menu does not run paused.
 			GameManager.Instance.SetGameTimeScale(1);
-			Loader.Instance.LoadScene("MenuScene");
+			Loader.Instance.LoadScene(Constant.MENU_SCENE);
 		}
 		public void BackToPauseWindow()
 		{

@@ -76,7 +76,7 @@ namespace Drasarex.MB.UI
         {
             // Every loaded scene needs an object tagged "UICanvas". Without one,
             // FindGameObjectWithTag returns null and .transform throws.
-            UICanvas = GameObject.FindGameObjectWithTag("UICanvas").transform;
+            UICanvas = GameObject.FindGameObjectWithTag(Constant.UI_CANVAS_TAG).transform;
 
             CurrentScene = scene;
             InitBackground();
@@ -87,7 +87,7 @@ namespace Drasarex.MB.UI
             // window.
             switch (scene.name)
             {
-                case "MenuScene":
+                case Constant.MENU_SCENE:
                     OpenWindow(initialWindow);
                     break;
             }
@@ -200,10 +200,10 @@ namespace Drasarex.MB.UI
                     var backBtnAction = new System.Action(() => { });
                     switch (scene.name)
                     {
-                        case "GameScene":
+                        case Constant.GAME_SCENE:
                             backBtnAction += CloseCurrentWindow;
                             break;
-                        case "MenuScene":
+                        case Constant.MENU_SCENE:
                             backBtnAction += OpenInitial;
                             break;
                     }
@@ -224,7 +224,7 @@ namespace Drasarex.MB.UI
         }
         public void StartGame()
         {
-            Loader.Instance.LoadScene("GameScene");
+            Loader.Instance.LoadScene(Constant.GAME_SCENE);
         }
         /// <summary>
         /// Clears currentWindow, so opening the same type again activates it instead of returning
@@ -263,7 +263,7 @@ namespace Drasarex.MB.UI
         {
             // Pausing the app opens the pause window only in the game scene. Elsewhere it is
             // ignored.
-            if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("GameScene")) {
+            if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals(Constant.GAME_SCENE)) {
                 OpenPause();
             }
         }
