@@ -81,16 +81,16 @@ namespace Drasarex.MB.UI
             gameOverText.text = string.Empty;
             gameOverString = DB.Localize(LocalizationData.rowIds.ID_GAME_OVER);
 
-            char[] textArrray = gameOverString.ToCharArray();
+            char[] textArray = gameOverString.ToCharArray();
 
             // Index of the last space; the typing loop skips its delay when the count of typed
             // characters equals it, so the last word follows its preceding character without a
             // pause. -1 when there is no space, which never matches.
             int blankIndex = gameOverString.LastIndexOf(" ");
             yield return WaitFor.GetWaitForSecond(textPrintDelay);
-            while (index < textArrray.Length)
+            while (index < textArray.Length)
             {
-                gameOverText.text += textArrray[index];
+                gameOverText.text += textArray[index];
                 index += 1;
                 if (index != blankIndex)
                 {

@@ -99,7 +99,7 @@ namespace Drasarex.MB.UI
             // Game time is frozen while the window is open; the payment delay below therefore uses
             // real time.
             GameManager.Instance.SetGameTimeScale(0);
-            InitRertyMainWindow();
+            InitRetryMainWindow();
         }
 
         protected override void Deactivate()
@@ -108,7 +108,7 @@ namespace Drasarex.MB.UI
             base.Deactivate();
         }
 
-        private void InitRertyMainWindow()
+        private void InitRetryMainWindow()
         {
             retryBuyHolder.SetActive(false);
             retryMainHolder.SetActive(true);
@@ -205,7 +205,7 @@ namespace Drasarex.MB.UI
             if (retryMainHolder.activeInHierarchy)
                 OnTapToSkip?.Invoke();
             else
-                InitRertyMainWindow();
+                InitRetryMainWindow();
         }
     }
 }

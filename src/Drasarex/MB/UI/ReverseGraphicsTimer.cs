@@ -21,7 +21,7 @@ namespace Drasarex.MB.UI
 		private Image timerImage;
 		private float countdownTime;
 		private float startCountdownValue;
-		private Coroutine everyFrameUpdateCoroutime;
+		private Coroutine everyFrameUpdateCoroutine;
 		private bool suspendTimer = false;
 
 		private bool IsTimerEnd => countdownTime <= 0;
@@ -49,11 +49,11 @@ namespace Drasarex.MB.UI
 			}
 			else
 			{
-				if (everyFrameUpdateCoroutime != null)
+				if (everyFrameUpdateCoroutine != null)
 				{
-					StopCoroutine(everyFrameUpdateCoroutime);
+					StopCoroutine(everyFrameUpdateCoroutine);
 				}
-				everyFrameUpdateCoroutime = StartCoroutine(StartEveryFrameUpdate());
+				everyFrameUpdateCoroutine = StartCoroutine(StartEveryFrameUpdate());
 			}
 		}
 
@@ -104,10 +104,10 @@ namespace Drasarex.MB.UI
 
 		public void StopTimer()
 		{
-			if (everyFrameUpdateCoroutime != null)
+			if (everyFrameUpdateCoroutine != null)
 			{
-				StopCoroutine(everyFrameUpdateCoroutime);
-				everyFrameUpdateCoroutime = null;
+				StopCoroutine(everyFrameUpdateCoroutine);
+				everyFrameUpdateCoroutine = null;
 			}
 			if (everySecondUpdate)
 			{

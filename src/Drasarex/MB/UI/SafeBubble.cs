@@ -19,7 +19,7 @@ namespace Drasarex.MB.UI
             base.OnDisable();
 
             Player.OnSafeStart -= SetTimer;
-            Player.OnSafeEnd -= BuubblePuff;
+            Player.OnSafeEnd -= BubblePuff;
         }
 
         /// <summary>
@@ -30,10 +30,10 @@ namespace Drasarex.MB.UI
             base.Init();
 
             Player.OnSafeStart += SetTimer;
-            Player.OnSafeEnd += BuubblePuff;
+            Player.OnSafeEnd += BubblePuff;
         }
 
-        private void BuubblePuff()
+        private void BubblePuff()
         {
             RemoveUpdateListener();
             particle.Play();
