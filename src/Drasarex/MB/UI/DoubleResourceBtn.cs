@@ -19,13 +19,13 @@ namespace Drasarex.MB.UI
         protected override void OnEnable()
         {
             EndGameScreen.OnVideoWatchFailed += ResetBtn;
-            EndGameScreen.OnVideoWatchSuccess += AddWatched;
+            EndGameScreen.OnVideoWatchSuccess += AdWatched;
         }
 
         protected override void OnDisable()
         {
             EndGameScreen.OnVideoWatchFailed -= ResetBtn;
-            EndGameScreen.OnVideoWatchSuccess -= AddWatched;
+            EndGameScreen.OnVideoWatchSuccess -= AdWatched;
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Drasarex.MB.UI
             OnDoubleResourceBtnClick();
         }
 
-        private void AddWatched() {
+        private void AdWatched() {
             glowImage.enabled = false;
             doubleResourceBtn.interactable = false;
         }

@@ -45,8 +45,8 @@ namespace Drasarex.MB.UI
         public static event Action OnUserWaitEnd = () => { };
         public static event Action OnContinueGame = () => { };
         public static event Action OnTapToSkip = () => { };
-        public static event Action OnAddWatchStart = () => { };
-        public static event Action OnAddWatchEnd = () => { };
+        public static event Action OnAdWatchStart = () => { };
+        public static event Action OnAdWatchEnd = () => { };
 
 
         private RetryWindowData RetryWindowData => DB.GameData.RetryWindowData;
@@ -160,17 +160,17 @@ namespace Drasarex.MB.UI
         {
             Debug.Log("Watching video");
             ToggleButtonsInteractable(false);
-            WatchAddStart();
+            WatchAdStart();
             // OnContinueGame's current delegate is passed as the reward callback, so the handlers
             // subscribed now are the ones called; buttons stay disabled until the window reopens.
-            AdvertisementManager.Instance.PlayVideo(OnContinueGame, WatchAddEnd);
+            AdvertisementManager.Instance.PlayVideo(OnContinueGame, WatchAdEnd);
         }
 
-        private void WatchAddStart()
+        private void WatchAdStart()
         {
-            OnAddWatchStart?.Invoke();
+            OnAdWatchStart?.Invoke();
         }
-        private void WatchAddEnd()
+        private void WatchAdEnd()
         {
             OnTapToSkip?.Invoke();
         }

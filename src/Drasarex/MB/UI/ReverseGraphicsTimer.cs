@@ -60,7 +60,7 @@ namespace Drasarex.MB.UI
 		private void OnEnable()
 		{
 			RetryWindow.OnTapToSkip += OnSkip;
-			RetryWindow.OnAddWatchStart += PauseTimer;
+			RetryWindow.OnAdWatchStart += PauseTimer;
 		}
 
 		private void OnDisable()
@@ -71,7 +71,7 @@ namespace Drasarex.MB.UI
 				Clock.OnTick -= EverySecondUpdate;
 			}
 			RetryWindow.OnTapToSkip -= OnSkip;
-			RetryWindow.OnAddWatchStart -= PauseTimer;
+			RetryWindow.OnAdWatchStart -= PauseTimer;
 		}
 
 		/// <summary>
