@@ -189,16 +189,16 @@ namespace Drasarex.MB.UI
         private void DoubleResources() {
             // Stops further doubling requests from the button until OnEnable subscribes again.
             DoubleResourceBtn.OnDoubleResourceBtnClick -= OnDoubleResourceClick;
-            var rhythmed = GameManager.Instance.Player.SessionData.rhythmEarned;
-            if (rhythmed > 0)
-                UpdateCounter(rhythmed*2, false, () => {
+            var rhythmEarned = GameManager.Instance.Player.SessionData.rhythmEarned;
+            if (rhythmEarned > 0)
+                UpdateCounter(rhythmEarned*2, false, () => {
                     counterText.color = multipliedResourceCountColor;
                 });
 
             resourceMultiplierText.color = defaultResourceCountColor;
             // Credits one extra rhythmEarned. With 40 earned, 40 more is added and the counter
             // animates to 80.
-            PlayerDataManager.Instance.IncreaseResource(ResourceType.Rhythm, rhythmed);
+            PlayerDataManager.Instance.IncreaseResource(ResourceType.Rhythm, rhythmEarned);
 
 
             doubleResourceActivatedText.SetActive(true);

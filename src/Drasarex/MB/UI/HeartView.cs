@@ -157,7 +157,7 @@ namespace Drasarex.MB.UI
             maxHealth = sessionData.maxHealth;
             var heartRect = GetComponent<RectTransform>();
             var canvasRect = GameManager.Instance.ComboCanvas.GetComponent<RectTransform>();
-            var c = canvasRect.GetComponent<Canvas>();
+            var canvas = canvasRect.GetComponent<Canvas>();
             GameObject resource = ResourceSpawnController.Instance.HeartPooler.GetObjectFromPool();
             resource.transform.SetParent(GameManager.Instance.ComboCanvas.transform);
             resource.SetActive(true);
@@ -165,7 +165,7 @@ namespace Drasarex.MB.UI
             // Screen pixels are divided by the canvas scale factor to get canvas units, then
             // shifted down by the canvas height because anchored positions here are measured from
             // the top.
-            pos = new Vector2(pos.x / c.scaleFactor, pos.y / c.scaleFactor);
+            pos = new Vector2(pos.x / canvas.scaleFactor, pos.y / canvas.scaleFactor);
             pos.y -= canvasRect.rect.height;
             pos.y += initialHeartOffset;
             resource.GetComponent<RectTransform>().anchoredPosition3D = pos;

@@ -170,8 +170,8 @@ namespace Drasarex.MB.UI
 				// in the dictionary.
 				for (int i = 0; i < subWindowsPrefabs.Count; i++)
 				{
-					var itemTemp = subWindowsPrefabs[i].GetComponent<SettingsSubWindow>();
-					if (itemTemp.SubWindowType == subWindowType)
+					var prefabSubWindow = subWindowsPrefabs[i].GetComponent<SettingsSubWindow>();
+					if (prefabSubWindow.SubWindowType == subWindowType)
 					{
 						if (currentSubWindow != null)
 						{

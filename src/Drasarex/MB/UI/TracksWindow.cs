@@ -162,7 +162,7 @@ namespace Drasarex.MB.UI
 			{
 				// If no track matches the saved id this gives null, LastIndexOf returns -1, and
 				// the UpdateUI call below dereferences null.
-				CurrentTrackData = TracksAsset.trackData.FirstOrDefault(skin => skin.id == PlayerDataManager.Instance.SelectedTrackID);
+				CurrentTrackData = TracksAsset.trackData.FirstOrDefault(track => track.id == PlayerDataManager.Instance.SelectedTrackID);
 				CurrentTrackIndex = TracksAsset.trackData.LastIndexOf(CurrentTrackData);
 				UpdateScrollButtons();
 				currentTrackItem.Init(CurrentTrackData);
