@@ -47,8 +47,8 @@ namespace Drasarex.MB.UI
             this.resourceCount = resourceCount;
             this.priceCount = priceCount;
             // Counts are formatted with no decimals.
-            resourceCountText.text = TextFormater.NumberFormat(resourceCount, 0) +"";
-            priceCountText.text = TextFormater.NumberFormat(priceCount, 0) + "";
+            resourceCountText.text = TextFormater.NumberFormat(resourceCount, 0);
+            priceCountText.text = TextFormater.NumberFormat(priceCount, 0);
             this.icon.sprite = sprite;
         }
 

@@ -27,8 +27,7 @@ namespace Drasarex.MB.UI
         /// </summary>
         public bool IsLocked {
             get {
-                bool isLocked = !PlayerDataManager.Instance.BoughtSkinsID.Any((item) => item == SkinData.id);
-                return isLocked;
+                return !PlayerDataManager.Instance.BoughtSkinsID.Any((item) => item == SkinData.id);
             }
         }
 
