@@ -45,8 +45,8 @@ namespace Drasarex.MB.UI
         public static event Action OnUserWaitEnd = () => { };
         public static event Action OnContinueGame = () => { };
         public static event Action OnTapToSkip = () => { };
-        public static event Action OnAddWatchStart = () => { };
-        public static event Action OnAddWatchEnd = () => { };
+        public static event Action OnAdWatchStart = () => { };
+        public static event Action OnAdWatchEnd = () => { };
 
 
         private RetryWindowData RetryWindowData => DB.GameData.RetryWindowData;
@@ -99,7 +99,7 @@ namespace Drasarex.MB.UI
             // Game time is frozen while the window is open; the payment delay below therefore uses
             // real time.
             GameManager.Instance.SetGameTimeScale(0);
-            InitRertyMainWindow();
+            InitRetryMainWindow();
         }
 
         protected override void Deactivate()
@@ -108,7 +108,7 @@ namespace Drasarex.MB.UI
             base.Deactivate();
         }
 
-        private void InitRertyMainWindow()
+        private void InitRetryMainWindow()
         {
             retryBuyHolder.SetActive(false);
             retryMainHolder.SetActive(true);
@@ -160,17 +160,17 @@ namespace Drasarex.MB.UI
         {
             Debug.Log("Watching video");
             ToggleButtonsInteractable(false);
-            WatchAddStart();
+            WatchAdStart();
             // OnContinueGame's current delegate is passed as the reward callback, so the handlers
             // subscribed now are the ones called; buttons stay disabled until the window reopens.
-            AdvertisementManager.Instance.PlayVideo(OnContinueGame, WatchAddEnd);
+            AdvertisementManager.Instance.PlayVideo(OnContinueGame, WatchAdEnd);
         }
 
-        private void WatchAddStart()
+        private void WatchAdStart()
         {
-            OnAddWatchStart?.Invoke();
+            OnAdWatchStart?.Invoke();
         }
-        private void WatchAddEnd()
+        private void WatchAdEnd()
         {
             OnTapToSkip?.Invoke();
         }
@@ -205,7 +205,7 @@ namespace Drasarex.MB.UI
             if (retryMainHolder.activeInHierarchy)
                 OnTapToSkip?.Invoke();
             else
-                InitRertyMainWindow();
+                InitRetryMainWindow();
         }
     }
 }
