@@ -14,32 +14,32 @@ namespace Google2u
 		public int _PlatformSpawnRate;
 		public AllDodgingPushDataRow( string __ID,  string __SliderSpeed,  string __DeadZoneFallSpeed,  string __SafeZonePercent,  string __PlatformSpawnRate )
 		{
-			float a;
+			float float_SliderSpeed;
 			// Parsing uses InvariantCulture so "1.5" reads the same on any device locale. On
 			// failure the error is logged and the field keeps its default of 0, so the row is
 			// still built.
-			if( float.TryParse( __SliderSpeed, NumberStyles.Any, CultureInfo.InvariantCulture, out a ) )
-				_SliderSpeed = a;
+			if( float.TryParse( __SliderSpeed, NumberStyles.Any, CultureInfo.InvariantCulture, out float_SliderSpeed ) )
+				_SliderSpeed = float_SliderSpeed;
 			else
 				Debug.LogError( "Failed To Convert _SliderSpeed string: " + __SliderSpeed + " to float");
 
-			float c;
-			if( float.TryParse( __DeadZoneFallSpeed, NumberStyles.Any, CultureInfo.InvariantCulture, out c ) )
-				_DeadZoneFallSpeed = c;
+			float float_DeadZoneFallSpeed;
+			if( float.TryParse( __DeadZoneFallSpeed, NumberStyles.Any, CultureInfo.InvariantCulture, out float_DeadZoneFallSpeed ) )
+				_DeadZoneFallSpeed = float_DeadZoneFallSpeed;
 			else
 				Debug.LogError( "Failed To Convert _DeadZoneFallSpeed string: " + __DeadZoneFallSpeed + " to float");
 
-			int e;
+			int int_SafeZonePercent;
 			// NumberStyles.Any also accepts signs, thousands separators and currency symbols. For
 			// example, "1,000" parses as 1000.
-			if( int.TryParse( __SafeZonePercent, NumberStyles.Any, CultureInfo.InvariantCulture, out e ) )
-				_SafeZonePercent = e;
+			if( int.TryParse( __SafeZonePercent, NumberStyles.Any, CultureInfo.InvariantCulture, out int_SafeZonePercent ) )
+				_SafeZonePercent = int_SafeZonePercent;
 			else
 				Debug.LogError( "Failed To Convert _SafeZonePercent string: " + __SafeZonePercent + " to int");
 
-			int g;
-			if( int.TryParse( __PlatformSpawnRate, NumberStyles.Any, CultureInfo.InvariantCulture, out g ) )
-				_PlatformSpawnRate = g;
+			int int_PlatformSpawnRate;
+			if( int.TryParse( __PlatformSpawnRate, NumberStyles.Any, CultureInfo.InvariantCulture, out int_PlatformSpawnRate ) )
+				_PlatformSpawnRate = int_PlatformSpawnRate;
 			else
 				Debug.LogError( "Failed To Convert _PlatformSpawnRate string: " + __PlatformSpawnRate + " to int");
 		}
