@@ -145,7 +145,7 @@ namespace Google2u
 				else {
 					// A bad entry still adds 0, so the list keeps one entry per non-empty piece.
 					// For example, "4|x|6" gives [4, 0, 6].
-					_AvailableBonusID.Add(((int)(0)));
+					_AvailableBonusID.Add(0);
 					Debug.LogError("Failed To Convert _AvailableBonusID string: " + __Tmp_AvailableBonusIDSplit[__Tmp_p] + " to int");
 				}
 			} //AvailableBonusID
