@@ -30,7 +30,7 @@ namespace Drasarex.MB.Data
 			private set { gameData = value; }
 		}
 		public static event System.Action OnQuit = () => { };
-		public static event System.Action<bool> OnPause = (bool a) => { };
+		public static event System.Action<bool> OnPause = (bool pause) => { };
 
 		static bool isInited = false;
 		static Dictionary<int, LevelData> LevelData = new Dictionary<int, LevelData>();
@@ -61,13 +61,13 @@ namespace Drasarex.MB.Data
 		}
 
 		/// <summary>
-		/// forse reloads even after a successful init; without a DB object nothing is loaded and
+		/// force reloads even after a successful init; without a DB object nothing is loaded and
 		/// isInited stays false, so the next call tries again.
 		/// </summary>
-		private static void Init(bool forse = false)
+		private static void Init(bool force = false)
 		{
 			// Non-short-circuit OR; with bools the result is the same as ||.
-			if(!isInited | forse)
+			if(!isInited | force)
 			{
 				db = FindObjectOfType<DB>();
 
@@ -176,13 +176,13 @@ namespace Drasarex.MB.Data
 				// Forces a full init if no DB has been found yet.
 				Init(true);
 			}
-			T tmp = db.GetComponent<T>();
+			T component = db.GetComponent<T>();
 
-			if (tmp == null)
+			if (component == null)
 			{
 				Debug.LogFormat("<color=red>ERROR.</color> DB is not contain {0}", typeof(T).ToString());
 			}
-			return tmp;
+			return component;
 		}
 
 		static void ParseBasicLevelData()
@@ -490,12 +490,12 @@ namespace Drasarex.MB.Data
 		/// </summary>
 		public static string Localize(string id, string langId)
 		{
-			var Pattern = GetData<LocalizationData>();
+			var sheet = GetData<LocalizationData>();
 			string result = id;
 
-			if (Pattern != null)
+			if (sheet != null)
 			{
-				var row = Pattern.GetGenRow(id);
+				var row = sheet.GetGenRow(id);
 				if (row != null)
 				{
 					result = row.GetStringData(langId);
