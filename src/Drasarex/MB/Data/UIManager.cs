@@ -160,7 +160,7 @@ namespace Drasarex.MB.Data
         /// <summary>
         /// Any index at or beyond the list count returns null and logs instead of throwing.
         /// </summary>
-        public Sprite GetRetryButItemSprite(int index)
+        public Sprite GetRetryBuyItemSprite(int index)
         {
             Sprite retryBuyItemSprite = null;
             if (index < retryBuyItemIcons.Count)

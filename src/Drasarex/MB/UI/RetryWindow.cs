@@ -136,7 +136,7 @@ namespace Drasarex.MB.UI
                 // Items are paired with BuyResourceCount and BuyResourcePrice by child order; both
                 // arrays must have at least as many entries as there are items, inactive ones
                 // included.
-                retryBuyItems[i].Init(RetryWindowData.BuyResourceCount[i], RetryWindowData.BuyResourcePrice[i], UIManager.Instance.GetRetryButItemSprite(i));
+                retryBuyItems[i].Init(RetryWindowData.BuyResourceCount[i], RetryWindowData.BuyResourcePrice[i], UIManager.Instance.GetRetryBuyItemSprite(i));
             }
         }
 
