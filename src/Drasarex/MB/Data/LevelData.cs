@@ -1,48 +1,41 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Drasarex.MB.Core;
-
 namespace Drasarex.MB.Data
 {
-	/// <summary>
-	/// Filled from the first row of the retry window sheet; later rows are ignored.
-	/// </summary>
-	public class RetryWindowData
-	{
-		public float CountdownTimer;
-        public ResourceType ResourceType;
-        public int RetryCost;
+    /// <summary>
+    /// Copying this struct copies its values, but AvailableBonusID and ComboTime stay shared lists
+    /// between copies.
+    /// </summary>
+    public struct LevelData
+    {
+        public int Zone;
+        public Core.ZoneTypeEnum ZoneType;
+        public int PlatformCount; //Сколько же всего платформ для данной зоны
         /// <summary>
-        /// Paired by index with BuyResourcePrice, so both lists need the same length.
+        /// Fall and jump speed limits apply per level entry.
         /// </summary>
-        public List<int> BuyResourceCount;
-        public List<int> BuyResourcePrice;
-	}
-
-    /// <summary>
-    /// Starting values for a new player, read from the first sheet row only.
-    /// </summary>
-    public class PlayerInitData
-    {
-        public int MaxHealth;
-        public int MaxHealth_Tutorial;
-        public int CrystalValue;
-        public int RhythmValue;
-        public int DefaultSkinID;
-        public int DefaultTrackID;
-        public float InvulnerabilityTime;
+        public float FallSpeedClamp;
+        public float JumpSpeedClamp;
+        public int MinLocksCount;
+        public int InitialSpawnOffsetMultiplier;
+        public int MaxLocksCount;
+        /// <summary>
+        /// Min and Max fields come in pairs bounding the same quantity.
+        /// </summary>
+        public int MinRhythmPlatform;
+        public int MaxRhythmPlatform;
+        public int MinBonusPlatform;
+        public int MaxBonusPlatform;
+        public List<int> AvailableBonusID;
+        public float StartPlatformSpeed_X;
+        public float EndPlatformSpeed_X;
+        public float StartPlatformWidth;
+        public float EndPlatformWidth;
+        public float MinPlatformHeight;
+        public float MaxPlatformHeight;
+        public float WipeTime;
+        public List<float> ComboTime;
+        public Color StartBackColor;
+        public Color EndBackColor;
     }
-
-    /// <summary>
-    /// Level layout rules, read from the first row of their sheet.
-    /// </summary>
-    public class LevelDifficultyData
-    {
-        public int ZonesInLevel;
-        public int BonusLevelIndex;
-        public int BossLevelIndex;
-        public int BonusLevelFrequency;
-        public int BossLevelFrequency;
-    }
-
 }
