@@ -64,7 +64,7 @@ namespace Drasarex.MB.Core
         private void StartGameLoading()
         {
             progressBar.Activate();
-            LoadGame("MenuScene");
+            LoadGame(Constant.MENU_SCENE);
             OnStartGameLoading();
         }
 
@@ -119,7 +119,7 @@ namespace Drasarex.MB.Core
             {
                 // The pre-game scene is unloaded only while the screen is fully faded, so the
                 // switch never shows.
-                SceneManager.UnloadSceneAsync("PreGameScene");
+                SceneManager.UnloadSceneAsync(Constant.PREGAME_SCENE);
                 fader.FadeInOut(false, 1f, null);
                 progressBar.Deactivate();
             });

@@ -850,7 +850,7 @@ namespace Drasarex.MB.Core
 
             // The boss mechanic is set after the scene load is requested and is not drawn at
             // random here.
-            Loader.Instance.LoadScene("MenuScene");
+            Loader.Instance.LoadScene(Constant.MENU_SCENE);
             BossMechanics = BossMechanicsEnum.BombThrow;
         }
     }
