@@ -44,9 +44,9 @@ namespace Drasarex.MB.Core
                     _instance = new PlayerDataManager();
                     if (PlayerData == null)
                     {
-                        if (PlayerPrefs.HasKey("PlayerData"))
+                        if (PlayerPrefs.HasKey(Constant.PLAYER_DATA))
                         {
-                            string playerData = PlayerPrefs.GetString("PlayerData");
+                            string playerData = PlayerPrefs.GetString(Constant.PLAYER_DATA);
 
                             if (!string.IsNullOrEmpty(playerData))
                             {
@@ -302,8 +302,8 @@ namespace Drasarex.MB.Core
             // Stamps in UTC before serializing. UpdatePlayerData compares these stamps, so local
             // and server copies must use the same time base.
             PlayerData.versionTimeStamp = DateTime.UtcNow;
-            string s = Serializer.Serialize(typeof(PlayerData), PlayerData);
-            PlayerPrefs.SetString("PlayerData", s);
+            string json = Serializer.Serialize(typeof(PlayerData), PlayerData);
+            PlayerPrefs.SetString(Constant.PLAYER_DATA, json);
             PlayerPrefs.Save();
 
             OnDataSaved.Invoke();
