@@ -37,7 +37,7 @@ namespace Drasarex.MB.Core
             // Create notification channel
             notificationChannel = new AndroidNotificationChannel()
             {
-                Id = "default_channel",
+                Id = Constant.MINERBEAT_CHANNEL,
                 Name = "Default Channel",
                 Description = "Push notification",
                 Importance = Importance.Default,
@@ -59,7 +59,7 @@ namespace Drasarex.MB.Core
             };
 
             // The channel id must match the one registered in Awake.
-            AndroidNotificationCenter.SendNotification(notification, "default_channel");
+            AndroidNotificationCenter.SendNotification(notification, Constant.MINERBEAT_CHANNEL);
         }
 
         private void OnApplicationFocus(bool focus)

@@ -735,12 +735,12 @@ namespace Drasarex.MB.Core
             // Nothing is scheduled while a reward is still unclaimed.
             if (DailyQuestData.IsRewardTaken)
             {
-                NotificationManager.Instance.SendNotification("Hey!", "Daily quest refreshed", DailyQuestData.AvailableTime);
+                NotificationManager.Instance.SendNotification(Constant.NOTIFICATION_TITLE, "Daily quest refreshed", DailyQuestData.AvailableTime);
             }
 
             if (DailyBonusData.IsRewardTaken)
             {
-                NotificationManager.Instance.SendNotification("Hey!", "Daily bonus refreshed", DailyBonusData.AvailableTime);
+                NotificationManager.Instance.SendNotification(Constant.NOTIFICATION_TITLE, "Daily bonus refreshed", DailyBonusData.AvailableTime);
             }
         }
 
