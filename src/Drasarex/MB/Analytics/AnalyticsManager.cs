@@ -65,7 +65,7 @@ namespace Drasarex.MB.Analytics
             Dictionary<string, object> parameters = new Dictionary<string, object>();
             // This key must match the one UnityAnalyticsSender reads. For example, levelID 3 gives
             // {"Level passed": 3}.
-            parameters.Add("Level passed", levelID);
+            parameters.Add(Constant.LEVEL_PASSED_ID, levelID);
             SendCustomEvent(levelPassedType, parameters);
         }
 

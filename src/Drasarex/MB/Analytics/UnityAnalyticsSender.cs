@@ -17,7 +17,7 @@ namespace Drasarex.MB.Analytics
                 case AnalyticsEventType.LevelPassed:
                     // Needs the "Level passed" key. Level 12 becomes the name "12", and the whole
                     // dictionary is sent with it.
-                    AnalyticsEvent.LevelComplete(eventData["Level passed"].ToString(), eventData);
+                    AnalyticsEvent.LevelComplete(eventData[Constant.LEVEL_PASSED_ID].ToString(), eventData);
                     break;
             }
             Debug.LogFormat("UNITY ANALYTICS. SENT EVENT WITH TYPE: {0}", eventType);
