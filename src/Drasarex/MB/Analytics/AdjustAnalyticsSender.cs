@@ -24,8 +24,8 @@ namespace Drasarex.MB.Analytics
             switch (eventType)
             {
                 case AnalyticsEventType.AddWatched:
-                    com.adjust.sdk.AdjustEvent addWatchedEvent = new com.adjust.sdk.AdjustEvent(adjustTokens[AnalyticsEventType.AddWatched]);
-                    com.adjust.sdk.Adjust.trackEvent(addWatchedEvent);
+                    com.adjust.sdk.AdjustEvent adWatchedEvent = new com.adjust.sdk.AdjustEvent(adjustTokens[AnalyticsEventType.AddWatched]);
+                    com.adjust.sdk.Adjust.trackEvent(adWatchedEvent);
                     break;
                 case AnalyticsEventType.LevelPassed:
                     com.adjust.sdk.AdjustEvent levelPassedEvent = new com.adjust.sdk.AdjustEvent(adjustTokens[AnalyticsEventType.LevelPassed]);

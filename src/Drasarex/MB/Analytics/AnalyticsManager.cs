@@ -69,7 +69,7 @@ namespace Drasarex.MB.Analytics
             SendCustomEvent(levelPassedType, parameters);
         }
 
-        internal void SendAddWatchedEvent()
+        internal void SendAdWatchedEvent()
         {
             SendCustomEvent(AnalyticsEventType.AddWatched);
         }

@@ -42,7 +42,7 @@ namespace Drasarex.MB.Core
                     successCallback?.Invoke();
                     // The analytics event is sent only after a successful watch, once the success
                     // callback has run.
-                    Analytics.AnalyticsManager.Instance.SendAddWatchedEvent();
+                    Analytics.AnalyticsManager.Instance.SendAdWatchedEvent();
                 }
                 else
                 {
