@@ -61,12 +61,11 @@ namespace Drasarex.MB.Analytics
 
         internal void SendLevelPassedEvent(int levelID)
         {
-            AnalyticsEventType levelPassedType = AnalyticsEventType.LevelPassed;
             Dictionary<string, object> parameters = new Dictionary<string, object>();
             // This key must match the one UnityAnalyticsSender reads. For example, levelID 3 gives
             // {"Level passed": 3}.
             parameters.Add(Constant.LEVEL_PASSED_ID, levelID);
-            SendCustomEvent(levelPassedType, parameters);
+            SendCustomEvent(AnalyticsEventType.LevelPassed, parameters);
         }
 
         internal void SendAdWatchedEvent()
