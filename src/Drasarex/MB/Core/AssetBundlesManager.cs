@@ -96,10 +96,10 @@ namespace Drasarex.MB.Core
             // The manifest just for Development
             if (FileSource != AssetBundlesSource.Local && ManifestBundle == null)
             {
-                string bundleInfoName = "Release";
+                string bundleInfoName = Constant.RELEASE_BUNDLE_NAME;
                 // The second assignment always wins, so the manifest bundle is always fetched from
                 // the Develop name.
-                bundleInfoName = "Develop";
+                bundleInfoName = Constant.DEVELOP_BUNDLE_NAME;
 
                 // LoadBasicBundle retries until it succeeds, so this line only continues after a
                 // successful download. The manifest bundle's content is never null afterwards.
