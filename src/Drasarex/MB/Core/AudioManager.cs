@@ -42,14 +42,14 @@ namespace Drasarex.MB.Core
             if (MasterAudio.OnlyPlaylistController.PlaylistName.Equals(_musicPlaylistName))
                 return;
 
-            MasterAudio.Playlist pln = new MasterAudio.Playlist()
+            MasterAudio.Playlist playlist = new MasterAudio.Playlist()
             {
                 playlistName = _musicPlaylistName,
                 fadeInFirstSong = true,
                 fadeOutLastSong = true,
             };
 
-            MasterAudio.CreatePlaylist(pln, true);
+            MasterAudio.CreatePlaylist(playlist, true);
 
             // The playlist must be current before its clips are added; stopping afterwards keeps
             // music silent until PlayMusic or PausePlaylists starts it.
@@ -82,8 +82,8 @@ namespace Drasarex.MB.Core
                 MasterAudio.FadeAllPlaylistsToVolume(MasterAudio.PlaylistMasterVolume, 1);
                 // Picks the first track whose id matches the selected one; if none matches,
                 // trackData is null and reading its track throws.
-                var trackData = AssetBundlesManager.Instance.TracksAsset.trackData.FirstOrDefault(skin =>
-                    skin.id == PlayerDataManager.Instance.SelectedTrackID);
+                var trackData = AssetBundlesManager.Instance.TracksAsset.trackData.FirstOrDefault(track =>
+                    track.id == PlayerDataManager.Instance.SelectedTrackID);
                 MasterAudio.TriggerPlaylistClip(trackData.track.name);
             }
         }
