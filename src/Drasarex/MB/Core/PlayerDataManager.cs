@@ -424,11 +424,11 @@ namespace Drasarex.MB.Core
 
         void UpdateDestroyedPlatformsCount()
         {
-            foreach (var trackTakenObj in ConditionTakenObjects)
+            foreach (var conditionTakenObj in ConditionTakenObjects)
             {
-                if (trackTakenObj.Value.QuestData.QuestType == QuestType.DestroyPlatform)
+                if (conditionTakenObj.Value.QuestData.QuestType == QuestType.DestroyPlatform)
                 {
-                    trackTakenObj.Value.QuestData.IncreaseQuestProgress();
+                    conditionTakenObj.Value.QuestData.IncreaseQuestProgress();
                 }
             }
         }
