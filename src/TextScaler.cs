@@ -47,8 +47,8 @@ public class TextScaler : MonoBehaviour
 
         // Uses scaled Time.time, so with timeScale at 0 the loop keeps waiting and the text stays
         // shown.
-        float tweenDuration = scaleTween.duration + Time.time;
-        while (Time.time < tweenDuration)
+        float tweenEndTime = scaleTween.duration + Time.time;
+        while (Time.time < tweenEndTime)
         {
             yield return null;
         }
