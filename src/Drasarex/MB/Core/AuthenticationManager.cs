@@ -300,7 +300,6 @@ namespace Drasarex.MB.Core
             }
             if (firebaseEx != null)
             {
-                var errorCode = (AuthError)firebaseEx.ErrorCode;
                 return firebaseEx.Message;
             }
             return "";
