@@ -61,15 +61,14 @@ namespace Drasarex.MB.Analytics
 
         internal void SendLevelPassedEvent(int levelID)
         {
-            AnalyticsEventType levelPassedType = AnalyticsEventType.LevelPassed;
             Dictionary<string, object> parameters = new Dictionary<string, object>();
             // This key must match the one UnityAnalyticsSender reads. For example, levelID 3 gives
             // {"Level passed": 3}.
-            parameters.Add("Level passed", levelID);
-            SendCustomEvent(levelPassedType, parameters);
+            parameters.Add(Constant.LEVEL_PASSED_ID, levelID);
+            SendCustomEvent(AnalyticsEventType.LevelPassed, parameters);
         }
 
-        internal void SendAddWatchedEvent()
+        internal void SendAdWatchedEvent()
         {
             SendCustomEvent(AnalyticsEventType.AddWatched);
         }

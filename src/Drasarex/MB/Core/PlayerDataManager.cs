@@ -44,9 +44,9 @@ namespace Drasarex.MB.Core
                     _instance = new PlayerDataManager();
                     if (PlayerData == null)
                     {
-                        if (PlayerPrefs.HasKey("PlayerData"))
+                        if (PlayerPrefs.HasKey(Constant.PLAYER_DATA))
                         {
-                            string playerData = PlayerPrefs.GetString("PlayerData");
+                            string playerData = PlayerPrefs.GetString(Constant.PLAYER_DATA);
 
                             if (!string.IsNullOrEmpty(playerData))
                             {
@@ -302,8 +302,8 @@ namespace Drasarex.MB.Core
             // Stamps in UTC before serializing. UpdatePlayerData compares these stamps, so local
             // and server copies must use the same time base.
             PlayerData.versionTimeStamp = DateTime.UtcNow;
-            string s = Serializer.Serialize(typeof(PlayerData), PlayerData);
-            PlayerPrefs.SetString("PlayerData", s);
+            string json = Serializer.Serialize(typeof(PlayerData), PlayerData);
+            PlayerPrefs.SetString(Constant.PLAYER_DATA, json);
             PlayerPrefs.Save();
 
             OnDataSaved.Invoke();
@@ -424,11 +424,11 @@ namespace Drasarex.MB.Core
 
         void UpdateDestroyedPlatformsCount()
         {
-            foreach (var trackTakenObj in ConditionTakenObjects)
+            foreach (var conditionTakenObj in ConditionTakenObjects)
             {
-                if (trackTakenObj.Value.QuestData.QuestType == QuestType.DestroyPlatform)
+                if (conditionTakenObj.Value.QuestData.QuestType == QuestType.DestroyPlatform)
                 {
-                    trackTakenObj.Value.QuestData.IncreaseQuestProgress();
+                    conditionTakenObj.Value.QuestData.IncreaseQuestProgress();
                 }
             }
         }
@@ -735,12 +735,12 @@ namespace Drasarex.MB.Core
             // Nothing is scheduled while a reward is still unclaimed.
             if (DailyQuestData.IsRewardTaken)
             {
-                NotificationManager.Instance.SendNotification("Hey!", "Daily quest refreshed", DailyQuestData.AvailableTime);
+                NotificationManager.Instance.SendNotification(Constant.NOTIFICATION_TITLE, "Daily quest refreshed", DailyQuestData.AvailableTime);
             }
 
             if (DailyBonusData.IsRewardTaken)
             {
-                NotificationManager.Instance.SendNotification("Hey!", "Daily bonus refreshed", DailyBonusData.AvailableTime);
+                NotificationManager.Instance.SendNotification(Constant.NOTIFICATION_TITLE, "Daily bonus refreshed", DailyBonusData.AvailableTime);
             }
         }
 
@@ -850,7 +850,7 @@ namespace Drasarex.MB.Core
 
             // The boss mechanic is set after the scene load is requested and is not drawn at
             // random here.
-            Loader.Instance.LoadScene("MenuScene");
+            Loader.Instance.LoadScene(Constant.MENU_SCENE);
             BossMechanics = BossMechanicsEnum.BombThrow;
         }
     }
