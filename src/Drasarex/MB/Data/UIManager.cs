@@ -201,9 +201,7 @@ namespace Drasarex.MB.Data
                 case SpecialZoneType.SlowDownZone:
                 case SpecialZoneType.MultiplierZone:
                     var data = DB.GameData.GetBonusData(zoneType);
-                    Color32 upperColor = data.StartBackColor;
-                    upperColor = new Color32((byte)Mathf.Max(0, upperColor.r - underlayColorOffset), (byte)Mathf.Max(0, upperColor.g - underlayColorOffset), (byte)Mathf.Max(0, upperColor.b - underlayColorOffset), upperColor.a);
-                    underlayMaterial.SetColor(ShaderUtilities.ID_UnderlayColor, upperColor);
+                    UpdateMatUnderlayColor(data.StartBackColor, data.EndBackColor);
                     break;
             }
         }

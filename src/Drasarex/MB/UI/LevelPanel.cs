@@ -219,10 +219,7 @@ namespace Drasarex.MB.UI
                 case SpecialZoneType.DestructableWholeZone:
                 case SpecialZoneType.SlowDownZone:
                     BonusData bonusData = DB.GameData.GetBonusData(zoneType);
-                    Color underColor = bonusData.StartBackColor;
-                    underColor = new Color(underColor.r - colorOffset, underColor.g - colorOffset, underColor.b - colorOffset, underColor.a);
-                    maxCompleteZoneImgBack.color = underColor;
-                    OnColorChanged?.Invoke(underColor);
+                    UpdateMatUnderlayColor(bonusData.StartBackColor, bonusData.EndBackColor);
                     break;
             }
         }
